@@ -1,0 +1,48 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace Avalon
+{
+    class LancelotOnLancelotAttackModeSpecialParticle : ParticleSystem
+    {
+        public static Texture2D pTexture;
+
+        public LancelotOnLancelotAttackModeSpecialParticle(Game game, ContentManager content)
+            : base(game, content)
+        {
+        }
+        ~LancelotOnLancelotAttackModeSpecialParticle()
+        {
+        }
+
+        public override void InitializeSettings(ParticleSettings settings)
+        {
+            settings.TextureName = ".\\particles\\lancelotAttackModeSpecialParticles";
+            if (pTexture == null)
+                pTexture = Game.Content.Load<Texture2D>(settings.TextureName);
+            partTexture = pTexture;
+
+            settings.MaxParticles = 60;
+
+            settings.Duration = System.TimeSpan.FromSeconds(0.5f);
+
+            settings.MinHorizontalVelocity = 0;
+            settings.MaxHorizontalVelocity = 15;
+            settings.MinVerticalVelocity = 50;
+            settings.MaxVerticalVelocity = 100;
+            settings.Gravity = new Vector3(0, 100, 0);
+
+            settings.EndVelocity = 1;
+
+            settings.MinRotateSpeed = -1;
+            settings.MaxRotateSpeed = 1;
+
+            settings.MinStartSize = 1500;
+            settings.MaxStartSize = 1500;
+
+            settings.MinEndSize = 100;
+            settings.MaxEndSize = 100;
+        }
+    }
+}

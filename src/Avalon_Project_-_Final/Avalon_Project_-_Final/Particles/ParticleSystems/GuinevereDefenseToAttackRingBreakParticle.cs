@@ -1,0 +1,60 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using Avalon;
+
+namespace Avalon
+{
+    class GuinevereDefenseToAttackRingBreakParticle : ParticleSystem
+    {
+        public static Texture2D pTexture;
+
+        public GuinevereDefenseToAttackRingBreakParticle(Game game, ContentManager content)
+            : base(game, content)
+        {
+        }
+
+        ~GuinevereDefenseToAttackRingBreakParticle()
+        {
+        }
+
+        public override void InitializeSettings(ParticleSettings settings)
+        {
+            settings.TextureName = @".\particles\guinevereDefenseModeRing";
+
+            if (pTexture == null)
+            {
+                pTexture = Game.Content.Load<Texture2D>(settings.TextureName);
+            }
+            partTexture = pTexture;
+
+            settings.MaxParticles = 1;
+
+            settings.Duration = TimeSpan.FromSeconds(.5);
+
+            settings.MinHorizontalVelocity = 0;
+            settings.MaxHorizontalVelocity = 15;
+
+            settings.MinVerticalVelocity = 50;
+            settings.MaxVerticalVelocity = 100;
+
+            settings.Gravity = new Vector3(0, 100, 0);
+
+            settings.EndVelocity = 1f;
+
+            settings.MinRotateSpeed = -1;
+            settings.MaxRotateSpeed = 1;
+
+            settings.MinStartSize = 150;
+            settings.MaxStartSize = 150;
+
+            settings.MinEndSize = 150;
+            settings.MaxEndSize = 150;
+        }
+    }
+}

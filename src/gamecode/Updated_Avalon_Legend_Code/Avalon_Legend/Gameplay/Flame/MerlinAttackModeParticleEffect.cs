@@ -1,0 +1,104 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Storage;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Input.Touch;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Media;
+
+namespace Avalon
+{
+    #region Flame Particles
+
+    class MerlinDefenseModeRingParticles : ParticleSystem
+    {
+        public static Texture2D pTexture;
+
+        public MerlinDefenseModeRingParticles(Game game, ContentManager content)
+            : base(game, content) { }
+
+        ~MerlinDefenseModeRingParticles() { }
+        
+        /// <summary>
+        /// Set up the constants that will control the particle system.
+        /// </summary>
+        public override void InitializeSettings(ParticleSettings settings)
+        {
+            settings.TextureName = ".\\particles\\merlinDefenseModeRing";
+            if (pTexture == null)
+                pTexture = Game.Content.Load<Texture2D>(settings.TextureName);
+
+            partTexture = pTexture;
+
+            settings.MaxParticles = 200;
+
+            settings.Duration = TimeSpan.FromSeconds(.5);
+
+            settings.MinHorizontalVelocity = 0;
+            settings.MaxHorizontalVelocity = 0;
+
+            settings.MinVerticalVelocity = 0;
+            settings.MaxVerticalVelocity = 0;
+
+            settings.EndVelocity = 0;
+
+            settings.MinRotateSpeed = 0;
+            settings.MaxRotateSpeed = 0;
+
+            settings.MinStartSize = 1700;
+            settings.MaxStartSize = 1700;
+
+            settings.MinEndSize = 1700;
+            settings.MaxEndSize = 1700;
+        }
+    }
+
+    public class MerlinAttackMotionTrailParticle : ParticleSystem
+    {
+        public static Texture2D pTexture;
+
+        public MerlinAttackMotionTrailParticle(Game game, ContentManager content)
+            : base(game, content) { }
+
+        ~MerlinAttackMotionTrailParticle() { }
+        
+        /// <summary>
+        /// Set up the constants that will control the particle system.
+        /// </summary>
+        public override void InitializeSettings(ParticleSettings settings)
+        {
+            settings.TextureName = ".\\particles\\merlinAttackModeTrailParticle";
+            if (pTexture == null)
+                pTexture = Game.Content.Load<Texture2D>(settings.TextureName);
+
+            partTexture = pTexture;
+
+            settings.SourceBlend = Blend.SourceAlpha;
+
+            settings.MaxParticles = 35;
+
+            settings.Duration = TimeSpan.FromSeconds(.6f);
+
+            settings.MinHorizontalVelocity = 0;
+            settings.MaxHorizontalVelocity = 15;
+
+            settings.MinVerticalVelocity = 50;
+            settings.MaxVerticalVelocity = 80;
+
+            settings.MinRotateSpeed = -20;
+            settings.MaxRotateSpeed = 20;
+
+            settings.MinStartSize = 10000;
+            settings.MaxStartSize = 10000;
+
+            settings.MinEndSize = 10000;
+            settings.MaxEndSize = 10000;
+        }
+    }
+
+    #endregion
+
+}
