@@ -8,6 +8,7 @@ using SkinnedModel;
 namespace Avalon {
     public enum KNIGHT {
         DEFENCE = 0,
+        KAY = DEFENCE,
         FLAME = 1,
         TURRET = 2,
         TELEPORT = 3,
