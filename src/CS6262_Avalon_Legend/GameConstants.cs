@@ -1681,5 +1681,13 @@ namespace Avalon
         {
             fileName = string.Empty;
         }
+
+        public enum KNIGHTS
+        {
+            KAY,
+            LANCELOT,
+            MERLIN,
+            GUINEVERE,
+        };
     }
 }

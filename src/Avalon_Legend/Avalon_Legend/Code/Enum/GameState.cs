@@ -74,7 +74,8 @@ namespace Avalon
         COMBO_3,
         COMBO_2,
         COMBO_1,
-        TOTAL
+        TOTAL,
+        NUMCOMBONUM = TOTAL
     };
 
     public enum AmbivalenceColour

@@ -33,6 +33,7 @@ namespace Avalon
         TITLE_JUDGEMENT,
         TITLE_WORLD,
         TITLE_TOTAL,
+        NUMTITLETYPE = TITLE_TOTAL,
     };
 
 }
