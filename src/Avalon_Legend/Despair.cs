@@ -6,6 +6,7 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Storage;
+using SkinnedModel;
 
 
 namespace Avalon
@@ -266,9 +267,9 @@ namespace Avalon
                     {
                         foreach (Effect effect in mesh.Effects)
                         {
-                            effect.Parameters["Bones"].SetValue(myTranslation);
-                            effect.Parameters["View"].SetValue(Game1.cam.view);
-                            effect.Parameters["Projection"].SetValue(Game1.cam.proj);
+                            ((SkinnedEffect)effect).SetBoneTransforms(myTranslation);
+                            ((SkinnedEffect)effect).View = Game1.cam.view;
+                            ((SkinnedEffect)effect).Projection = Game1.cam.proj;
                         }
                         mesh.Draw();
                     }
