@@ -55,71 +55,7 @@ namespace Avalon {
         
         public override void Draw(GameTime gameTime) {
             if (meInGame && toDraw) {
-                GraphicsDevice device = GraphicsDevice;
-
-                // Restore the vertex buffer contents if the graphics device was lost.
-                if (vertexBuffer.IsContentLost) {
-                    vertexBuffer.SetData(particles);
-                }
-
-                // If there are any particles waiting in the newly added queue,
-                // we'd better upload them to the GPU asap.
-                if (firstNewParticle != firstFreeParticle) {
-                    AddNewParticlesToVertexBuffer();
-                }
-
-                // Any active particles? if not, don't draw anything
-                if (firstActiveParticle != firstFreeParticle) {
-                    // Set the particle vertex and index buffer.
-                    SetParticleRenderStates(device.RenderState);
-                    
-                    // Set the particle effect parameters.
-                    effectViewportHeightParameter.SetValue(device.Viewport.Height);
-                    effectTimeParameter.SetValue(currentTime);
-
-                    
-                    device.Vertices[0].SetSource(vertexBuffer,
-                                                 0, 32);
-                    device.VertexDeclaration = vertexDeclaration;
-
-                    particleEffect.Begin();
-
-                    foreach (EffectPass pass in particleEffect.CurrentTechnique.Passes) {
-                        pass.Begin();
-
-                        if (firstActiveParticle < firstFreeParticle) {
-                            //draw particles
-                            device.DrawPrimitives(PrimitiveType.PointList,
-                                                  firstActiveParticle,
-                                                  firstFreeParticle - firstActiveParticle);
-                        }
-                        else {
-
-                            //draw particles
-                            device.DrawPrimitives(PrimitiveType.PointList,
-                                                  firstActiveParticle,
-                                                  particles.Length - firstActiveParticle);
-
-                            //draw particles
-                            if (firstFreeParticle > 0) {
-                                device.DrawPrimitives(PrimitiveType.PointList,
-                                                      0,
-                                                      firstFreeParticle);
-                            }
-                        }
-
-                        pass.End();
-                    }
-
-                    particleEffect.End();
-
-                                                    
-                    // Reset some of the renderstates that we changed,
-                    // so as not to mess up any other drawing we let happen.
-                    device.RenderState.PointSpriteEnable = false;
-                    device.RenderState.DepthBufferWriteEnable = true;
-                }
-                drawCounter++;
+                base.Draw(gameTime);
                 Game1.resetRenderstateFor3D();
             }
         }
