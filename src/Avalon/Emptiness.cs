@@ -247,16 +247,16 @@ namespace Avalon
                     {
                         foreach (Effect currEffect in mMesh.Effects)
                         {
-                            currEffect.Parameters["Bones"].SetValue(newTransforms);
-                            currEffect.Parameters["View"].SetValue(Game1.cam.view);
-                            currEffect.Parameters["Projection"].SetValue(Game1.cam.proj);
+                            ((SkinnedEffect)currEffect).SetBoneTransforms(newTransforms);
+                            ((SkinnedEffect)currEffect).View = Game1.cam.view;
+                            ((SkinnedEffect)currEffect).Projection = Game1.cam.proj;
                             if (enemySpawnInvincible)
                             {
-                                currEffect.Parameters["AlphaValue"].SetValue(0.4f);
+                                ((SkinnedEffect)currEffect).Alpha = 0.4f;
                             }
                             else
                             {
-                                currEffect.Parameters["AlphaValue"].SetValue(1.0f);
+                                ((SkinnedEffect)currEffect).Alpha = 1.0f;
                             }
                         }
                         mMesh.Draw();

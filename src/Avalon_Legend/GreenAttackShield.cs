@@ -63,7 +63,7 @@ namespace Avalon
 
         public override void Draw(GameTime gameTime, Matrix camWorld)
         {
-            Game1.device.RenderState.AlphaBlendEnable = true;
+            Game1.device.BlendState = BlendState.AlphaBlend;
 
             Matrix[] transforms = new Matrix[mesh.Bones.Count];
 
@@ -104,9 +104,9 @@ namespace Avalon
                     foreach (Effect effect in mesh.Effects)
                     {
 
-                        effect.Parameters["Bones"].SetValue(myBones);
-                        effect.Parameters["View"].SetValue(Game1.cam.view);
-                        effect.Parameters["Projection"].SetValue(Game1.cam.proj);
+                        ((SkinnedEffect)effect).SetBoneTransforms(myBones);
+                        ((SkinnedEffect)effect).View = Game1.cam.view;
+                        ((SkinnedEffect)effect).Projection = Game1.cam.proj;
                     }
                     mesh.Draw();
                 }

@@ -239,9 +239,9 @@ namespace Avalon
                     {
                         foreach (Effect effect in meshes.Effects)
                         {
-                            effect.Parameters["Bones"].SetValue(myTranslation);
-                            effect.Parameters["View"].SetValue(Game1.cam.view);
-                            effect.Parameters["Projection"].SetValue(Game1.cam.proj);
+                            ((SkinnedEffect)effect).SetBoneTransforms(myTranslation);
+                            ((SkinnedEffect)effect).View = Game1.cam.view;
+                            ((SkinnedEffect)effect).Projection = Game1.cam.proj;
                         }
 
                         meshes.Draw();

@@ -183,10 +183,10 @@ namespace Avalon
                         {
                          
                             
-                            effect.Parameters["Bones"].SetValue(myTranslation);
+                            ((SkinnedEffect)effect).SetBoneTransforms(myTranslation);
 
-                            effect.Parameters["View"].SetValue(Game1.cam.view);
-                            effect.Parameters["Projection"].SetValue(Game1.cam.proj);
+                            ((SkinnedEffect)effect).View = Game1.cam.view;
+                            ((SkinnedEffect)effect).Projection = Game1.cam.proj;
                         }
                         mesh1.Draw();
                     }

@@ -119,7 +119,7 @@ namespace Avalon
 		{
 			if (meInGame)
 			{
-				Game1.device.RenderState.AlphaBlendEnable = true;
+				Game1.device.BlendState = BlendState.AlphaBlend;
 
 				if (!isAnimatedMesh)
 				{
@@ -189,18 +189,18 @@ namespace Avalon
 					{
 						foreach (Effect effect in mesh.Effects)
 						{
-							effect.Parameters["Bones"].SetValue(myTranslation);
+							((SkinnedEffect)effect).SetBoneTransforms(myTranslation);
 
-							effect.Parameters["View"].SetValue(Game1.cam.view);
-							effect.Parameters["Projection"].SetValue(Game1.cam.proj);
+							((SkinnedEffect)effect).View = Game1.cam.view;
+							((SkinnedEffect)effect).Projection = Game1.cam.proj;
 							if (enemySpawnInvincible || !Game1.pc.inAttackMode)
-								effect.Parameters["AlphaValue"].SetValue(0.4f);
+								((SkinnedEffect)effect).Alpha = 0.4f;
 							else
-								effect.Parameters["AlphaValue"].SetValue(1.0f);
+								((SkinnedEffect)effect).Alpha = 1.0f;
 
 							// after knightmare state is taken
 							if (!Game1.pc.inAttackMode)
-								effect.Parameters["AlphaValue"].SetValue(0.4f);
+								((SkinnedEffect)effect).Alpha = 0.4f;
 						}
 
 						mesh.Draw();

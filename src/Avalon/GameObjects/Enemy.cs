@@ -108,7 +108,7 @@ namespace Avalon
 		
 		public override void Draw(GameTime gameTime, Matrix camWorld)
 		{
-			Game1.device.RenderState.AlphaBlendEnable = true;
+			Game1.device.BlendState = BlendState.AlphaBlend;
 
 			Matrix[] transforms = new Matrix[mesh.Bones.Count];
 			mesh.CopyAbsoluteBoneTransformsTo(transforms);

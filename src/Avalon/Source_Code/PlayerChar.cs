@@ -473,7 +473,7 @@ namespace Avalon {
                 chargedAttackEffectSmoke.toDraw = true;
             }
             if (collectCrystalParticles == null) {
-                collectCrystalParticles = new CollectCrystalEffectParticleSystem(Game, Game.Content);
+                collectCrystalParticles = new CollectHeartEffectParticleSystem(Game, Game.Content);
                 collectCrystalParticles.Initialize();
                 collectCrystalParticles.toDraw = true;
             }
@@ -735,7 +735,6 @@ namespace Avalon {
         public void LoadContent() {
             mesh = Game.Content.Load<Model>("models\\arthur\\arthur");
             isAnimatedMesh = true;
-            screenWhiteFlashEffect = Game.Content.Load<Effect>(".\\shaders\\ParticleEffect");
             CreateScreenFlashTexture();
 
             #region XNA Animations
@@ -933,7 +932,7 @@ namespace Avalon {
             float alphaValue = 1.0f;
             if (isInvincibility == true)
             {
-                Game1.device.RenderState.AlphaBlendEnable = true;
+                Game1.device.BlendState = BlendState.AlphaBlend;
                 double flicker = Math.Floor((double)currentInvinceTime / (double)maxInvinceTime * 10f) % 2;
                 if (flicker != 0)
                     alphaValue = 0.5f;
@@ -946,18 +945,12 @@ namespace Avalon {
                 {                    
                     //DISABLE-BELOW-IF-LAGGING
                     Color color = new Color(194, 240 , 60, 84);
-                    float[] color4 = new float[] { color.R / 255.0f, color.G / 255.0f, color.B / 255.0f, color.A / 255.0f };
-                    screenWhiteFlashEffect.Parameters[1].SetValue(color4);
-                    Game1.spriteBatch.Begin();
-                    screenWhiteFlashEffect.Begin();
-                    screenWhiteFlashEffect.CurrentTechnique.Passes[0].Begin();
-                    Game1.spriteBatch.Draw(ScreenFlashTexture, new Rectangle(0, 0, Game1.w_width, Game1.w_height), Color.White);
+                    Game1.spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
+                    Game1.spriteBatch.Draw(ScreenFlashTexture, new Rectangle(0, 0, Game1.w_width, Game1.w_height), color);
                     Game1.spriteBatch.End();
                     //END-DISABLE-BELOW-IF-LAGGING
                     
                     Game1.resetRenderstateFor3D();
-                    screenWhiteFlashEffect.CurrentTechnique.Passes[0].End();
-                    screenWhiteFlashEffect.End();
                 }
                 currWhiteFlashDuration += (float)gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
             }
@@ -1025,16 +1018,16 @@ namespace Avalon {
 
                 foreach (ModelMesh Mesh in mesh.Meshes) {
                     foreach (Effect E in Mesh.Effects) {
-                        E.Parameters["Bones"].SetValue(totalTransforms);
-                        E.Parameters["View"].SetValue(Game1.cam.view);
-                        E.Parameters["Projection"].SetValue(Game1.cam.proj);
-                        E.Parameters["AlphaValue"].SetValue(alphaValue);                    
+                        ((SkinnedEffect)E).SetBoneTransforms(totalTransforms);
+                        ((SkinnedEffect)E).View = Game1.cam.view;
+                        ((SkinnedEffect)E).Projection = Game1.cam.proj;
+                        ((SkinnedEffect)E).Alpha = alphaValue;                    
                     }
                     Mesh.Draw();
                 }
             }
             
-            Game1.device.RenderState.AlphaBlendEnable = false;
+            Game1.device.BlendState = BlendState.Opaque;
             fWhip.Draw(gameTime);
             fWave.Draw(gameTime);
 

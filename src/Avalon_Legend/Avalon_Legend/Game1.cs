@@ -67,7 +67,7 @@ namespace Avalon
         //Game Constants Load Section
         public static GameConstants[] gameConstantsSettings = null;
         public static GameConstants currGameConstantsSetting = null;
-        public static string gameConstantsFilePath = "SavedGames\\GameConstants.xml";
+        public static string gameConstantsFilePath = Path.Combine(AppContext.BaseDirectory, "SavedGames", "GameConstants.xml");
 
         //Game
         public static GraphicsDeviceManager graphics;
@@ -513,13 +513,12 @@ namespace Avalon
             graphics.IsFullScreen = false;                      //SET TUHIS TO FALSE FOR DEBUGGING MODE!!!
             graphics.PreferMultiSampling = false;
             device = graphics.GraphicsDevice;
-            device.RenderState.MultiSampleAntiAlias = false;
-            device.PresentationParameters.MultiSampleType = MultiSampleType.SixteenSamples;
-            device.PresentationParameters.MultiSampleQuality = 8;
+            device.RasterizerState = new RasterizerState { MultiSampleAntiAlias = false };
+            device.PresentationParameters.MultiSampleCount = 16;
             graphics.ApplyChanges();
 
             this.Window.Title = "Avalon Legend";
-            screenManager.AddScreen(new SplashScreen());
+            screenManager.AddScreen(new StartScreen());
 
 
             safeAreaOverlay = null;
@@ -1484,11 +1483,9 @@ namespace Avalon
 
         public static void resetRenderstateFor3D()
         {
-            device.RenderState.DepthBufferEnable = true;
-            device.RenderState.AlphaBlendEnable = false;
-            device.RenderState.AlphaTestEnable = false;
-            device.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-            device.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
+            device.DepthStencilState = DepthStencilState.Default;
+            device.BlendState = BlendState.Opaque;
+            device.SamplerStates[0] = SamplerState.LinearWrap;
         }
 
         #endregion

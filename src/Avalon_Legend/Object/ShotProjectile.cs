@@ -84,7 +84,7 @@ namespace Avalon
             //initialises particle systems
             if (isFriendly && !isLancelotBullet )
             {
-                swordShotTrailParticle = new SwordShotTrailParticle(this.Game, this.Game.Content);
+                swordShotTrailParticle = new LancelotShotTrailParticle(this.Game, this.Game.Content);
                 swordShotTrailParticle.Initialize();
                 this.Game.Components.Add(swordShotTrailParticle);
             }

@@ -168,9 +168,9 @@ namespace Avalon {
 
             foreach (ModelMesh mesh in mesh.Meshes) {
                 foreach (Effect effect in mesh.Effects) {
-                    effect.Parameters["Bones"].SetValue(bones);
-                    effect.Parameters["View"].SetValue(Game1.cam.view);
-                    effect.Parameters["Projection"].SetValue(Game1.cam.proj);
+                    ((SkinnedEffect)effect).SetBoneTransforms(bones);
+                    ((SkinnedEffect)effect).View = Game1.cam.view;
+                    ((SkinnedEffect)effect).Projection = Game1.cam.proj;
                 }
                 mesh.Draw();
             }
@@ -208,9 +208,9 @@ namespace Avalon {
 
                         foreach (ModelMesh mesh in mesh.Meshes) {
                             foreach (Effect effect in mesh.Effects) {
-                                effect.Parameters["Bones"].SetValue(bonesTemp);
-                                effect.Parameters["View"].SetValue(Game1.cam.view);
-                                effect.Parameters["Projection"].SetValue(Game1.cam.proj);
+                                ((SkinnedEffect)effect).SetBoneTransforms(bonesTemp);
+                                ((SkinnedEffect)effect).View = Game1.cam.view;
+                                ((SkinnedEffect)effect).Projection = Game1.cam.proj;
                             }
                             mesh.Draw();
                         }

@@ -67,7 +67,7 @@ namespace Avalon
 
 		public override void Draw(GameTime gameTime, Matrix camWorld)
 		{
-			Game1.device.RenderState.AlphaBlendEnable = true;
+			Game1.device.BlendState = BlendState.AlphaBlend;
 
 			Matrix[] transforms = new Matrix[mesh.Bones.Count];
 			mesh.CopyAbsoluteBoneTransformsTo(transforms);
@@ -111,10 +111,10 @@ namespace Avalon
                 {
                     foreach (Effect effect in mesh.Effects)
                     {
-                        effect.Parameters["Bones"].SetValue(bindTranslation);
+                        ((SkinnedEffect)effect).SetBoneTransforms(bindTranslation);
 
-                        effect.Parameters["View"].SetValue(Game1.cam.view);
-                        effect.Parameters["Projection"].SetValue(Game1.cam.proj);
+                        ((SkinnedEffect)effect).View = Game1.cam.view;
+                        ((SkinnedEffect)effect).Projection = Game1.cam.proj;
                     }
 
                     mesh.Draw();

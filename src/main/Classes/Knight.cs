@@ -128,7 +128,7 @@ namespace Avalon
 
             if (guinevereAttackModeExplosionParticle == null)
             {
-                guinevereAttackModeExplosionParticle = new GuinevereAttackModeExplosionParticle(this.Game, this.Game.Content);
+                guinevereAttackModeExplosionParticle = new ExplosionParticleSystem(this.Game, this.Game.Content);
                 guinevereAttackModeExplosionParticle.Initialize();
                 guinevereAttackModeExplosionParticle.toDraw = true;
             }
@@ -204,7 +204,7 @@ namespace Avalon
                 return;    
            }
 
-            Game1.device.RenderState.AlphaBlendEnable = true;
+            Game1.device.BlendState = BlendState.AlphaBlend;
 
             if (Game1.pc.usingSpecial && Game1.pc.inAttackMode && Game1.pc.currKnight == KNIGHT.TELEPORT)
             {
@@ -345,9 +345,9 @@ namespace Avalon
                     {
                         foreach (Effect effect in mesh.Effects)              
                         {
-                            effect.Parameters["Bones"].SetValue(newBones);
-                            effect.Parameters["View"].SetValue(Game1.cam.view);
-                            effect.Parameters["Projection"].SetValue(Game1.cam.proj);
+                            ((SkinnedEffect)effect).SetBoneTransforms(newBones);
+                            ((SkinnedEffect)effect).View = Game1.cam.view;
+                            ((SkinnedEffect)effect).Projection = Game1.cam.proj;
                         }
                         mesh.Draw();
                     }

@@ -224,9 +224,9 @@ namespace Avalon
                     {
                         foreach (Effect currentEffect in myMesh.Effects)
                         {
-                            currentEffect.Parameters["Bones"].SetValue(myTranslation);
-                            currentEffect.Parameters["View"].SetValue(Game1.cam.view);
-                            currentEffect.Parameters["Projection"].SetValue(Game1.cam.proj);
+                            ((SkinnedEffect)currentEffect).SetBoneTransforms(myTranslation);
+                            ((SkinnedEffect)currentEffect).View = Game1.cam.view;
+                            ((SkinnedEffect)currentEffect).Projection = Game1.cam.proj;
                         }
                         myMesh.Draw();
                     }

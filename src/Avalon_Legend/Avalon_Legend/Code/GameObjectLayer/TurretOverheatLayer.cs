@@ -88,10 +88,10 @@ namespace Avalon
             {
                 foreach (Effect effect in mesh1.Effects)
                 {
-                    effect.Parameters["Bones"].SetValue(meshb);
-                    effect.Parameters["View"].SetValue(Game1.cam.view);
-                    effect.Parameters["Projection"].SetValue(Game1.cam.proj);
-                    effect.Parameters["AlphaValue"].SetValue(alphaValue);
+                    ((SkinnedEffect)effect).SetBoneTransforms(meshb);
+                    ((SkinnedEffect)effect).View = Game1.cam.view;
+                    ((SkinnedEffect)effect).Projection = Game1.cam.proj;
+                    ((SkinnedEffect)effect).Alpha = alphaValue;
                 }
                 mesh1.Draw();
             }

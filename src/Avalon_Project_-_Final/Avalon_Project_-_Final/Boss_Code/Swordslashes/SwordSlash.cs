@@ -87,7 +87,7 @@ namespace Avalon
                 return;
             }
 
-            Game1.device.RenderState.AlphaBlendEnable = true;
+            Game1.device.BlendState = BlendState.AlphaBlend;
 
             if (isAnimationStarted)
             {

@@ -276,7 +276,7 @@ namespace Avalon
 
         public void Draw(GameTime gameTime)
         {
-                Game1.device.RenderState.AlphaBlendEnable = true;
+                Game1.device.BlendState = BlendState.AlphaBlend;
                 Matrix[] bT = new Matrix[flameMesh.Bones.Count];
                 flameMesh.CopyAbsoluteBoneTransformsTo(bT);
 
