@@ -2656,6 +2656,7 @@ namespace Avalon {
                 knights[(int)currKnight].active = false;
                 currKnight = KNIGHT.DEFENCE;
                 knights[(int)currKnight].active = true;
+                knights[(int)currKnight].swapAnimationBetweenAttackAndDefence(inAttackMode);
             }
             if (currKBS.IsKeyUp(Keys.F) && prevKBS.IsKeyDown(Keys.F)) { //FLAME
                 knights[(int)currKnight].prevDir = FRONT;
@@ -2685,11 +2686,13 @@ namespace Avalon {
                 knights[(int)currKnight].active = false;
                 currKnight = KNIGHT.TURRET;
                 knights[(int)currKnight].active = true;
+                knights[(int)currKnight].swapAnimationBetweenAttackAndDefence(inAttackMode);
             }
             if (currKBS.IsKeyUp(Keys.H) && prevKBS.IsKeyDown(Keys.H)) { //TELEPORT
                 knights[(int)currKnight].active = false;
                 currKnight = KNIGHT.TELEPORT;
                 knights[(int)currKnight].active = true;
+                knights[(int)currKnight].swapAnimationBetweenAttackAndDefence(inAttackMode);
             }
 
             if (position != prevPosition) {
