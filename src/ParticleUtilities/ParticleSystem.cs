@@ -128,7 +128,7 @@ namespace Avalon
 
         BlendState blendState;
         Matrix view, projection;
-        static BasicEffect effect;
+        BasicEffect effect;
         static VertexPositionColorTexture[] vertices = new VertexPositionColorTexture[0];
         static Random random = new Random();
 
