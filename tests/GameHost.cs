@@ -40,7 +40,13 @@ namespace AvalonLegend.Tests
         public static TestGame Start()
         {
             if (game != null)
+            {
+                // MonoGame shuts OpenAL down with the game and would not start it again for the next one
+                typeof(Microsoft.Xna.Framework.Audio.SoundEffect).GetField("_systemState", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
                 game.Dispose();
+            }
+            // the managers' pools count on from where the last game left them
+            GameResourceManager.preHeartsCounter = GameResourceManager.preCrystalsCounter = ShotProjectileManager.preShotsCounter = 0;
             game = new TestGame();
             game.RunOneFrame();
             keys.Clear();
