@@ -235,7 +235,7 @@ namespace Avalon
                     }
                 }
 
-                if (GamePad.GetState(Game1.controllingPlayer).Buttons.B == ButtonState.Pressed)
+                if (GamePad.GetState(Game1.controllingPlayer).Buttons.B == ButtonState.Pressed || input.MenuCancel)
                 {
                     selectedEntry = 0;
                     atSubMenu = false;
