@@ -40,64 +40,71 @@ namespace AvalonLegend.Tests
         [Fact]
         public void ParticlesLiveAgeRetireCapAndDrawOnlyWhenToDraw()
         {
-            Game game = Host.Start();
-            ArthurPositionShowingParticlesSystem.pTexture = null;    // an earlier game's texture is disposed
-            ParticleSystem ps = new ArthurPositionShowingParticlesSystem(game, game.Content);
-            ps.Initialize();
-            game.Components.Add(ps);
-            ps.SetCamera(Matrix.CreateLookAt(new Vector3(0, 0, 1000), Vector3.Zero, Vector3.Up),
-                         Matrix.CreatePerspectiveFieldOfView(1, 1, 1, 10000));
-            ps.AddParticle(Vector3.Zero, Vector3.Zero);
-            Host.Frames(3, 100);
-            ps.AddParticle(Vector3.Zero, Vector3.Zero);
-            Assert.Equal(2, Live(ps));
-            Assert.Equal(0, Lit(ps, false));
-            Assert.NotEqual(0, Lit(ps, true));
-            Host.Frames(4, 100);     // Duration 0.6 s: the first one (0.7 s old) retires, the second lives on
-            Assert.Equal(1, Live(ps));
-            Host.Frames(3, 100);
-            Assert.Equal(0, Live(ps));
-            for (int i = 0; i <= ps.settings.MaxParticles; i++)
+            Host.Run(() =>
+            {
+                Game game = Host.Start();
+                ArthurPositionShowingParticlesSystem.pTexture = null;    // an earlier game's texture belongs to its own device
+                ParticleSystem ps = new ArthurPositionShowingParticlesSystem(game, game.Content);
+                ps.Initialize();
+                game.Components.Add(ps);
+                ps.SetCamera(Matrix.CreateLookAt(new Vector3(0, 0, 1000), Vector3.Zero, Vector3.Up),
+                             Matrix.CreatePerspectiveFieldOfView(1, 1, 1, 10000));
                 ps.AddParticle(Vector3.Zero, Vector3.Zero);
-            Assert.Equal(ps.settings.MaxParticles, Live(ps));
+                Host.Frames(3, 100);
+                ps.AddParticle(Vector3.Zero, Vector3.Zero);
+                Assert.Equal(2, Live(ps));
+                Assert.Equal(0, Lit(ps, false));
+                Assert.NotEqual(0, Lit(ps, true));
+                Host.Frames(4, 100);     // Duration 0.6 s: the first one (0.7 s old) retires, the second lives on
+                Assert.Equal(1, Live(ps));
+                Host.Frames(3, 100);
+                Assert.Equal(0, Live(ps));
+                for (int i = 0; i <= ps.settings.MaxParticles; i++)
+                    ps.AddParticle(Vector3.Zero, Vector3.Zero);
+                Assert.Equal(ps.settings.MaxParticles, Live(ps));
+            });
         }
 
         [Fact]
         public void ActionClipsAdvanceLoopAndSwitch()
         {
-            SkinningData data = Host.Start().Content.Load<Model>("models\\arthur\\arthur").Tag as SkinningData;
-            Assert.Contains("Take 001", data.AnimationClips.Keys);
-            AnimationClip clip = data.AnimationClips["Take 001"];
-            AnimationPlayer player = new AnimationPlayer(data);
-            player.StartClip(clip);
-            player.actionClips.Add(new actionClip("Idle", 10, 20));
-            player.actionClips.Add(new actionClip("Attack", 30, 40));
-            player.SetActionClip("Idle");
-            Assert.Equal(10, player.currentKeyframe);
-            Matrix[] bones = player.GetSkinTransforms();
-            TimeSpan range = clip.Keyframes[20].Time - clip.Keyframes[10].Time;
-            player.UpdateByKeyframe(TimeSpan.FromTicks(range.Ticks / 2), true, Matrix.Identity);
-            Assert.InRange(player.currentKeyframe, 11, 20);
-            player.UpdateByKeyframe(range, true, Matrix.Identity);
-            Assert.Equal(10, player.currentKeyframe);
-            Assert.Same(bones, player.GetSkinTransforms());
-            Assert.NotEqual(new Matrix(), bones[0]);
-            player.SetActionClip("Attack");
-            Assert.Equal("Attack", player.currentActionClip.identifier);
-            Assert.Equal(30, player.currentKeyframe);
+            Host.Run(() =>
+            {
+                SkinningData data = Host.Start().Content.Load<Model>("models\\arthur\\arthur").Tag as SkinningData;
+                Assert.Contains("Take 001", data.AnimationClips.Keys);
+                AnimationClip clip = data.AnimationClips["Take 001"];
+                AnimationPlayer player = new AnimationPlayer(data);
+                player.StartClip(clip);
+                player.actionClips.Add(new actionClip("Idle", 10, 20));
+                player.actionClips.Add(new actionClip("Attack", 30, 40));
+                player.SetActionClip("Idle");
+                Assert.Equal(10, player.currentKeyframe);
+                Matrix[] bones = player.GetSkinTransforms();
+                TimeSpan range = clip.Keyframes[20].Time - clip.Keyframes[10].Time;
+                player.UpdateByKeyframe(TimeSpan.FromTicks(range.Ticks / 2), true, Matrix.Identity);
+                Assert.InRange(player.currentKeyframe, 11, 20);
+                player.UpdateByKeyframe(range, true, Matrix.Identity);
+                Assert.Equal(10, player.currentKeyframe);
+                Assert.Same(bones, player.GetSkinTransforms());
+                Assert.NotEqual(new Matrix(), bones[0]);
+                player.SetActionClip("Attack");
+                Assert.Equal("Attack", player.currentActionClip.identifier);
+                Assert.Equal(30, player.currentKeyframe);
+            });
         }
 
         [Fact]
         public void SwordSlashInEasyPlayLeavesDrawnParticles()
         {
-            Host.StartToTitle();
-            Host.Press(Keys.Enter);
-            Host.Press(Keys.Enter);
-            Host.Frames(130, 100);
-            Assert.Equal(0, Live(Game1.pc.swordSwingTrailParticle));
-            Host.Press(Keys.Q);
-            Assert.NotEqual(0, Live(Game1.pc.swordSwingTrailParticle));
-            Assert.True(Game1.pc.swordSwingTrailParticle.toDraw);
+            Host.Run(() =>
+            {
+                Host.StartToTitle();
+                Host.TitleToEasy();
+                Assert.Equal(0, Live(Game1.pc.swordSwingTrailParticle));
+                Host.Press(Keys.Q);
+                Assert.NotEqual(0, Live(Game1.pc.swordSwingTrailParticle));
+                Assert.True(Game1.pc.swordSwingTrailParticle.toDraw);
+            });
         }
     }
 }

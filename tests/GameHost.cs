@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using Avalon;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -29,6 +32,29 @@ namespace AvalonLegend.Tests
     public static class Host
     {
         static TestGame game;
+        // every game stays referenced: a finalized game frees its GL objects from the finalizer thread
+        static readonly List<TestGame> games = new List<TestGame>();
+        static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+        static Thread thread;
+
+        /// <summary>Runs a test on the one thread that every game lives on (MonoGame's UI thread).</summary>
+        public static void Run(Action test)
+        {
+            if (thread == null)
+            {
+                thread = new Thread(() => { foreach (Action a in work.GetConsumingEnumerable()) a(); });
+                thread.IsBackground = true;
+                thread.Start();
+            }
+            Exception error = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                work.Add(() => { try { test(); } catch (Exception e) { error = e; } done.Set(); });
+                done.Wait();
+            }
+            if (error != null)
+                ExceptionDispatchInfo.Capture(error).Throw();
+        }
         // the list of keys down that the SDL platform fills from key events
         static List<Keys> keys
         {
@@ -39,15 +65,11 @@ namespace AvalonLegend.Tests
 
         public static TestGame Start()
         {
-            if (game != null)
-            {
-                // MonoGame shuts OpenAL down with the game and would not start it again for the next one
-                typeof(Microsoft.Xna.Framework.Audio.SoundEffect).GetField("_systemState", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
-                game.Dispose();
-            }
+            // the last game is left as it is: disposing it would shut OpenAL down for the rest of the process
             // the managers' pools count on from where the last game left them
             GameResourceManager.preHeartsCounter = GameResourceManager.preCrystalsCounter = ShotProjectileManager.preShotsCounter = 0;
             game = new TestGame();
+            games.Add(game);
             game.RunOneFrame();
             keys.Clear();
             return game;
@@ -83,6 +105,14 @@ namespace AvalonLegend.Tests
             Frames(200);
             Press(Keys.Enter);
             return Top;
+        }
+
+        /// <summary>From the title: Play, Easy, then the loading screen's 12 s until play starts.</summary>
+        public static void TitleToEasy()
+        {
+            Press(Keys.Enter);
+            Press(Keys.Enter);
+            Frames(130, 100);
         }
     }
 }

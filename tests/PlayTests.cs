@@ -8,83 +8,92 @@ namespace AvalonLegend.Tests
 {
     public class PlayTests
     {
-        // title: Enter on Play opens the difficulty submenu, Enter on Easy loads, the ~12 s loading screen starts play
         static PlayerChar StartEasy()
         {
             Host.StartToTitle();
-            Host.Press(Keys.Enter);
-            Host.Press(Keys.Enter);
-            Host.Frames(130, 100);
+            Host.TitleToEasy();
             return Game1.pc;
         }
 
         [Fact]
         public void EasyPlayTakesArthursKeys()
         {
-            PlayerChar pc = StartEasy();
-            Assert.True(Game1.mainGameActive);
-            Assert.Equal(Avalon._GAMETYPE_.GAME_MODE_NORMAL, Game1.gametype);
-            float t = Game1.countdownTimer;
-            Vector3 p = pc.position;
-            Host.Hold(Keys.W, 5);
-            Host.Hold(Keys.D, 5);
-            Assert.True(pc.position.Z < p.Z && pc.position.X > p.X);
-            Assert.True(Game1.countdownTimer < t);
-            Host.Press(Keys.Q);
-            Assert.True(pc.swordSlash.isAnimationStarted);
-            Host.Hold(Keys.Q, 40);
-            Assert.Contains(Game1.shotProjMgr.shotProjList, s => s.meInGame && s.objectWhichTheBulletIsShotFrom == GAME_OBJECT.SWORD_PROJECTILE);
-            Assert.True(pc.avalonStrafe.isAnimationStarted);
-            Host.Press(Keys.E);
-            Assert.True(pc.inAttackMode);
-            foreach (var k in new[] { (Keys.F, KNIGHT.FLAME), (Keys.Y, KNIGHT.TURRET), (Keys.H, KNIGHT.TELEPORT), (Keys.R, KNIGHT.KAY) })
+            Host.Run(() =>
             {
-                Host.Press(k.Item1);
-                Host.Frames(10);
-                Assert.Equal(k.Item2, pc.currKnight);
-            }
-            pc.specialMoves = 1;
-            Host.Press(Keys.U);
-            Assert.True(pc.usingSpecial && pc.specialMoves == 0);
+                PlayerChar pc = StartEasy();
+                Assert.True(Game1.mainGameActive);
+                Assert.Equal(Avalon._GAMETYPE_.GAME_MODE_NORMAL, Game1.gametype);
+                float t = Game1.countdownTimer;
+                Vector3 p = pc.position;
+                Host.Hold(Keys.W, 5);
+                Host.Hold(Keys.D, 5);
+                Assert.True(pc.position.Z < p.Z && pc.position.X > p.X);
+                Assert.True(Game1.countdownTimer < t);
+                Host.Press(Keys.Q);
+                Assert.True(pc.swordSlash.isAnimationStarted);
+                Host.Hold(Keys.Q, 40);
+                Assert.Contains(Game1.shotProjMgr.shotProjList, s => s.meInGame && s.objectWhichTheBulletIsShotFrom == GAME_OBJECT.SWORD_PROJECTILE);
+                Assert.True(pc.avalonStrafe.isAnimationStarted);
+                Host.Press(Keys.E);
+                Assert.True(pc.inAttackMode);
+                foreach (var k in new[] { (Keys.F, KNIGHT.FLAME), (Keys.Y, KNIGHT.TURRET), (Keys.H, KNIGHT.TELEPORT), (Keys.R, KNIGHT.KAY) })
+                {
+                    Host.Press(k.Item1);
+                    Host.Frames(10);
+                    Assert.Equal(k.Item2, pc.currKnight);
+                }
+                pc.specialMoves = 1;
+                Host.Press(Keys.U);
+                Assert.True(pc.usingSpecial && pc.specialMoves == 0);
+            });
         }
 
         [Fact]
         public void EnemiesSpawnAndASwordKillScores()
         {
-            PlayerChar pc = StartEasy();
-            Host.Frames(70, 100);
-            Assert.True(Game1.enemyMgr.inGameEnemiesCount > 0 && EnemyManager.enemyList.Count > 0);
-            Game1.enemyMgr.addOneAnger();
-            Enemy a = EnemyManager.enemyList.Last();
-            a.position = pc.position + new Vector3(500, 0, 0);
-            a.enemySpawnInvincible = false;
-            int score = pc.currScore, kills = pc.numAngerKilledBySword;
-            Host.Frames(1);
-            Host.Press(Keys.Q);
-            Assert.True(a.isDead && !EnemyManager.enemyList.Contains(a));
-            Assert.Equal(kills + 1, pc.numAngerKilledBySword);
-            Assert.True(pc.currScore > score);
+            Host.Run(() =>
+            {
+                PlayerChar pc = StartEasy();
+                Host.Frames(70, 100);
+                Assert.True(Game1.enemyMgr.inGameEnemiesCount > 0 && EnemyManager.enemyList.Count > 0);
+                Game1.enemyMgr.addOneAnger();
+                Enemy a = EnemyManager.enemyList.Last();
+                a.position = pc.position + new Vector3(500, 0, 0);
+                a.enemySpawnInvincible = false;
+                int score = pc.currScore, kills = pc.numAngerKilledBySword;
+                Host.Frames(1);
+                Host.Press(Keys.Q);
+                Assert.True(a.isDead && !EnemyManager.enemyList.Contains(a));
+                Assert.Equal(kills + 1, pc.numAngerKilledBySword);
+                Assert.True(pc.currScore > score);
+            });
         }
 
         [Fact]
         public void AmbivalenceChargesStraightAlongItsDirection()
         {
-            StartEasy();
-            Game1.enemyMgr.addOneAmbivalence(new Vector3(6000, 50, 3000), "L");
-            Ambivalence a = (Ambivalence)EnemyManager.enemyList.Last();
-            a.enemySpawnInvincible = false;
-            Host.Frames(10);
-            Assert.True(a.position.X < 6000 && a.position.Z == 3000);
+            Host.Run(() =>
+            {
+                StartEasy();
+                Game1.enemyMgr.addOneAmbivalence(new Vector3(6000, 50, 3000), "L");
+                Ambivalence a = (Ambivalence)EnemyManager.enemyList.Last();
+                a.enemySpawnInvincible = false;
+                Host.Frames(10);
+                Assert.True(a.position.X < 6000 && a.position.Z == 3000);
+            });
         }
 
         [Fact]
         public void GridRowFromZColumnFromXClamped()
         {
-            Host.Start();
-            QuadTree qt = Game1.qt;
-            Assert.Equal(new[] { 0, 1, 2, 4, 0 }, new[] { qt.getGridRowFromPos(-5000), qt.getGridColFromPos(-5000), qt.getGridRowFromPos(0), qt.getGridColFromPos(99999), qt.getGridRowFromPos(float.NaN) });
-            Game1.gResourceMgr.addOneHeartHealth(new Vector3(-8000, 0, 4000));
-            Assert.IsType<HeartHealth>(qt.gridResource[4, 0].Single());
+            Host.Run(() =>
+            {
+                Host.Start();
+                QuadTree qt = Game1.qt;
+                Assert.Equal(new[] { 0, 1, 2, 4, 0 }, new[] { qt.getGridRowFromPos(-5000), qt.getGridColFromPos(-5000), qt.getGridRowFromPos(0), qt.getGridColFromPos(99999), qt.getGridRowFromPos(float.NaN) });
+                Game1.gResourceMgr.addOneHeartHealth(new Vector3(-8000, 0, 4000));
+                Assert.IsType<HeartHealth>(qt.gridResource[4, 0].Single());
+            });
         }
 
         static GameResource Crystal()
@@ -96,29 +105,32 @@ namespace AvalonLegend.Tests
         [Fact]
         public void HeartHealsAndCrystalsTurnIntoASpecial()
         {
-            Host.Start();
-            PlayerChar pc = Game1.pc;
-            pc.currHealth = 10;
-            pc.reducedMaxHealth = pc.maxHealth - 5;
-            Game1.gResourceMgr.addOneHeartHealth(Vector3.Zero);
-            GameResource heart = GameResourceManager.gameResourceList.Last();
-            heart.timeToActive = 0;
-            heart.triggerCollision();
-            Assert.Equal(new[] { 30f, pc.maxHealth }, new[] { pc.currHealth, pc.reducedMaxHealth });
-            pc.currMana = pc.maxMana - 1;
-            pc.specialMoves = 0;
-            GameResource c = Crystal();
-            c.triggerCollision();
-            Assert.Equal(pc.maxMana - 1, pc.currMana);
-            c.timeToActive = 0;
-            c.triggerCollision();
-            Assert.Equal(new[] { 0, 1 }, new[] { pc.currMana, pc.specialMoves });
-            pc.currMana = pc.maxMana - 1;
-            pc.specialMoves = pc.maxSpecials;
-            c = Crystal();
-            c.timeToActive = 0;
-            c.triggerCollision();
-            Assert.Equal(new[] { pc.maxMana - 1, pc.maxSpecials, 2 }, new[] { pc.currMana, pc.specialMoves, pc.totalCrystalCollected });
+            Host.Run(() =>
+            {
+                Host.Start();
+                PlayerChar pc = Game1.pc;
+                pc.currHealth = 10;
+                pc.reducedMaxHealth = pc.maxHealth - 5;
+                Game1.gResourceMgr.addOneHeartHealth(Vector3.Zero);
+                GameResource heart = GameResourceManager.gameResourceList.Last();
+                heart.timeToActive = 0;
+                heart.triggerCollision();
+                Assert.Equal(new[] { 30f, pc.maxHealth }, new[] { pc.currHealth, pc.reducedMaxHealth });
+                pc.currMana = pc.maxMana - 1;
+                pc.specialMoves = 0;
+                GameResource c = Crystal();
+                c.triggerCollision();
+                Assert.Equal(pc.maxMana - 1, pc.currMana);
+                c.timeToActive = 0;
+                c.triggerCollision();
+                Assert.Equal(new[] { 0, 1 }, new[] { pc.currMana, pc.specialMoves });
+                pc.currMana = pc.maxMana - 1;
+                pc.specialMoves = pc.maxSpecials;
+                c = Crystal();
+                c.timeToActive = 0;
+                c.triggerCollision();
+                Assert.Equal(new[] { pc.maxMana - 1, pc.maxSpecials, 2 }, new[] { pc.currMana, pc.specialMoves, pc.totalCrystalCollected });
+            });
         }
     }
 }

@@ -9,19 +9,16 @@ namespace AvalonLegend.Tests
         [Fact]
         public void SplashThenPressStartThenTitle()
         {
-            Host.Start();
-            Assert.IsType<StartScreen>(Host.Top);
-            Host.Frames(200);
-            Assert.IsType<PressStartScreen>(Host.Top);
-            Host.Press(Keys.Enter);
-            Assert.IsType<TitleScreen>(Host.Top);
-            Assert.NotNull(Game1.currGameSetting);
-        }
-
-        [Fact]
-        public void SecondGameStartsAgain()
-        {
-            Assert.IsType<TitleScreen>(Host.StartToTitle());
+            Host.Run(() =>
+            {
+                Host.Start();
+                Assert.IsType<StartScreen>(Host.Top);
+                Host.Frames(200);
+                Assert.IsType<PressStartScreen>(Host.Top);
+                Host.Press(Keys.Enter);
+                Assert.IsType<TitleScreen>(Host.Top);
+                Assert.NotNull(Game1.currGameSetting);
+            });
         }
     }
 }
