@@ -720,7 +720,7 @@ namespace Avalon
 
                 fwjTemp = null;
 
-                fwjTemp = PlayerChar.fWave.flameList[flameId];
+                fwjTemp = PlayerChar.fWave.flameList[flameId % PlayerChar.fWave.flameList.Count];
                 flameId = (flameId + 1) % PlayerChar.fWave.flameList.Count;
 
                 r = Game1.qt.getGridRowFromPos(fwjTemp.position.Z);

@@ -133,7 +133,7 @@ namespace Avalon
 
             currFWJ = Game1.preFlamesWavesList[Game1.preFlamesWavesCounter];
             Game1.preFlamesWavesCounter++;
-            if (Game1.preFlamesWavesCounter > 20)
+            if (Game1.preFlamesWavesCounter >= 20)
                 Game1.preFlamesWavesCounter = 0;
 
             currFWJ.initialise();
@@ -154,7 +154,7 @@ namespace Avalon
                 {
                     currFWJ = Game1.preFlamesWavesList[Game1.preFlamesWavesCounter];
                     Game1.preFlamesWavesCounter++;
-                    if (Game1.preFlamesWavesCounter > 20)
+                    if (Game1.preFlamesWavesCounter >= 20)
                         Game1.preFlamesWavesCounter = 0;
 
                     currFWJ.initialise();
@@ -176,7 +176,7 @@ namespace Avalon
                 {
                     currFWJ = Game1.preFlamesWavesList[Game1.preFlamesWavesCounter];
                     Game1.preFlamesWavesCounter++;
-                    if (Game1.preFlamesWavesCounter > 20)
+                    if (Game1.preFlamesWavesCounter >= 20)
                         Game1.preFlamesWavesCounter = 0;
 
                     currFWJ.initialise();
