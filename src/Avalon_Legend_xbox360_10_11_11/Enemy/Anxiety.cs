@@ -517,7 +517,7 @@ namespace Avalon
 
                 tempAnxiety = (Anxiety)EnemyManager.preAnxietyList[EnemyManager.preAnxietyCounter];
                 EnemyManager.preAnxietyCounter++;
-                if (EnemyManager.preAnxietyCounter >= 150)
+                if (EnemyManager.preAnxietyCounter >= EnemyManager.preAnxietyNumber)
                 {
                     EnemyManager.preAnxietyCounter = 0;
                 }
@@ -555,7 +555,7 @@ namespace Avalon
 
                 tempAnxiety = (Anxiety)EnemyManager.preAnxietyList[EnemyManager.preAnxietyCounter];
                 EnemyManager.preAnxietyCounter++;
-                if (EnemyManager.preAnxietyCounter >= 150)
+                if (EnemyManager.preAnxietyCounter >= EnemyManager.preAnxietyNumber)
                 {
                     EnemyManager.preAnxietyCounter = 0;
                 }
