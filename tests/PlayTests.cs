@@ -70,6 +70,27 @@ namespace AvalonLegend.Tests
         }
 
         [Fact]
+        public void FlameWavesAndAnxietySplitsStayInTheirPools()
+        {
+            Host.Run(() =>
+            {
+                StartEasy();
+                for (int i = 0; i < 25; i++)
+                {
+                    PlayerChar.fWave.releaseWave();
+                    Host.Frames(1);
+                }
+                for (int i = 0; i < 30; i++)
+                {
+                    Game1.enemyMgr.addOneAnxiety();
+                    ((Anxiety)EnemyManager.enemyList.Last()).splitAnxiety();
+                }
+                Host.Frames(10);
+                Assert.True(Game1.mainGameActive);
+            });
+        }
+
+        [Fact]
         public void AmbivalenceChargesStraightAlongItsDirection()
         {
             Host.Run(() =>
