@@ -42,6 +42,9 @@ namespace AvalonLegend.Tests
                     Host.Frames(10);
                     Assert.Equal(k.Item2, pc.currKnight);
                 }
+                Host.Press(Keys.F);
+                Host.Hold(Keys.T, 5);       // held T charges Guinevere's wave, letting go sends it
+                Assert.Equal(PlayerChar.fWave.numFlames, PlayerChar.fWave.flameList.Count);
                 pc.specialMoves = 1;
                 Host.Press(Keys.U);
                 Assert.True(pc.usingSpecial && pc.specialMoves == 0);

@@ -76,7 +76,7 @@ namespace Avalon
 
             if (timeToFade > 0)
             {
-                for (int i = 0; i < numFlames; i++)
+                for (int i = 0; i < flameList.Count; i++)
                 {
                     flameList[i].position += this.dir[i] * _spacingBtwFlame;
 
@@ -202,7 +202,7 @@ namespace Avalon
             flameBulb.CopyAbsoluteBoneTransformsTo(bT);
             if (timeToFade > 0)
             {
-                for (int i = 0; i < numFlames; i++)
+                for (int i = 0; i < flameList.Count; i++)
                 {
 
                     flameList[i].Draw(flameMesh, gameTime, Matrix.CreateRotationY(0.0f));
