@@ -107,7 +107,7 @@ namespace AvalonLegend.Tests
                     Host.Hold(Keys.Q, 2);       // slash the demons that come
                     Host.Frames(3, 100);
                 }
-                Assert.InRange(left, 1, 3);
+                Assert.InRange(left, 0, 3);     // the last kill is counted a frame before the check that ends the tutorial
                 Assert.IsType<EndOfTutorialScreen>(Host.Top);
                 Host.Press(Keys.Enter);
                 Assert.IsType<TutorialSelectionScreen>(Host.Top);

@@ -78,6 +78,29 @@ namespace AvalonLegend.Tests
         }
 
         [Fact]
+        public void BoughtGamePlaysNormal()
+        {
+            Host.Run(() =>
+            {
+                Host.StartToTitle();
+                Guide.IsTrialMode = false;
+                try
+                {
+                    Host.Press(Keys.Enter);
+                    Host.Press(Keys.Down);      // past Easy, which is all the trial offers
+                    Host.Press(Keys.Enter);
+                    Host.Frames(130, 100);
+                    Assert.Equal(Avalon._GAMETYPE_.GAME_MODE_MIDDLE, Game1.gametype);
+                    Assert.True(Game1.mainGameActive);
+                }
+                finally
+                {
+                    Guide.IsTrialMode = true;
+                }
+            });
+        }
+
+        [Fact]
         public void StoryAndGalleryOpenFromTitleAndLeaveToIt()
         {
             Host.Run(() =>
