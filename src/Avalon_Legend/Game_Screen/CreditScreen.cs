@@ -1,38 +1,12 @@
-using System;
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace Avalon {
-    class CreditScreen : MenuScreen {
-        private MenuEntry selected;
-        public CreditScreen() :
-            base() {
-                selected = new MenuEntry();
-                selected.Selected += selectedEntrySelected;
-                MenuEntries.Add(selected);
-        }
-
+    /// <summary>
+    /// The credits page: the game controls page with the credits picture.
+    /// </summary>
+    class CreditScreen : GameControlScreen {
         public override void LoadContent() {
             BackgroundTexture = ScreenManager.Game.Content.Load<Texture2D>("Title\\Credit Screen");
-        }
-
-        public override void Draw(GameTime gameTime) {
-            SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-
-            spriteBatch.Begin();
-            spriteBatch.Draw(BackgroundTexture,
-                new Rectangle(0, 0,
-                              Game1.w_width,
-                              Game1.w_height),
-                Color.White);
-            spriteBatch.End();
-        }
-
-        protected override void OnCancel() {
-        }
-
-        protected void selectedEntrySelected(object sender, EventArgs e) {
-            ExitScreen();
         }
     }
 }

@@ -30,11 +30,8 @@ namespace Avalon
             string message = "The tutorial has ended. Press A to choose a tutorial, B to return to the title.";
             Vector2 size = Game1.spriteFont.MeasureString(message);
 
+            base.Draw(gameTime);
             spriteBatch.Begin();
-            if (BackgroundTexture != null)
-            {
-                spriteBatch.Draw(BackgroundTexture, new Rectangle(0, 0, Game1.w_width, Game1.w_height), Color.White);
-            }
             spriteBatch.DrawString(Game1.spriteFont, message, new Vector2((Game1.w_width - size.X) / 2, Game1.w_height / 2), Color.White);
             spriteBatch.End();
         }

@@ -18,18 +18,6 @@ namespace Avalon {
             base.LoadContent();
         }
 
-        public override void Draw(GameTime gameTime) {
-            SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-
-            spriteBatch.Begin();
-            spriteBatch.Draw(BackgroundTexture,
-                new Rectangle(0, 0,
-                              Game1.w_width,
-                              Game1.w_height),
-                Color.White);
-            spriteBatch.End();
-        }
-
         public override void HandleInput(InputState input) {
             if (!input.IsNewButtonPress(Buttons.Start) && !input.IsNewKeyPress(Keys.Enter))
                 return;
