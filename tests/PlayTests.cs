@@ -58,6 +58,8 @@ namespace AvalonLegend.Tests
             {
                 PlayerChar pc = StartEasy();
                 Host.Frames(70, 100);
+                for (int i = 0; i < 100 && EnemyManager.enemyList.Count == 0; i++)
+                    Host.Frames(1, 100);        // the first ones may all be dead by then
                 Assert.True(Game1.enemyMgr.inGameEnemiesCount > 0 && EnemyManager.enemyList.Count > 0);
                 Game1.enemyMgr.addOneAnger();
                 Enemy a = EnemyManager.enemyList.Last();
