@@ -382,7 +382,7 @@ namespace Avalon
 
                             if (dist < Game1.pc.knights[3].teleportSpeedCuttingAuraCurrent) // Temp
                             {
-                                transAmt /= 2.0f;
+                                transAmt = transAmtHalf;
 
                                 bubShow = false;
                             }
@@ -621,6 +621,7 @@ namespace Avalon
             if (projDir.X > 0)
                 orientation *= -1;
             sp.dir = projDir;
+            sp.orientAngle = orientation;
 
             sp.meshName = "models\\projectile\\Denial_Projectile_3";
             sp.LoadContent();

@@ -75,6 +75,41 @@ namespace AvalonLegend.Tests
         }
 
         [Fact]
+        public void EnemiesKeepToTheirLimits()
+        {
+            Host.Run(() =>
+            {
+                PlayerChar pc = StartEasy();
+                Host.Press(Keys.H);
+                Host.Press(Keys.E);
+                Game1.enemyMgr.addOneDenial(0);
+                Denial d = (Denial)EnemyManager.enemyList.Last();
+                d.enemySpawnInvincible = false;
+                for (int i = 0; i < 4; i++)     // in Merlin's aura a denial moves at half speed, however long it stays
+                {
+                    d.position = pc.knights[3].position;
+                    Host.Frames(1);
+                }
+                Assert.Equal(d.transAmtHalf, d.transAmt);
+                Game1.enemyMgr.addOneFear();
+                FearShadow shadow = ((Fear)EnemyManager.enemyList.Last()).fearShadow;
+                shadow.initialise();            // no shadow out yet: all five are hidden, at the origin
+                shadow.setEscapeStatus(true);
+                pc.position = Vector3.Zero;
+                float health = pc.currHealth;
+                shadow.triggerCollision();
+                Assert.Equal(health, pc.currHealth);
+                // a Normal-mode group of despairs fills only the room left under eight
+                Game1.gametype = Avalon._GAMETYPE_.GAME_MODE_MIDDLE;
+                pc.multiplier = 20;
+                Game1.enemyMgr.groupSpawnGroup = Enumerable.Repeat(ENEMY_GROUP.DESPAIR, 5).ToArray();
+                Game1.enemyMgr.despairInGame = 7;
+                Game1.enemyMgr.spawnEnemiesGroup();
+                Assert.Equal(8, Game1.enemyMgr.despairInGame);
+            });
+        }
+
+        [Fact]
         public void FlameWavesAndAnxietySplitsStayInTheirPools()
         {
             Host.Run(() =>

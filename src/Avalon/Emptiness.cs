@@ -441,6 +441,8 @@ namespace Avalon
                 suckCue.Pause();
                 isDead = true;
                 Game.Components.Remove(emptinessSuckSmokeParticles);
+                Game.Components.Remove(emptinessBlackholeParticles);
+                Game.Components.Remove(emptinessBreakParticles);
                 emptinessSuckSmokeParticles = null;
                 for (int i = 0; i < 50; i++)
                 {

@@ -543,7 +543,7 @@ namespace Avalon
 
                         if (animationPlayer.currentActionClip.identifier.Equals("Disappear") || animationPlayer.currentActionClip.identifier.Equals("Appear"))
                         {
-                            if (animationPlayer.currentKeyframe + 5 > 400)
+                            if (animationPlayer.currentKeyframe + 5 > animationPlayer.currentActionClip.end)
                             {
                                 vanishAnimEnd = true;
                             }

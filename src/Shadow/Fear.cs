@@ -280,7 +280,7 @@ namespace Avalon
 
             for (int i = 0; i < numShadows; i++)
             {
-                if ((shadowPositions[i] - Game1.pc.position).Length() <= maxRadius * 0.5f && amIEscaping)
+                if (shadowAlphas[i] != 0.0f && (shadowPositions[i] - Game1.pc.position).Length() <= maxRadius * 0.5f && amIEscaping)
                 {
                     Game1.gamePadVib.setVibration(Game1.controllingPlayer, 0.0f, 0.5f,
                         Game1.pc.chargeAttackVibrationDuration);

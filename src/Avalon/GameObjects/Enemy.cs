@@ -156,11 +156,14 @@ namespace Avalon
 					direction.Normalize();
 				}
 
-				orient.Normalize();
-				float numer = Vector2.Dot(orient, -1.0f * Vector2.UnitY);
-				orientAngle = (float)Math.Acos((double)numer);
-				if (orient.X > 0)
-					orientAngle = (float)(Math.PI * 2.0 - orientAngle);
+				if (orient != Vector2.Zero)
+				{
+					orient.Normalize();
+					float numer = Vector2.Dot(orient, -1.0f * Vector2.UnitY);
+					orientAngle = (float)Math.Acos((double)numer);
+					if (orient.X > 0)
+						orientAngle = (float)(Math.PI * 2.0 - orientAngle);
+				}
 				
 				updateMatrix();
 			}

@@ -2444,7 +2444,7 @@ namespace Avalon
                                     timeToDenialSpawn2 -= (float)gameTime.ElapsedGameTime.TotalSeconds;
                                     if (timeToDenialSpawn2 <= 0)
                                     {
-                                        if (inGameEnemiesCount < enemyCapNumber)
+                                        if (inGameEnemiesCount < enemyCapNumber && denialInGame < 8)
                                         {
                                             if (denialInGame <= 4)
                                             {
@@ -3143,7 +3143,7 @@ namespace Avalon
                     }
                     else if (despairInGame + tempChooseAmountEnemy > 8)
                     {
-                        tempChooseAmountEnemy = despairInGame + tempChooseAmountEnemy - 8;
+                        tempChooseAmountEnemy = 8 - despairInGame;
                     }
                 }
             }
@@ -3194,7 +3194,7 @@ namespace Avalon
                     }
                     else if (despairInGame + tempChooseAmountEnemy > preDespairNumber)
                     {
-                        tempChooseAmountEnemy = despairInGame + tempChooseAmountEnemy - preDespairNumber;
+                        tempChooseAmountEnemy = preDespairNumber - despairInGame;
                     }
                 }
             }

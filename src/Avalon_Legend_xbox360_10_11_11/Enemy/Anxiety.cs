@@ -551,6 +551,7 @@ namespace Avalon
                 tempAnxiety.updateMatrix();
                 Game1.qt.grid[tempAnxiety.gridRow, tempAnxiety.gridCol].Add(tempAnxiety);
                 Game1.enemyMgr.inGameEnemiesCount++;
+                Game1.enemyMgr.anxietyInGame++;
                 EnemyManager.enemyList.Add(tempAnxiety);
 
                 tempAnxiety = (Anxiety)EnemyManager.preAnxietyList[EnemyManager.preAnxietyCounter];
@@ -588,9 +589,11 @@ namespace Avalon
                 tempAnxiety.updateMatrix();
                 Game1.qt.grid[tempAnxiety.gridRow, tempAnxiety.gridCol].Add(tempAnxiety);
                 Game1.enemyMgr.inGameEnemiesCount++;
+                Game1.enemyMgr.anxietyInGame++;
                 EnemyManager.enemyList.Add(tempAnxiety);
 
                 Game1.enemyMgr.inGameEnemiesCount--;
+                Game1.enemyMgr.anxietyInGame--;
                 meInGame = false;
                 EnemyManager.enemyList.Remove(this);
                 isDead = true;
