@@ -638,9 +638,9 @@ namespace Avalon
                                                                                       Game1.w_height), Color.White);
                 }
              
+                Game1.spriteBatch.End();
             }
             
-            Game1.spriteBatch.End();
             Game1.resetRenderstateFor3D();
         }
     }

@@ -98,6 +98,11 @@ namespace AvalonLegend.Tests
                 Host.StartToTitle();
                 Moves(Keys.Down, Keys.Enter);
                 Assert.IsType<TutorialSelectionScreen>(Host.Top);
+                Host.Press(Keys.Escape);            // Back returns to the title, the game goes on
+                Assert.IsType<TitleScreen>(Host.Top);
+                Assert.False((bool)typeof(Game).GetField("_shouldExit", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Host.Game));
+                Host.Press(Keys.Enter);
+                Assert.IsType<TutorialSelectionScreen>(Host.Top);
                 Host.Press(Keys.Enter);
                 Assert.Equal(Avalon._GAMETYPE_.TUTORIAL_MODE_1, Game1.gametype);
                 int left = 10;

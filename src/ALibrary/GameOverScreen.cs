@@ -120,7 +120,8 @@ namespace Avalon
                 // Was it a highscore?
                 if (Int32.Parse(currentScore) > RankedScoresInt[numRanks - 1])
                 {
-                    RankedNames[numRanks - 1] = Game1.onScreenKeboardManager.getText();
+                    // the name may not hold the separators of the saved ranking ('µ' after a name, '¶' between ranks)
+                    RankedNames[numRanks - 1] = Game1.onScreenKeboardManager.getText().Replace(Convert.ToChar(181).ToString(), "").Replace(Convert.ToChar(182).ToString(), "");
                     RankedScoresInt[numRanks - 1] = Int32.Parse(currentScore);
 
                     Game1.currGameSetting.PlayerName = Game1.onScreenKeboardManager.getText();

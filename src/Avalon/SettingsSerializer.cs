@@ -51,7 +51,8 @@ namespace Avalon
                 savedData = null;
                 device = null;
                 stateobj = "GetDevice for Loading game";
-                Guide.BeginShowStorageDeviceSelector(Game1.controllingPlayer, DoLoadSaveGameXB360, stateobj);
+                // EndShowStorageDeviceSelector waits for the player's choice, so the data is read before it is returned
+                DoLoadSaveGameXB360(Guide.BeginShowStorageDeviceSelector(Game1.controllingPlayer, null, stateobj));
                 return savedData;
             }
             else
@@ -75,10 +76,16 @@ namespace Avalon
                     return;
                 }
                 FileStream stream = File.Open(filePath, FileMode.Open, FileAccess.Read);
-                XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
-                savedData = (SaveData)serializer.Deserialize(XmlReader.Create(stream));
-                stream.Close();
-                container.Dispose();
+                try
+                {
+                    XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
+                    savedData = (SaveData)serializer.Deserialize(XmlReader.Create(stream));
+                }
+                finally
+                {
+                    stream.Close();
+                    container.Dispose();
+                }
             }
         }
 #endregion

@@ -742,8 +742,8 @@ namespace Avalon
                     Game1.spriteBatch.Draw(textureList[currSelectionImageID],
                         new Rectangle(0,0, Game1.w_width, Game1.w_height), Color.White);
                 }
+                Game1.spriteBatch.End();
             }
-            Game1.spriteBatch.End();
             Game1.resetRenderstateFor3D();
         }
 

@@ -377,30 +377,35 @@ namespace Avalon
                 //never info before, give zero values
                 saveData = new SaveData();
                 currGameSetting = saveData;
+                container.Dispose();
             }
             else
             {
                 // Open the file.
                 FileStream stream = File.Open(filename, FileMode.Open, FileAccess.Read); // open file for read only
+                try
+                {
+                    // Read the data from the file.
+                    XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
+                    saveData = (SaveData)serializer.Deserialize(stream);
 
-                // Read the data from the file.
-                XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
-                saveData = (SaveData)serializer.Deserialize(stream);
-
-                List<SaveData> saveDataList = new List<SaveData>();
-                saveDataList.Add(saveData);
-                gameSettings = saveDataList.ToArray();
-                currGameSetting = saveData;
+                    List<SaveData> saveDataList = new List<SaveData>();
+                    saveDataList.Add(saveData);
+                    gameSettings = saveDataList.ToArray();
+                    currGameSetting = saveData;
 
 
 
-                PostLoadEvents();
+                    PostLoadEvents();
+                }
+                finally
+                {
+                    // Close the file.
+                    stream.Close();
 
-                // Close the file.
-                stream.Close();
-
-                // Dispose the container, to commit changes.
-                container.Dispose();
+                    // Dispose the container, to commit changes.
+                    container.Dispose();
+                }
             }
 
         }

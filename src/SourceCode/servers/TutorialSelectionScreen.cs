@@ -264,7 +264,7 @@ namespace Avalon
         /// </summary>
         protected override void OnCancel()
         {
-            ScreenManager.Game.Exit();
+            backToTitleScreenEntrySelected(this, EventArgs.Empty);
         }
 
 

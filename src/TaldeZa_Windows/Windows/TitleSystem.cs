@@ -258,7 +258,7 @@ namespace Avalon {
 
             if (Game1.device != null) {
                 int gap = 5; 
-                SpriteBatch spriteBatch = new SpriteBatch(Game1.device);
+                SpriteBatch spriteBatch = Game1.spriteBatch;
                 spriteBatch.Begin();
 
                 int num = drawingTitles.Count;
