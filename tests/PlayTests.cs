@@ -1,6 +1,7 @@
 using System.Linq;
 using Avalon;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -106,6 +107,55 @@ namespace AvalonLegend.Tests
                 Game1.enemyMgr.despairInGame = 7;
                 Game1.enemyMgr.spawnEnemiesGroup();
                 Assert.Equal(8, Game1.enemyMgr.despairInGame);
+            });
+        }
+
+        [Fact]
+        public void MerlinsShadowsFadeAndEndAndPooledShotsKeepOneTrail()
+        {
+            Host.Run(() =>
+            {
+                PlayerChar pc = StartEasy();
+                Vector3 start = pc.position;
+                pc.teleportShadow.setProperty(pc.position, pc.position + new Vector3(3000, 0, 0));     // a dash
+                pc.usingShadowPosition = true;
+                Host.Frames(8);
+                Assert.True(pc.position.X > start.X);
+                Assert.InRange(((SkinnedEffect)pc.teleportShadow.mesh.Meshes[0].Effects[0]).Alpha, 0.2f, 0.95f);  // the last shadow drawn is a faded one
+                Host.Frames(60);
+                pc.teleportShadow.setProperty(pc.position, pc.position);    // Merlin's defence special: no way to go
+                pc.usingShadowPosition = true;
+                Host.Frames(60);
+                Assert.False(float.IsNaN(pc.position.X) || pc.usingShadowPosition);
+                // a shot from the pool keeps the one sword trail it has, and an enemy shot drops it
+                int Trails() { return Host.Game.Components.OfType<LancelotShotTrailParticle>().Count(); }
+                int trails = Trails();
+                for (int i = 0; i < 2 * ShotProjectileManager.NUM_SHOTS; i++)
+                    Game1.shotProjMgr.addOneProjectile(pc.position, Vector3.UnitX, "models\\projectile\\Sword_Projectile", 0, true, false);
+                Assert.InRange(Trails(), trails, ShotProjectileManager.NUM_SHOTS);
+                for (int i = 0; i < ShotProjectileManager.NUM_SHOTS; i++)
+                    Game1.shotProjMgr.addOneProjectile(pc.position, Vector3.UnitX, "models\\projectile\\Despair_Projectile_2", 0, false, false);
+                Assert.Equal(0, Trails());
+            });
+        }
+
+        [Fact]
+        public void AKnightTakenUpLastsItsSpecialForTheModeItIsIn()
+        {
+            Host.Run(() =>
+            {
+                PlayerChar pc = StartEasy();
+                Game1.currGameConstantsSetting.FlameAttackSpecialLastingTime = 4;
+                try
+                {
+                    Host.Press(Keys.E);
+                    Host.Press(Keys.F);
+                    Assert.Equal(4, pc.knights[1].existTime);
+                }
+                finally
+                {
+                    Game1.currGameConstantsSetting.FlameAttackSpecialLastingTime = 10;
+                }
             });
         }
 

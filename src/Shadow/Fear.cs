@@ -201,7 +201,8 @@ namespace Avalon
             endingPoint = endingPosition;
             distance = (startingPoint - endingPoint).Length();
             shadowDirection = endingPoint - startingPoint;
-            shadowDirection.Normalize();
+            if (shadowDirection != Vector3.Zero)
+                shadowDirection.Normalize();
         }
 
         public void setEscapeStatus(bool escaping)

@@ -969,7 +969,7 @@ namespace Avalon {
                 flashAlpha *= f;
             } else { 
                 if (playLife == false && lifeCue != null && !lifeCue.IsStopped)
-                    lifeCue.Pause();
+                    lifeCue.Stop(AudioStopOptions.Immediate);
                 playLife = true;
             }
                    
@@ -1902,7 +1902,7 @@ namespace Avalon {
                 }
                 if (prevGPS.IsButtonDown(Buttons.LeftTrigger) && currGPS.IsButtonUp(Buttons.LeftTrigger) && isLeftTriggerEnabled) {
                     if (playCharge == false)
-                        chargeCue.Pause();
+                        chargeCue.Stop(AudioStopOptions.Immediate);
                     if (chargedDuration > startChargeDuration) {
                         cue = AudioManager.GetCue("SwordShoot");
                         cue.Play();
@@ -2470,7 +2470,7 @@ namespace Avalon {
             }
             if (currKBS.IsKeyUp(Keys.Q) && prevKBS.IsKeyDown(Keys.Q)) { //sword shoot
                 if (playCharge == false)
-                    chargeCue.Pause();
+                    chargeCue.Stop(AudioStopOptions.Immediate);
                 if (chargedDuration > startChargeDuration) {
                     cue = AudioManager.GetCue("SwordShoot");
                     cue.Play();
@@ -2818,7 +2818,7 @@ namespace Avalon {
                       Game1.gameUI.lowCue.Stop(AudioStopOptions.Immediate);
                     }
 
-                    for (int i = 1; i < EnemyManager.enemyList.Count; ++i) {
+                    for (int i = 0; i < EnemyManager.enemyList.Count; ++i) {
                         if (EnemyManager.enemyList[i].myGroup == ENEMY_GROUP.EMPTINESS) {
                             Emptiness e = (Emptiness)EnemyManager.enemyList[i];
                             if (e.suckCue != null && e.suckCue.IsPlaying) {

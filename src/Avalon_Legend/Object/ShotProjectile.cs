@@ -84,9 +84,17 @@ namespace Avalon
             //initialises particle systems
             if (isFriendly && !isLancelotBullet )
             {
-                swordShotTrailParticle = new LancelotShotTrailParticle(this.Game, this.Game.Content);
-                swordShotTrailParticle.Initialize();
-                this.Game.Components.Add(swordShotTrailParticle);
+                if (swordShotTrailParticle == null)     // a pooled shot keeps the trail it was given
+                {
+                    swordShotTrailParticle = new LancelotShotTrailParticle(this.Game, this.Game.Content);
+                    swordShotTrailParticle.Initialize();
+                    this.Game.Components.Add(swordShotTrailParticle);
+                }
+            }
+            else
+            {
+                this.Game.Components.Remove(swordShotTrailParticle);
+                swordShotTrailParticle = null;
             }
             scale = Matrix.CreateScale(1000f, 1000f, 1000f);
             base.Initialize();

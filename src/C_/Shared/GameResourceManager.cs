@@ -97,6 +97,7 @@ namespace Avalon
             heartHealth.updateMatrix();
 
             Game1.qt.gridResource[heartHealth.gridRow, heartHealth.gridCol].Add(heartHealth);
+            gameResourceList.Remove(heartHealth);   // a heart from the pool may still be in play
             gameResourceList.Add(heartHealth);
         }
 
@@ -125,6 +126,7 @@ namespace Avalon
             manaCrystal.updateMatrix();
 
             Game1.qt.gridResource[manaCrystal.gridRow, manaCrystal.gridCol].Add(manaCrystal);
+            gameResourceList.Remove(manaCrystal);   // a crystal from the pool may still be in play
             gameResourceList.Add(manaCrystal);
         }
 

@@ -177,7 +177,7 @@ namespace Avalon {
 
             if (!Game1.pc.usingSpecial) {
 
-
+                Game1.device.BlendState = BlendState.AlphaBlend;
                 for (int i = 0; i < numShadows; i++) {
                     if (shadowAlphas[i] != 0.0f) {
                         Matrix[] bonesMainTemp = shadowsAnimation[i].GetSkinTransforms();
@@ -211,6 +211,7 @@ namespace Avalon {
                                 ((SkinnedEffect)effect).SetBoneTransforms(bonesTemp);
                                 ((SkinnedEffect)effect).View = Game1.cam.view;
                                 ((SkinnedEffect)effect).Projection = Game1.cam.proj;
+                                ((SkinnedEffect)effect).Alpha = shadowAlphas[i];
                             }
                             mesh.Draw();
                         }
@@ -228,7 +229,8 @@ namespace Avalon {
             endingPoint = endingPosition;
             distance = (startingPoint - endingPoint).Length();
             shadowDirection = endingPoint - startingPoint;
-            shadowDirection.Normalize();
+            if (shadowDirection != Vector3.Zero)
+                shadowDirection.Normalize();
         }
 
         public override void Update(GameTime gameTime) {

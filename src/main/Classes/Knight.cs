@@ -257,6 +257,8 @@ namespace Avalon
 
                 if (!isAnimatedMesh)
                 {
+                    // the reflect and absorb lights' times as this frame starts: they run on once a frame, not once an effect
+                    float reflectTime = Game1.pc.reflectBulletCurrTime, absorbTime = Game1.pc.absorbBulletCurrTime;
                     foreach (ModelMesh mesh in selfMesh.Meshes)
                     {
                         foreach (Effect effect in mesh.Effects)
@@ -271,20 +273,26 @@ namespace Avalon
                             beffect.View = Game1.cam.view;
                             beffect.Projection = Game1.cam.proj;
 
-                            if (Game1.pc.reflectBulletCurrTime < Game1.pc.reflectBulletEffectTime)
+                            if (reflectTime < Game1.pc.reflectBulletEffectTime)
                             {
-                                cue = AudioManager.GetCue("ReflectBullet");
-                                cue.Play();
+                                if (reflectTime == 0.0f && Game1.pc.reflectBulletCurrTime == 0.0f)
+                                {
+                                    cue = AudioManager.GetCue("ReflectBullet");
+                                    cue.Play();
+                                }
 
-                                Game1.pc.reflectBulletCurrTime += gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
+                                Game1.pc.reflectBulletCurrTime = reflectTime + gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
                                 beffect.EmissiveColor = new Vector3(0.5f, 0.5f, 0.0f);
                             }
-                            else if (Game1.pc.absorbBulletCurrTime < Game1.pc.absorbBulletEffectTime)
+                            else if (absorbTime < Game1.pc.absorbBulletEffectTime)
                             {
-                                cue = AudioManager.GetCue("AbsorbBullet");
-                                cue.Play();
+                                if (absorbTime == 0.0f && Game1.pc.absorbBulletCurrTime == 0.0f)
+                                {
+                                    cue = AudioManager.GetCue("AbsorbBullet");
+                                    cue.Play();
+                                }
 
-                                Game1.pc.absorbBulletCurrTime += gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
+                                Game1.pc.absorbBulletCurrTime = absorbTime + gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
                                 beffect.EmissiveColor = new Vector3(0.0f, 0.4f, 0.0f);
                             }
                             else
@@ -356,6 +364,8 @@ namespace Avalon
                     //draw the new skin for sir Lancelot
                     if (Game1.pc.inAttackMode && Game1.pc.currKnight == KNIGHT.TURRET)
                     {
+                        xforms = new Matrix[turrectAttackBottom.Bones.Count];
+                        turrectAttackBottom.CopyAbsoluteBoneTransformsTo(xforms);
                         foreach (ModelMesh mesh in turrectAttackBottom.Meshes)
                         {
                             foreach (Effect effect in mesh.Effects)
@@ -984,7 +994,7 @@ namespace Avalon
                     this.playBoom = true;
                 }
 
-                if (flameCue != null && !flameCue.IsPlaying)
+                if (flameCue != null && flameCue.IsPlaying)
                 {
                     flameCue.Pause();
                 }
@@ -1039,7 +1049,7 @@ namespace Avalon
                 }
             }
 
-            updateCurrentSpecialLastingTime();
+            existTime = updateCurrentSpecialLastingTime();
         }
     }
 }

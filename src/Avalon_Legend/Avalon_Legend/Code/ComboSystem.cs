@@ -96,7 +96,7 @@ namespace Avalon
         {
             if (Game1.device != null && comboHitNumToDraw > 1)
             {
-                SpriteBatch tempSpriteBatch = new SpriteBatch(Game1.device);
+                SpriteBatch tempSpriteBatch = Game1.spriteBatch;
 
                 String scoreToDraw =  comboHitNumToDraw + " combo!";
                 tempSpriteBatch.Begin();

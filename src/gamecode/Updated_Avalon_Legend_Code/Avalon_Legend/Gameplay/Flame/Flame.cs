@@ -77,6 +77,7 @@ namespace Avalon
 
                         be.Projection = Game1.cam.proj;
                     }
+                    m.Draw();
                 }
             }
         }

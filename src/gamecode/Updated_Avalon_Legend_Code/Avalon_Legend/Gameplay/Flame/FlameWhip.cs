@@ -130,6 +130,7 @@ namespace Avalon
                         timeList.RemoveAt(i);
                         jointList.RemoveAt(i);
                         numJoints--;
+                        i--;
                     }
                 }
 
