@@ -275,7 +275,7 @@ namespace Avalon
 
                             if (reflectTime < Game1.pc.reflectBulletEffectTime)
                             {
-                                if (reflectTime == 0.0f && Game1.pc.reflectBulletCurrTime == 0.0f)
+                                if (Game1.pc.reflectBulletCurrTime == 0.0f)     // the reflect has just begun
                                 {
                                     cue = AudioManager.GetCue("ReflectBullet");
                                     cue.Play();
@@ -286,7 +286,7 @@ namespace Avalon
                             }
                             else if (absorbTime < Game1.pc.absorbBulletEffectTime)
                             {
-                                if (absorbTime == 0.0f && Game1.pc.absorbBulletCurrTime == 0.0f)
+                                if (Game1.pc.absorbBulletCurrTime == 0.0f)      // the absorb has just begun
                                 {
                                     cue = AudioManager.GetCue("AbsorbBullet");
                                     cue.Play();
