@@ -62,6 +62,8 @@ namespace AvalonLegend.Tests
                 for (int i = 0; i < 100 && EnemyManager.enemyList.Count == 0; i++)
                     Host.Frames(1, 100);        // the first ones may all be dead by then
                 Assert.True(Game1.enemyMgr.inGameEnemiesCount > 0 && EnemyManager.enemyList.Count > 0);
+                foreach (Enemy e in EnemyManager.enemyList)
+                    e.position = pc.position + new Vector3(-6000, 0, 0);   // far off: the slash meets the new one alone
                 Game1.enemyMgr.addOneAnger();
                 Enemy a = EnemyManager.enemyList.Last();
                 a.position = pc.position + new Vector3(500, 0, 0);
