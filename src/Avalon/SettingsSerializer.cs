@@ -76,16 +76,10 @@ namespace Avalon
                     return;
                 }
                 FileStream stream = File.Open(filePath, FileMode.Open, FileAccess.Read);
-                try
-                {
-                    XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
-                    savedData = (SaveData)serializer.Deserialize(XmlReader.Create(stream));
-                }
-                finally
-                {
-                    stream.Close();
-                    container.Dispose();
-                }
+                XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
+                savedData = (SaveData)serializer.Deserialize(XmlReader.Create(stream));
+                stream.Close();
+                container.Dispose();
             }
         }
 #endregion

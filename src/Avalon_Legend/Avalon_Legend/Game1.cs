@@ -383,29 +383,25 @@ namespace Avalon
             {
                 // Open the file.
                 FileStream stream = File.Open(filename, FileMode.Open, FileAccess.Read); // open file for read only
-                try
-                {
-                    // Read the data from the file.
-                    XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
-                    saveData = (SaveData)serializer.Deserialize(stream);
 
-                    List<SaveData> saveDataList = new List<SaveData>();
-                    saveDataList.Add(saveData);
-                    gameSettings = saveDataList.ToArray();
-                    currGameSetting = saveData;
+                // Read the data from the file.
+                XmlSerializer serializer = new XmlSerializer(typeof(SaveData));
+                saveData = (SaveData)serializer.Deserialize(stream);
 
+                List<SaveData> saveDataList = new List<SaveData>();
+                saveDataList.Add(saveData);
+                gameSettings = saveDataList.ToArray();
+                currGameSetting = saveData;
 
 
-                    PostLoadEvents();
-                }
-                finally
-                {
-                    // Close the file.
-                    stream.Close();
 
-                    // Dispose the container, to commit changes.
-                    container.Dispose();
-                }
+                PostLoadEvents();
+
+                // Close the file.
+                stream.Close();
+
+                // Dispose the container, to commit changes.
+                container.Dispose();
             }
 
         }

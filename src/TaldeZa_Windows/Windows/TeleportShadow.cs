@@ -177,6 +177,7 @@ namespace Avalon {
 
             if (!Game1.pc.usingSpecial) {
 
+
                 Game1.device.BlendState = BlendState.AlphaBlend;
                 for (int i = 0; i < numShadows; i++) {
                     if (shadowAlphas[i] != 0.0f) {
