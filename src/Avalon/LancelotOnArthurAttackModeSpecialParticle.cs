@@ -12,8 +12,6 @@ using Microsoft.Xna.Framework.Media;
 
 namespace Avalon
 {
-    #region Flame Particles
-
     class LancelotOnArthurAttackModeSpecialParticle : ParticleSystem
     {
         public static Texture2D pTexture = null;
@@ -57,51 +55,4 @@ namespace Avalon
             settings.MaxEndSize = 100;
         }
     }
-
-    class LancelotDefenseToAttackRingBreakParticle : ParticleSystem
-    {
-        public static Texture2D pTexture = null;
-
-        public LancelotDefenseToAttackRingBreakParticle(Game game, ContentManager content)
-            : base(game, content) { }
-        ~LancelotDefenseToAttackRingBreakParticle() { }
-        
-        /// <summary>
-        /// Set up the constants that will control the particle system.
-        /// </summary>
-        public override void InitializeSettings(ParticleSettings settings)
-        {
-            settings.TextureName = ".\\particles\\lancelotDefenseModeRing";
-            if (pTexture == null)
-                pTexture = Game.Content.Load<Texture2D>(settings.TextureName);
-            partTexture = pTexture;
-
-            settings.MaxParticles = 1;
-
-            settings.Duration = TimeSpan.FromSeconds(.5);
-
-            settings.MinHorizontalVelocity = 0;
-            settings.MaxHorizontalVelocity = 15;
-
-            settings.MinVerticalVelocity = 50;
-            settings.MaxVerticalVelocity = 100;
-
-            // Set gravity upside down, so the flames will 'fall' upward.
-            settings.Gravity = new Vector3(0, 100, 0);
-
-            settings.EndVelocity = 1;
-
-            settings.MinRotateSpeed = -1;
-            settings.MaxRotateSpeed = 1;
-
-            settings.MinStartSize = 150;
-            settings.MaxStartSize = 150;
-
-            settings.MinEndSize = 150;
-            settings.MaxEndSize = 150;
-        }
-    }
-
-    #endregion
-
 }

@@ -11,8 +11,6 @@ using Microsoft.Xna.Framework.Media;
 
 namespace Avalon
 {
-    #region Flame Particles
-
     class MerlinDefenseModeRingParticles : ParticleSystem
     {
         public static Texture2D pTexture;
@@ -55,50 +53,4 @@ namespace Avalon
             settings.MaxEndSize = 1700;
         }
     }
-
-    public class MerlinAttackMotionTrailParticle : ParticleSystem
-    {
-        public static Texture2D pTexture;
-
-        public MerlinAttackMotionTrailParticle(Game game, ContentManager content)
-            : base(game, content) { }
-
-        ~MerlinAttackMotionTrailParticle() { }
-        
-        /// <summary>
-        /// Set up the constants that will control the particle system.
-        /// </summary>
-        public override void InitializeSettings(ParticleSettings settings)
-        {
-            settings.TextureName = ".\\particles\\merlinAttackModeTrailParticle";
-            if (pTexture == null)
-                pTexture = Game.Content.Load<Texture2D>(settings.TextureName);
-
-            partTexture = pTexture;
-
-            settings.SourceBlend = Blend.SourceAlpha;
-
-            settings.MaxParticles = 35;
-
-            settings.Duration = TimeSpan.FromSeconds(.6f);
-
-            settings.MinHorizontalVelocity = 0;
-            settings.MaxHorizontalVelocity = 15;
-
-            settings.MinVerticalVelocity = 50;
-            settings.MaxVerticalVelocity = 80;
-
-            settings.MinRotateSpeed = -20;
-            settings.MaxRotateSpeed = 20;
-
-            settings.MinStartSize = 10000;
-            settings.MaxStartSize = 10000;
-
-            settings.MinEndSize = 10000;
-            settings.MaxEndSize = 10000;
-        }
-    }
-
-    #endregion
-
 }

@@ -1,0 +1,58 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Storage;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Input.Touch;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Media;
+
+namespace Avalon
+{
+    class LancelotDefenseToAttackRingBreakParticle : ParticleSystem
+    {
+        public static Texture2D pTexture = null;
+
+        public LancelotDefenseToAttackRingBreakParticle(Game game, ContentManager content)
+            : base(game, content) { }
+        ~LancelotDefenseToAttackRingBreakParticle() { }
+        
+        /// <summary>
+        /// Set up the constants that will control the particle system.
+        /// </summary>
+        public override void InitializeSettings(ParticleSettings settings)
+        {
+            settings.TextureName = ".\\particles\\lancelotDefenseModeRing";
+            if (pTexture == null)
+                pTexture = Game.Content.Load<Texture2D>(settings.TextureName);
+            partTexture = pTexture;
+
+            settings.MaxParticles = 1;
+
+            settings.Duration = TimeSpan.FromSeconds(.5);
+
+            settings.MinHorizontalVelocity = 0;
+            settings.MaxHorizontalVelocity = 15;
+
+            settings.MinVerticalVelocity = 50;
+            settings.MaxVerticalVelocity = 100;
+
+            // Set gravity upside down, so the flames will 'fall' upward.
+            settings.Gravity = new Vector3(0, 100, 0);
+
+            settings.EndVelocity = 1;
+
+            settings.MinRotateSpeed = -1;
+            settings.MaxRotateSpeed = 1;
+
+            settings.MinStartSize = 150;
+            settings.MaxStartSize = 150;
+
+            settings.MinEndSize = 150;
+            settings.MaxEndSize = 150;
+        }
+    }
+}
