@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using SkinnedModel;
-using Avalon.enums; 
 using Avalon.global; 
 #endregion
 
@@ -437,75 +436,75 @@ namespace Avalon
 
             switch (killedByWhat)
             {
-                case (int)_KILLED_BY_.KB_WEAPON_SWORD:
+                case (int)ATTACKED_BY_TYPE.SWORD:
                     Game1.pc.numAngerKilledBySword++;
                     Game1.currGameSetting.numAngerKilledBySword++;
                     break;
-                case (int)_KILLED_BY_.KB_WEAPON_SWORD_NORMAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.SWORD_SHOT:
                     Game1.pc.numAngerKilledBySwordShot++;
                     Game1.currGameSetting.numAngerKilledBySwordShot++;
                     break;
-                case (int)_KILLED_BY_.KB_KAY_ATTACK_MODE_NORMAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE:
                     Game1.pc.numAngerKilledByKayKnightAttackMode++;
                     Game1.currGameSetting.numAngerKilledByKayKnightAttackMode++;
                     break;
-                case (int)_KILLED_BY_.KB_KAY_ATTACK_MODE_SPECIAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE_SPECIAL:
                     Game1.pc.numAngerKilledByKayKnightAttackModeSpecial++;
                     Game1.currGameSetting.numAngerKilledByKayKnightAttackModeSpecial++;
                     break;
-                case (int)_KILLED_BY_.KB_KAY_DEFENSE_MODE_NORMAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE:
                     Game1.pc.numAngerKilledByKayKnightDefenseMode++;
                     Game1.currGameSetting.numAngerKilledByKayKnightDefenseMode++;
                     break;
-                case (int)_KILLED_BY_.KB_KAY_DEFENSE_MODE_SPECIAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numAngerKilledByKayKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numAngerKilledByKayKnightDefenseModeSpecial++;
                     break;
-                case (int)_KILLED_BY_.KB_LANCELOT_ATTACK_MODE_NORMAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE:
                     Game1.pc.numAngerKilledByLancelotKnightAttackMode++;
                     Game1.currGameSetting.numAngerKilledByLancelotKnightAttackMode++;
                     break;
-                case (int)_KILLED_BY_.KB_LANCELOT_ATTACK_MODE_SPECIAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE_SPECIAL:
                     Game1.pc.numAngerKilledByLancelotKnightAttackModeSpecial++;
                     Game1.currGameSetting.numAngerKilledByLancelotKnightAttackModeSpecial++;
                     break;
-                case (int)_KILLED_BY_.KB_LANCELOT_DEFENSE_MODE_NORMAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE:
                     Game1.pc.numAngerKilledByLancelotKnightDefenseMode++;
                     Game1.currGameSetting.numAngerKilledByLancelotKnightDefenseMode++;
                     break;
-                case (int)_KILLED_BY_.KB_LANCELOT_DEFENSE_MODE_SPECIAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numAngerKilledByLancelotKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numAngerKilledByLancelotKnightDefenseModeSpecial++;
                     break;
-                case (int)_KILLED_BY_.KB_MERLIN_ATTACK_MODE_NORMAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE:
                     Game1.pc.numAngerKilledByMerlinKnightAttackMode++;
                     Game1.currGameSetting.numAngerKilledByMerlinKnightAttackMode++;
                     break;
-                case (int)_KILLED_BY_.KB_MERLIN_ATTACK_MODE_SPECIAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE_SPECIAL:
                     Game1.pc.numAngerKilledByMerlinKnightAttackModeSpecial++;
                     Game1.currGameSetting.numAngerKilledByMerlinKnightAttackModeSpecial++;
                     break;
-                case (int)_KILLED_BY_.KB_MERLIN_DEFENSE_MODE_NORMAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE:
                     Game1.pc.numAngerKilledByMerlinKnightDefenseMode++;
                     Game1.currGameSetting.numAngerKilledByMerlinKnightDefenseMode++;
                     break;
-                case (int)_KILLED_BY_.KB_MERLIN_DEFENSE_MODE_SPECIAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numAngerKilledByMerlinKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numAngerKilledByMerlinKnightDefenseModeSpecial++;
                     break;
-                case (int)_KILLED_BY_.KB_GUINEVERE_ATTACK_MODE_NORMAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE:
                     Game1.pc.numAngerKilledByGuinevereKnightAttackMode++;
                     Game1.currGameSetting.numAngerKilledByGuinevereKnightAttackMode++;
                     break;
-                case (int)_KILLED_BY_.KB_GUINEVERE_ATTACK_MODE_SPECIAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE_SPECIAL:
                     Game1.pc.numAngerKilledByGuinevereKnightAttackModeSpecial++;
                     Game1.currGameSetting.numAngerKilledByGuinevereKnightAttackModeSpecial++;
                     break;
-                case (int)_KILLED_BY_.KB_GUINEVERE_DEFENSE_MODE_NORMAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE:
                     Game1.pc.numAngerKilledByGuinevereKnightDefenseMode++;
                     Game1.currGameSetting.numAngerKilledByGuinevereKnightDefenseMode++;
                     break;
-                case (int)_KILLED_BY_.KB_GUINEVERE_DEFENSE_MODE_SPECIAL_PROJECTILE:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numAngerKilledByGuinevereKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numAngerKilledByGuinevereKnightDefenseModeSpecial++;
                     break;

@@ -649,75 +649,75 @@ namespace Avalon
             {
                 case -1:
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_SWORDONLY:
+                case (int)ATTACKED_BY_TYPE.SWORD:
                     Game1.pc.numAnxietyKilledBySword++;
                     Game1.currGameSetting.numAnxietyKilledBySword++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_SWORDSHOT:
+                case (int)ATTACKED_BY_TYPE.SWORD_SHOT:
                     Game1.pc.numAnxietyKilledBySwordShot++;
                     Game1.currGameSetting.numAnxietyKilledBySwordShot++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_KAY_AM_NORMAL:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE:
                     Game1.pc.numAnxietyKilledByKayKnightAttackMode++;
                     Game1.currGameSetting.numAnxietyKilledByKayKnightAttackMode++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_KAY_AM_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE_SPECIAL:
                     Game1.pc.numAnxietyKilledByKayKnightAttackModeSpecial++;
                     Game1.currGameSetting.numAnxietyKilledByKayKnightAttackModeSpecial++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_KAY_DM_NORMAL:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE:
                     Game1.pc.numAnxietyKilledByKayKnightDefenseMode++;
                     Game1.currGameSetting.numAnxietyKilledByKayKnightDefenseMode++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_KAY_DM_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numAnxietyKilledByKayKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numAnxietyKilledByKayKnightDefenseModeSpecial++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_LANCELOT_AM_NORMAL:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE:
                     Game1.pc.numAnxietyKilledByLancelotKnightAttackMode++;
                     Game1.currGameSetting.numAnxietyKilledByLancelotKnightAttackMode++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_LANCELOT_AM_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE_SPECIAL:
                     Game1.pc.numAnxietyKilledByLancelotKnightAttackModeSpecial++;
                     Game1.currGameSetting.numAnxietyKilledByLancelotKnightAttackModeSpecial++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_LANCELOT_DM_NORMAL:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE:
                     Game1.pc.numAnxietyKilledByLancelotKnightDefenseMode++;
                     Game1.currGameSetting.numAnxietyKilledByLancelotKnightDefenseMode++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_LANCELOT_DM_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numAnxietyKilledByLancelotKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numAnxietyKilledByLancelotKnightDefenseModeSpecial++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_MERLIN_AM_NORMAL:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE:
                     Game1.pc.numAnxietyKilledByMerlinKnightAttackMode++;
                     Game1.currGameSetting.numAnxietyKilledByMerlinKnightAttackMode++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_MERLIN_AM_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE_SPECIAL:
                     Game1.pc.numAnxietyKilledByMerlinKnightAttackModeSpecial++;
                     Game1.currGameSetting.numAnxietyKilledByMerlinKnightAttackModeSpecial++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_MERLIN_DM_NORMAL:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE:
                     Game1.pc.numAnxietyKilledByMerlinKnightDefenseMode++;
                     Game1.currGameSetting.numAnxietyKilledByMerlinKnightDefenseMode++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_MERLIN_DM_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numAnxietyKilledByMerlinKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numAnxietyKilledByMerlinKnightDefenseModeSpecial++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_GUINEVERE_AM_NORMAL:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE:
                     Game1.pc.numAnxietyKilledByGuinevereKnightAttackMode++;
                     Game1.currGameSetting.numAnxietyKilledByGuinevereKnightAttackMode++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_GUINEVERE_AM_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE_SPECIAL:
                     Game1.pc.numAnxietyKilledByGuinevereKnightAttackModeSpecial++;
                     Game1.currGameSetting.numAnxietyKilledByGuinevereKnightAttackModeSpecial++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_GUINEVERE_DM_NORMAL:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE:
                     Game1.pc.numAnxietyKilledByGuinevereKnightDefenseMode++;
                     Game1.currGameSetting.numAnxietyKilledByGuinevereKnightDefenseMode++;
                     break;
-                case (int)PLAYER_WEAPON._WEAPON_GUINEVERE_DM_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numAnxietyKilledByGuinevereKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numAnxietyKilledByGuinevereKnightDefenseModeSpecial++;
                     break;

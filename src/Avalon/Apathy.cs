@@ -655,7 +655,7 @@ namespace Avalon
                     }
 
                 }
-                if (vulnerable || Game1.pc.usingSpecial || killedByWhat == (int)KNIGHTATTACK.CHARGEDSWORDSHOT || killedByWhat == (int)KNIGHTDEFEND3.DEFEND3)
+                if (vulnerable || Game1.pc.usingSpecial || killedByWhat == (int)ATTACKED_BY_TYPE.SWORD_SHOT || killedByWhat == (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE)
                 {
                     bool dropLifeVessel = false;
                     if (!playerHit)
@@ -747,109 +747,109 @@ namespace Avalon
 
             switch (killedByWhat)
             {
-                case (int)KNIGHTATTACK.REGULAR:
+                case (int)ATTACKED_BY_TYPE.SWORD:
                     {
                         Game1.pc.numApathyKilledBySword++;
                         Game1.currGameSetting.numApathyKilledBySword++;
                         break;
                     }
-                case (int)KNIGHTATTACK.CHARGEDSWORDSHOT:
+                case (int)ATTACKED_BY_TYPE.SWORD_SHOT:
                     {
                         Game1.pc.numApathyKilledBySwordShot++;
                         Game1.currGameSetting.numApathyKilledBySwordShot++;
                         break;
                     }
-                case (int)KNIGHTATTACK.CHARGED:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE:
                     {
                         Game1.pc.numApathyKilledByKayKnightAttackMode++;
                         Game1.currGameSetting.numApathyKilledByKayKnightAttackMode++;
                         break;
                     }
-                case (int)KNIGHTATTACK.SPECIAL:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE_SPECIAL:
                     {
                         Game1.pc.numApathyKilledByKayKnightAttackModeSpecial++;
                         Game1.currGameSetting.numApathyKilledByKayKnightAttackModeSpecial++;
                         break;
                     }
-                case (int)KNIGHTDEFEND.DEFEND:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE:
                     {
                         Game1.pc.numApathyKilledByKayKnightDefenseMode++;
                         Game1.currGameSetting.numApathyKilledByKayKnightDefenseMode++;
                         break;
                     }
-                case (int)KNIGHTDEFEND.SPECIAL:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE_SPECIAL:
                     {
                         Game1.pc.numApathyKilledByKayKnightDefenseModeSpecial++;
                         Game1.currGameSetting.numApathyKilledByKayKnightDefenseModeSpecial++;
                         break;
                     }
-                case (int)KNIGHTATTACK2.ATTACK2:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE:
                     {
                         Game1.pc.numApathyKilledByLancelotKnightAttackMode++;
                         Game1.currGameSetting.numApathyKilledByLancelotKnightAttackMode++;
                         break;
                     }
-                case (int)KNIGHTATTACK2.SPECIAL2:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE_SPECIAL:
                     {
                         Game1.pc.numApathyKilledByLancelotKnightAttackModeSpecial++;
                         Game1.currGameSetting.numApathyKilledByLancelotKnightAttackModeSpecial++;
                         break;
                     }
-                case (int)KNIGHTDEFEND2.DEFEND2:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE:
                     {
                         Game1.pc.numApathyKilledByLancelotKnightDefenseMode++;
                         Game1.currGameSetting.numApathyKilledByLancelotKnightDefenseMode++;
                         break;
                     }
-                case (int)KNIGHTDEFEND2.SPECIAL2:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE_SPECIAL:
                     {
                         Game1.pc.numApathyKilledByLancelotKnightDefenseModeSpecial++;
                         Game1.currGameSetting.numApathyKilledByLancelotKnightDefenseModeSpecial++;
                         break;
                     }
-                case (int)KNIGHTATTACK3.ATTACK3:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE:
                     {
                         Game1.pc.numApathyKilledByMerlinKnightAttackMode++;
                         Game1.currGameSetting.numApathyKilledByMerlinKnightAttackMode++;
                         break;
                     }
-                case (int)KNIGHTATTACK3.SPECIAL3:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE_SPECIAL:
                     {
                         Game1.pc.numApathyKilledByMerlinKnightAttackModeSpecial++;
                         Game1.currGameSetting.numApathyKilledByMerlinKnightAttackModeSpecial++;
                         break;
                     }
-                case (int)KNIGHTDEFEND3.DEFEND3:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE:
                     {
                         Game1.pc.numApathyKilledByMerlinKnightDefenseMode++;
                         Game1.currGameSetting.numApathyKilledByMerlinKnightDefenseMode++;
                         break;
                     }
-                case (int)KNIGHTDEFEND3.SPECIAL3:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE_SPECIAL:
                     {
                         Game1.pc.numApathyKilledByMerlinKnightDefenseModeSpecial++;
                         Game1.currGameSetting.numApathyKilledByMerlinKnightDefenseModeSpecial++;
                         break;
                     }
-                case (int)KNIGHTATTACK4.ATTACK4:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE:
                     {
                         Game1.pc.numApathyKilledByGuinevereKnightAttackMode++;
                         Game1.currGameSetting.numApathyKilledByGuinevereKnightAttackMode++;
                         break;
                     }
-                case (int)KNIGHTATTACK4.SPECIAL4:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE_SPECIAL:
                     {
                         Game1.pc.numApathyKilledByGuinevereKnightAttackModeSpecial++;
                         Game1.currGameSetting.numApathyKilledByGuinevereKnightAttackModeSpecial++;
                         break;
                     }
-                case (int)KNIGHTDEFEND4.DEFEND4:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE:
                     {
                         Game1.pc.numApathyKilledByGuinevereKnightDefenseMode++;
                         Game1.currGameSetting.numApathyKilledByGuinevereKnightDefenseMode++;
                         break;
                     }
-                case (int)KNIGHTDEFEND4.SPECIAL4:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL:
                     {
                         Game1.pc.numApathyKilledByGuinevereKnightDefenseModeSpecial++;
                         Game1.currGameSetting.numApathyKilledByGuinevereKnightDefenseModeSpecial++;

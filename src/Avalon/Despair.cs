@@ -665,93 +665,93 @@ namespace Avalon
 
             switch (killedByWhat)
             {
-                case GETTING_KILLED_BY.SWORD:
+                case (int)ATTACKED_BY_TYPE.SWORD:
                     Game1.pc.numDespairKilledBySword++;
                     Game1.currGameSetting.numDespairKilledBySword++;
 
                     break;
-                case GETTING_KILLED_BY.SWORD_SHOT:
+                case (int)ATTACKED_BY_TYPE.SWORD_SHOT:
                     Game1.pc.numDespairKilledBySwordShot++;
                     Game1.currGameSetting.numDespairKilledBySwordShot++;
 
                     break;
 
-                case GETTING_KILLED_BY.KAY_KNIGHT_ATTACK_MODE:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE:
                     Game1.pc.numDespairKilledByKayKnightAttackMode++;
                     Game1.currGameSetting.numDespairKilledByKayKnightAttackMode++;
                     break;
 
-                case GETTING_KILLED_BY.KAY_KNIGHT_ATTACK_MODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE_SPECIAL:
                     Game1.pc.numDespairKilledByKayKnightAttackModeSpecial++;
                     Game1.currGameSetting.numDespairKilledByKayKnightAttackModeSpecial++;
                     break;
 
-                case GETTING_KILLED_BY.KAY_KNIGHT_DEFENSE_MODE:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE:
                     Game1.pc.numDespairKilledByKayKnightDefenseMode++;
                     Game1.currGameSetting.numDespairKilledByKayKnightDefenseMode++;
                     break;
 
-                case GETTING_KILLED_BY.KAY_KNIGHT_DEFENSE_MODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numDespairKilledByKayKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numDespairKilledByKayKnightDefenseModeSpecial++;
                     break;
 
-                case GETTING_KILLED_BY.LANCELOT_KNIGHT_ATTACK_MODE:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE:
                     Game1.pc.numDespairKilledByLancelotKnightAttackMode++;
                     Game1.currGameSetting.numDespairKilledByLancelotKnightAttackMode++;
                     break;
 
-                case GETTING_KILLED_BY.LANCELOT_KNIGHT_ATTACK_MODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE_SPECIAL:
                     Game1.pc.numDespairKilledByLancelotKnightAttackModeSpecial++;
                     Game1.currGameSetting.numDespairKilledByLancelotKnightAttackModeSpecial++;
                     break;
 
-                case GETTING_KILLED_BY.LANCELOT_KNIGHT_DEFENSE_MODE:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE:
                     Game1.pc.numDespairKilledByLancelotKnightDefenseMode++;
                     Game1.currGameSetting.numDespairKilledByLancelotKnightDefenseMode++;
                     break;
 
-                case GETTING_KILLED_BY.LANCELOT_KNIGHT_DEFENSE_MODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numDespairKilledByLancelotKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numDespairKilledByLancelotKnightDefenseModeSpecial++;
                     break;
 
-                case GETTING_KILLED_BY.MERLIN_KNIGHT_ATTACK_MODE:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE:
                     Game1.pc.numDespairKilledByMerlinKnightAttackMode++;
                     Game1.currGameSetting.numDespairKilledByMerlinKnightAttackMode++;
                     break;
 
-                case GETTING_KILLED_BY.MERLIN_KNIGHT_ATTACK_MODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE_SPECIAL:
                     Game1.pc.numDespairKilledByMerlinKnightAttackModeSpecial++;
                     Game1.currGameSetting.numDespairKilledByMerlinKnightAttackModeSpecial++;
                     break;
 
-                case GETTING_KILLED_BY.MERLIN_KNIGHT_DEFENSE_MODE:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE:
                     Game1.pc.numDespairKilledByMerlinKnightDefenseMode++;
                     Game1.currGameSetting.numDespairKilledByMerlinKnightDefenseMode++;
                     break;
 
-                case GETTING_KILLED_BY.MERLIN_KNIGHT_DEFENSE_MODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numDespairKilledByMerlinKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numDespairKilledByMerlinKnightDefenseModeSpecial++;
                     break;
 
-                case GETTING_KILLED_BY.GUINEVERE_KNIGHT_ATTACK_MODE:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE:
                     Game1.pc.numDespairKilledByGuinevereKnightAttackMode++;
                     Game1.currGameSetting.numDespairKilledByGuinevereKnightAttackMode++;
                     break;
 
-                case GETTING_KILLED_BY.GUINEVERE_KNIGHT_ATTACK_MODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE_SPECIAL:
                     Game1.pc.numDespairKilledByGuinevereKnightAttackModeSpecial++;
                     Game1.currGameSetting.numDespairKilledByGuinevereKnightAttackModeSpecial++;
                     break;
 
-                case GETTING_KILLED_BY.GUINEVERE_KNIGHT_DEFENSE_MODE:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE:
                     Game1.pc.numDespairKilledByGuinevereKnightDefenseMode++;
                     Game1.currGameSetting.numDespairKilledByGuinevereKnightDefenseMode++;
                     break;
 
-                case GETTING_KILLED_BY.GUINEVERE_KNIGHT_DEFENSE_MODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numDespairKilledByGuinevereKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numDespairKilledByGuinevereKnightDefenseModeSpecial++;
                     break;

@@ -489,123 +489,123 @@ namespace Avalon
 
             switch (killedByWhat)
             {
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.SWORD:
+                case (int)ATTACKED_BY_TYPE.SWORD:
                     Game1.pc.numFearKilledBySword++;
 
                     Game1.currGameSetting.numFearKilledBySword++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.SWORD_SHOT:
+                case (int)ATTACKED_BY_TYPE.SWORD_SHOT:
                     Game1.pc.numFearKilledBySwordShot++;
 
                     Game1.currGameSetting.numFearKilledBySwordShot++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.KAY_HIT:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE:
                     Game1.pc.numFearKilledByKayKnightAttackMode++;
 
                     Game1.currGameSetting.numFearKilledByKayKnightAttackMode++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.KAY_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE_SPECIAL:
                     Game1.pc.numFearKilledByKayKnightAttackModeSpecial++;
 
                     Game1.currGameSetting.numFearKilledByKayKnightAttackModeSpecial++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.ATHENA:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE:
                     Game1.pc.numFearKilledByKayKnightDefenseMode++;
 
                     Game1.currGameSetting.numFearKilledByKayKnightDefenseMode++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.ATHENA_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numFearKilledByKayKnightDefenseModeSpecial++;
 
                     Game1.currGameSetting.numFearKilledByKayKnightDefenseModeSpecial++;
                     break;
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.ARTHUR_HIT:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE:
                     Game1.pc.numFearKilledByLancelotKnightAttackMode++;
 
                     Game1.currGameSetting.numFearKilledByLancelotKnightAttackMode++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.ARTHUR_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE_SPECIAL:
                     Game1.pc.numFearKilledByLancelotKnightAttackModeSpecial++;
 
                     Game1.currGameSetting.numFearKilledByLancelotKnightAttackModeSpecial++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.RUNNING:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE:
                     Game1.pc.numFearKilledByLancelotKnightDefenseMode++;
 
                     Game1.currGameSetting.numFearKilledByLancelotKnightDefenseMode++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.RUNNING_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numFearKilledByLancelotKnightDefenseModeSpecial++;
 
                     Game1.currGameSetting.numFearKilledByLancelotKnightDefenseModeSpecial++;
                     break;
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.MERLIN_HIT:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE:
                     Game1.pc.numFearKilledByMerlinKnightAttackMode++;
 
                     Game1.currGameSetting.numFearKilledByMerlinKnightAttackMode++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.MERLIN_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE_SPECIAL:
                     Game1.pc.numFearKilledByMerlinKnightAttackModeSpecial++;
 
                     Game1.currGameSetting.numFearKilledByMerlinKnightAttackModeSpecial++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.POTION:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE:
                     Game1.pc.numFearKilledByMerlinKnightDefenseMode++;
 
                     Game1.currGameSetting.numFearKilledByMerlinKnightDefenseMode++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.POTION_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numFearKilledByMerlinKnightDefenseModeSpecial++;
 
                     Game1.currGameSetting.numFearKilledByMerlinKnightDefenseModeSpecial++;
                     break;
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.GUINEVERE_HIT:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE:
                     Game1.pc.numFearKilledByGuinevereKnightAttackMode++;
 
                     Game1.currGameSetting.numFearKilledByGuinevereKnightAttackMode++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.GUINEVERE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE_SPECIAL:
                     Game1.pc.numFearKilledByGuinevereKnightAttackModeSpecial++;
 
                     Game1.currGameSetting.numFearKilledByGuinevereKnightAttackModeSpecial++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.GUINEVERE_HIT_DEF:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE:
                     Game1.pc.numFearKilledByGuinevereKnightDefenseMode++;
 
                     Game1.currGameSetting.numFearKilledByGuinevereKnightDefenseMode++;
                     break;
 
 
-                case (int)PROTAGONIST_MECHANISM_BEING_USED.GUINEVERE_SP_DEF:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numFearKilledByGuinevereKnightDefenseModeSpecial++;
 
                     Game1.currGameSetting.numFearKilledByGuinevereKnightDefenseModeSpecial++;

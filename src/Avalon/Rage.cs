@@ -508,75 +508,75 @@ namespace Avalon
 
             switch (killedByWhat)
             {
-                case (int)KILLED_BY.SWORD:
+                case (int)ATTACKED_BY_TYPE.SWORD:
                     Game1.pc.numRageKilledBySword++;
                     Game1.currGameSetting.numRageKilledBySword++;
                     break;
-                case (int)KILLED_BY.SWORD_ATTACK:
+                case (int)ATTACKED_BY_TYPE.SWORD_SHOT:
                     Game1.pc.numRageKilledBySwordShot++;
                     Game1.currGameSetting.numRageKilledBySwordShot++;
                     break;
-                case (int)KILLED_BY.KAYKNIGHT_ATTACKMODE:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE:
                     Game1.pc.numRageKilledByKayKnightAttackMode++;
                     Game1.currGameSetting.numRageKilledByKayKnightAttackMode++;
                     break;
-                case (int)KILLED_BY.KAYKNIGHT_ATTACKMODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE_SPECIAL:
                     Game1.pc.numRageKilledByKayKnightAttackModeSpecial++;
                     Game1.currGameSetting.numRageKilledByKayKnightAttackModeSpecial++;
                     break;
-                case (int)KILLED_BY.KAYKNIGHT_DEFENSEMODE:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE:
                     Game1.pc.numRageKilledByKayKnightDefenseMode++;
                     Game1.currGameSetting.numRageKilledByKayKnightDefenseMode++;
                     break;
-                case (int)KILLED_BY.KAYKNIGHT_DEFENSEMODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numRageKilledByKayKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numRageKilledByKayKnightDefenseModeSpecial++;
                     break;
-                case (int)KILLED_BY.LANCELOTKNIGHT_ATTACKMODE:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE:
                     Game1.pc.numRageKilledByLancelotKnightAttackMode++;
                     Game1.currGameSetting.numRageKilledByLancelotKnightAttackMode++;
                     break;
-                case (int)KILLED_BY.LANCELOTKNIGHT_ATTACKMODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE_SPECIAL:
                     Game1.pc.numRageKilledByLancelotKnightAttackModeSpecial++;
                     Game1.currGameSetting.numRageKilledByLancelotKnightAttackModeSpecial++;
                     break;
-                case (int)KILLED_BY.LANCELOTKNIGHT_DEFENSEMODE:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE:
                     Game1.pc.numRageKilledByLancelotKnightDefenseMode++;
                     Game1.currGameSetting.numRageKilledByLancelotKnightDefenseMode++;
                     break;
-                case (int)KILLED_BY.LANCELOTKNIGHT_DEFENSEMODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numRageKilledByLancelotKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numRageKilledByLancelotKnightDefenseModeSpecial++;
                     break;
-                case (int)KILLED_BY.MERLINKNIGHT_ATTACKMODE:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE:
                     Game1.pc.numRageKilledByMerlinKnightAttackMode++;
                     Game1.currGameSetting.numRageKilledByMerlinKnightAttackMode++;
                     break;
-                case (int)KILLED_BY.MERLINKNIGHT_ATTACKMODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE_SPECIAL:
                     Game1.pc.numRageKilledByMerlinKnightAttackModeSpecial++;
                     Game1.currGameSetting.numRageKilledByMerlinKnightAttackModeSpecial++;
                     break;
-                case (int)KILLED_BY.MERLINKNIGHT_DEFENSEMODE:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE:
                     Game1.pc.numRageKilledByMerlinKnightDefenseMode++;
                     Game1.currGameSetting.numRageKilledByMerlinKnightDefenseMode++;
                     break;
-                case (int)KILLED_BY.MERLINKNIGHT_DEFENSEMODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numRageKilledByMerlinKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numRageKilledByMerlinKnightDefenseModeSpecial++;
                     break;
-                case (int)KILLED_BY.GUINEVEREKNIGHT_ATTACKMODE:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE:
                     Game1.pc.numRageKilledByGuinevereKnightAttackMode++;
                     Game1.currGameSetting.numRageKilledByGuinevereKnightAttackMode++;
                     break;
-                case (int)KILLED_BY.GUINEVEREKNIGHT_ATTACKMODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE_SPECIAL:
                     Game1.pc.numRageKilledByGuinevereKnightAttackModeSpecial++;
                     Game1.currGameSetting.numRageKilledByGuinevereKnightAttackModeSpecial++;
                     break;
-                case (int)KILLED_BY.GUINEVEREKNIGHT_DEFENSEMODE:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE:
                     Game1.pc.numRageKilledByGuinevereKnightDefenseMode++;
                     Game1.currGameSetting.numRageKilledByGuinevereKnightDefenseMode++;
                     break;
-                case (int)KILLED_BY.GUINEVEREKNIGHT_DEFENSEMODE_SPECIAL:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numRageKilledByGuinevereKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numRageKilledByGuinevereKnightDefenseModeSpecial++;
                     break;
