@@ -647,7 +647,7 @@ namespace Avalon
 
             switch (killedByWhat)
             {
-                case -1:
+                case (int)ATTACKED_BY_TYPE.COLLISION_WITH_PC:
                     break;
                 case (int)ATTACKED_BY_TYPE.SWORD:
                     Game1.pc.numAnxietyKilledBySword++;

@@ -306,22 +306,22 @@ namespace Avalon
                         {
                             if (Game1.pc.usingSpecial)
                             {
-                                temp_id = 7;
+                                temp_id = (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE_SPECIAL;
                             }
                             else
                             {
-                                temp_id = 6;
+                                temp_id = (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE;
                             }
                         }
                         else
                         {
                             if (Game1.pc.usingSpecial)
                             {
-                                temp_id = 9;
+                                temp_id = (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE_SPECIAL;
                             }
                             else
                             {
-                                temp_id = 8;
+                                temp_id = (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE;
                             }
                         }
                         // This is the regular attack version
@@ -651,7 +651,7 @@ namespace Avalon
                                     Anxiety temp_an = (Anxiety)en;
                                     if (temp_an.split || Game1.pc.multiplier < Game1.currGameConstantsSetting.SplitMultiplier)
                                     {
-                                        en.triggerCollision(false, false, (int)(17));
+                                        en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL);
 
                                         if (exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
                                         {
@@ -665,7 +665,7 @@ namespace Avalon
                                 }
                                 else if (en.myGroup == ENEMY_GROUP.FEAR)
                                 {
-                                    en.triggerCollision(false, true, (int)(17));
+                                    en.triggerCollision(false, true, (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL);
 
                                     if (wexCue != null && wexCue.IsPrepared && !en.enemySpawnInvincible)
                                     {
@@ -674,7 +674,7 @@ namespace Avalon
                                 }
                                 else if (en.myGroup == ENEMY_GROUP.APATHY)
                                 {
-                                    en.triggerCollision(false, false, (int)(17));
+                                    en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL);
                                     
                                     Apathy temp_app = (Apathy)en;
 
@@ -690,12 +690,12 @@ namespace Avalon
                                 }
                                 else if (en.myGroup == ENEMY_GROUP.DOUBT)
                                 {
-                                    en.triggerCollision(false, false, (int)(17));
+                                    en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL);
 
                                 }
                                 else
                                 {
-                                    en.triggerCollision(false, false, (int)(17));
+                                    en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL);
 
                                     if (exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
                                     {
@@ -779,7 +779,7 @@ namespace Avalon
                             Anxiety temp_an = (Anxiety)en;
                             if (temp_an.split || Game1.pc.multiplier < Game1.currGameConstantsSetting.SplitMultiplier)
                             {
-                                en.triggerCollision(false, false, (int)(16));
+                                en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE);
 
                                 if (exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
                                 {
@@ -793,7 +793,7 @@ namespace Avalon
                         }
                         else if (en.myGroup == ENEMY_GROUP.FEAR)
                         {
-                            en.triggerCollision(false, true, (int)(16));
+                            en.triggerCollision(false, true, (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE);
 
                             if (wexCue != null && wexCue.IsPrepared && !en.enemySpawnInvincible)
                             {
@@ -802,7 +802,7 @@ namespace Avalon
                         }
                         else if (en.myGroup == ENEMY_GROUP.APATHY)
                         {
-                            en.triggerCollision(false, false, (int)(16));
+                            en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE);
                             Apathy temp_app = (Apathy)en;
 
                             if (temp_app.vulnerable)
@@ -816,12 +816,12 @@ namespace Avalon
                         }
                         else if (en.myGroup == ENEMY_GROUP.DOUBT)
                         {
-                            en.triggerCollision(false, false, (int)(16));
+                            en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE);
                         }
                         else if (en.myGroup == ENEMY_GROUP.DENIAL)
                         {
                             Denial temp_de = (Denial)en;
-                            en.triggerCollision(false, false, (int)(16));
+                            en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE);
                             if (temp_de.stopped && exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
                             {
                                 exCue.Play();
@@ -829,7 +829,7 @@ namespace Avalon
                         }
                         else
                         {
-                            en.triggerCollision(false, false, (int)(16));
+                            en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE);
 
                             if (exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
                             {
@@ -906,7 +906,7 @@ namespace Avalon
                             Vector3 diff = en.position - Game1.pc.knights[(int)Game1.pc.currKnight].position;
                             float cd_dist = (diff).Length();
                             float distCheck = Game1.currGameConstantsSetting.FlameBombDist;
-                            int id = 14;
+                            int id = (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE;
                             if (cd_dist < distCheck)
                             {
                                 if (en.myGroup == ENEMY_GROUP.ANXIETY)
@@ -982,7 +982,7 @@ namespace Avalon
                             {
                                 Apathy temp_app = (Apathy)en;
                                 temp_app.vulnerable = true;
-                                en.triggerCollision(false, true, (int)(15));
+                                en.triggerCollision(false, true, (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE_SPECIAL);
 
                                 if (wexCue != null && wexCue.IsPrepared && !en.enemySpawnInvincible)
                                 {
@@ -991,7 +991,7 @@ namespace Avalon
                             }
                             else if (en.myGroup == ENEMY_GROUP.FEAR)
                             {
-                                en.triggerCollision(false, true, (int)(15));
+                                en.triggerCollision(false, true, (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE_SPECIAL);
                                 if (wexCue != null && wexCue.IsPrepared && !en.enemySpawnInvincible)
                                 {
                                     wexCue.Play();
@@ -1003,7 +1003,7 @@ namespace Avalon
                                     Rage temp_ra = (Rage)en;
                                     temp_ra.vulnerable = true;
                                 }
-                                en.triggerCollision(false, false, (int)(15));
+                                en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE_SPECIAL);
 
                                 if (exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
                                 {
@@ -1234,7 +1234,7 @@ namespace Avalon
                         {
                             if (en.myGroup == ENEMY_GROUP.DESPAIR && !Game1.pc.inAttackMode)
                             {
-                                en.triggerCollision(false, true, 5); //shield - id 5
+                                en.triggerCollision(false, true, (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE_SPECIAL); //shield - id 5
 
                                 if (wexCue != null && wexCue.IsPrepared && !en.enemySpawnInvincible)
                                 {
@@ -1246,7 +1246,7 @@ namespace Avalon
                                 Anxiety temp_an = (Anxiety)en;
                                 if (temp_an.split || Game1.pc.multiplier < Game1.currGameConstantsSetting.SplitMultiplier)
                                 {
-                                    en.triggerCollision(false, false, 5); //shield - id 5
+                                    en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE_SPECIAL); //shield - id 5
 
                                     if (exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
                                     {
@@ -1260,12 +1260,12 @@ namespace Avalon
                             }
                             else if (en.myGroup == ENEMY_GROUP.DOUBT)
                             {
-                                en.triggerCollision(false, false, 5); //shield - id 5
+                                en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE_SPECIAL); //shield - id 5
                                 
                             }
                             else
                             {
-                                en.triggerCollision(false, false, 5); //shield - id 5
+                                en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE_SPECIAL); //shield - id 5
 
                                 if (exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
                                 {
@@ -1337,7 +1337,7 @@ namespace Avalon
                         {
                             if (en.myGroup == ENEMY_GROUP.ANGER && Game1.pc.inAttackMode)
                             {
-                                en.triggerCollision(false, true, 3);//attack mode defense - id 3
+                                en.triggerCollision(false, true, (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE_SPECIAL);//attack mode defense - id 3
 
                                 if (wexCue != null && wexCue.IsPrepared && !en.enemySpawnInvincible)
                                 {
@@ -1349,7 +1349,7 @@ namespace Avalon
                                 Anxiety temp_an = (Anxiety)en;
                                 if (temp_an.split || Game1.pc.multiplier < Game1.currGameConstantsSetting.SplitMultiplier)
                                 {
-                                    en.triggerCollision(false, false, 3); //attack mode shield - id 3
+                                    en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE_SPECIAL); //attack mode shield - id 3
 
                                     if (exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
                                     {
@@ -1363,7 +1363,7 @@ namespace Avalon
                             }
                             else
                             {
-                                en.triggerCollision(false, false, 3); //attack mode shield - id 3
+                                en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE_SPECIAL); //attack mode shield - id 3
 
                                 if (exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
                                 {
@@ -1539,7 +1539,7 @@ namespace Avalon
                             Anxiety temp_an = (Anxiety)en;
                             if (temp_an.split || Game1.pc.multiplier < Game1.currGameConstantsSetting.SplitMultiplier)
                             {
-                                en.triggerCollision(false, true, 12);
+                                en.triggerCollision(false, true, (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE);
                                 if (wexCue != null && wexCue.IsPrepared && !en.enemySpawnInvincible)
                                 {
                                     wexCue.Play();
@@ -1552,14 +1552,14 @@ namespace Avalon
                         }
                         else if (en.myGroup == ENEMY_GROUP.FEAR)
                         {
-                            en.triggerCollision(false, false, 12);
+                            en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE);
                             if (wexCue != null && wexCue.IsPrepared && !en.enemySpawnInvincible)
                             {
                                 wexCue.Play();
                             }
                         }else if (en.myGroup == ENEMY_GROUP.APATHY)
                         {
-                            en.triggerCollision(false, false, 12);
+                            en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE);
                             Apathy temp_app = (Apathy)en;
                             
                             if (exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
@@ -1569,12 +1569,12 @@ namespace Avalon
                         }
                         else if (en.myGroup == ENEMY_GROUP.DOUBT)
                         {
-                            en.triggerCollision(false, false, 12);
+                            en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE);
                             
                         }else if (en.myGroup == ENEMY_GROUP.DENIAL)
                         {
                             Denial temp_de = (Denial)en;
-                            en.triggerCollision(false, false, 12);
+                            en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE);
                             if ((temp_de.stopped || Game1.pc.usingSpecial) && exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
                             {
                                 exCue.Play();
@@ -1582,7 +1582,7 @@ namespace Avalon
                         }
                         else
                         {
-                            en.triggerCollision(false, false, 12);
+                            en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE);
 
                             if (exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
                             {
@@ -1655,7 +1655,7 @@ namespace Avalon
                     {
                         if (en.myGroup == ENEMY_GROUP.ANXIETY)
                         {
-                            en.triggerCollision(false, true, 13);
+                            en.triggerCollision(false, true, (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE_SPECIAL);
                             if (wexCue != null && wexCue.IsPrepared && !en.enemySpawnInvincible)
                             {
                                 wexCue.Play();
@@ -1663,7 +1663,7 @@ namespace Avalon
                         }
                         else
                         {
-                            en.triggerCollision(false, false, 13);
+                            en.triggerCollision(false, false, (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE_SPECIAL);
 
                             if (exCue != null && exCue.IsPrepared && !en.enemySpawnInvincible)
                             {

@@ -564,7 +564,7 @@ namespace Avalon
                     Game1.comboMgr.HitByEnemy();
                 }
 
-                if (stopped || Game1.pc.usingSpecial || killedByWhat == 12 || !bubShow)
+                if (stopped || Game1.pc.usingSpecial || killedByWhat == (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE || !bubShow)
                 {
                     bool multiplied = false;
                     if (!playerHit)
@@ -665,75 +665,75 @@ namespace Avalon
 
             switch (killedByWhat)
             {
-                case 0:                                 //sword
+                case (int)ATTACKED_BY_TYPE.SWORD: //sword
                     Game1.pc.numDenialKilledBySword++;
                     Game1.currGameSetting.numDenialKilledBySword++;
                     break;
-                case 1:                               //swordShot
+                case (int)ATTACKED_BY_TYPE.SWORD_SHOT: //swordShot
                     Game1.pc.numDenialKilledBySwordShot++;
                     Game1.currGameSetting.numDenialKilledBySwordShot++;
                     break;
-                case 2:                              //kayAtk
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE: //kayAtk
                     Game1.pc.numDenialKilledByKayKnightAttackMode++;
                     Game1.currGameSetting.numDenialKilledByKayKnightAttackMode++;
                     break;
-                case 3:                              //kayAtkSpec
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE_SPECIAL: //kayAtkSpec
                     Game1.pc.numDenialKilledByKayKnightAttackModeSpecial++;
                     Game1.currGameSetting.numDenialKilledByKayKnightAttackModeSpecial++;
                     break;
-                case 4:                              //kayDef
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE: //kayDef
                     Game1.pc.numDenialKilledByKayKnightDefenseMode++;
                     Game1.currGameSetting.numDenialKilledByKayKnightDefenseMode++;
                     break;
-                case 5:                              //kayDefSpec
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE_SPECIAL: //kayDefSpec
                     Game1.pc.numDenialKilledByKayKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numDenialKilledByKayKnightDefenseModeSpecial++;
                     break;
-                case 6:                              //lanceAtk
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE: //lanceAtk
                     Game1.pc.numDenialKilledByLancelotKnightAttackMode++;
                     Game1.currGameSetting.numDenialKilledByLancelotKnightAttackMode++;
                     break;
-                case 7:                              //lanceAtkSpec
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE_SPECIAL: //lanceAtkSpec
                     Game1.pc.numDenialKilledByLancelotKnightAttackModeSpecial++;
                     Game1.currGameSetting.numDenialKilledByLancelotKnightAttackModeSpecial++;
                     break;
-                case 8:                              //lanceDef
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE: //lanceDef
                     Game1.pc.numDenialKilledByLancelotKnightDefenseMode++;
                     Game1.currGameSetting.numDenialKilledByLancelotKnightDefenseMode++;
                     break;
-                case 9:                              //lanceDefSpec
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE_SPECIAL: //lanceDefSpec
                     Game1.pc.numDenialKilledByLancelotKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numDenialKilledByLancelotKnightDefenseModeSpecial++;
                     break;
-                case 10:                              //mageAtk
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE: //mageAtk
                     Game1.pc.numDenialKilledByMerlinKnightAttackMode++;
                     Game1.currGameSetting.numDenialKilledByMerlinKnightAttackMode++;
                     break;
-                case 11:                              //mageAtkSpec
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE_SPECIAL: //mageAtkSpec
                     Game1.pc.numDenialKilledByMerlinKnightAttackModeSpecial++;
                     Game1.currGameSetting.numDenialKilledByMerlinKnightAttackModeSpecial++;
                     break;
-                case 12:                              //mageDef
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE: //mageDef
                     Game1.pc.numDenialKilledByMerlinKnightDefenseMode++;
                     Game1.currGameSetting.numDenialKilledByMerlinKnightDefenseMode++;
                     break;
-                case 13:                              //mageDefSpec
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE_SPECIAL: //mageDefSpec
                     Game1.pc.numDenialKilledByMerlinKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numDenialKilledByMerlinKnightDefenseModeSpecial++;
                     break;
-                case 14:                              //warAtk
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE: //warAtk
                     Game1.pc.numDenialKilledByGuinevereKnightAttackMode++;
                     Game1.currGameSetting.numDenialKilledByGuinevereKnightAttackMode++;
                     break;
-                case 15:                              //warAtkSpec
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE_SPECIAL: //warAtkSpec
                     Game1.pc.numDenialKilledByGuinevereKnightAttackModeSpecial++;
                     Game1.currGameSetting.numDenialKilledByGuinevereKnightAttackModeSpecial++;
                     break;
-                case 16:                             //warDef
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE: //warDef
                     Game1.pc.numDenialKilledByGuinevereKnightDefenseMode++;
                     Game1.currGameSetting.numDenialKilledByGuinevereKnightDefenseMode++;
                     break;
-                case 17:                              //warDefSpec
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL: //warDefSpec
                     Game1.pc.numDenialKilledByGuinevereKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numDenialKilledByGuinevereKnightDefenseModeSpecial++;
                     break;

@@ -367,75 +367,75 @@ namespace Avalon
 
 			switch (killedByWhat)
 			{
-				case 0 :
+				case (int)ATTACKED_BY_TYPE.SWORD:
 					++(Game1.pc.numDoubtKilledBySword);
 					++(Game1.currGameSetting.numDoubtKilledBySword);
 					break;
-				case 1 :
+				case (int)ATTACKED_BY_TYPE.SWORD_SHOT:
 					++(Game1.pc.numDoubtKilledBySwordShot);
 					++(Game1.currGameSetting.numDoubtKilledBySwordShot);
 					break;
-				case 2 :
+				case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE:
 					++(Game1.pc.numDoubtKilledByKayKnightAttackMode);
 					++(Game1.currGameSetting.numDoubtKilledByKayKnightAttackMode);
 					break;
-				case 3 :
+				case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE_SPECIAL:
 					++(Game1.pc.numDoubtKilledByKayKnightAttackModeSpecial);
 					++(Game1.currGameSetting.numDoubtKilledByKayKnightAttackModeSpecial);
 					break;
-				case 4 :
+				case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE:
 					++(Game1.pc.numDoubtKilledByKayKnightDefenseMode);
 					++(Game1.currGameSetting.numDoubtKilledByKayKnightDefenseMode);
 					break;
-				case 5 :
+				case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE_SPECIAL:
 					++(Game1.pc.numDoubtKilledByKayKnightDefenseModeSpecial);
 					++(Game1.currGameSetting.numDoubtKilledByKayKnightDefenseModeSpecial);
 					break;
-				case 6:
+				case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE:
 					++(Game1.pc.numDoubtKilledByLancelotKnightAttackMode);
 					++(Game1.currGameSetting.numDoubtKilledByLancelotKnightAttackMode);
 					break;
-				case 7 :
+				case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE_SPECIAL:
 					++(Game1.pc.numDoubtKilledByLancelotKnightAttackModeSpecial);
 					++(Game1.currGameSetting.numDoubtKilledByLancelotKnightAttackModeSpecial);
 					break;
-				case 8:
+				case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE:
 					++(Game1.pc.numDoubtKilledByLancelotKnightDefenseMode);
 					++(Game1.currGameSetting.numDoubtKilledByLancelotKnightDefenseMode);
 					break;
-				case 9:
+				case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE_SPECIAL:
 					++(Game1.pc.numDoubtKilledByLancelotKnightDefenseModeSpecial);
 					++(Game1.currGameSetting.numDoubtKilledByLancelotKnightDefenseModeSpecial);
 					break;
-				case 10:
+				case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE:
 					++(Game1.pc.numDoubtKilledByMerlinKnightAttackMode);
 					++(Game1.currGameSetting.numDoubtKilledByMerlinKnightAttackMode);
 					break;
-				case 11:
+				case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE_SPECIAL:
 					++(Game1.pc.numDoubtKilledByMerlinKnightAttackModeSpecial);
 					++(Game1.currGameSetting.numDoubtKilledByMerlinKnightAttackModeSpecial);
 					break;
-				case 12:
+				case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE:
 					++(Game1.pc.numDoubtKilledByMerlinKnightDefenseMode);
 					++(Game1.currGameSetting.numDoubtKilledByMerlinKnightDefenseMode);
 					break;
-				case 13:
+				case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE_SPECIAL:
 					++(Game1.pc.numDoubtKilledByMerlinKnightDefenseModeSpecial);
 					++(Game1.currGameSetting.numDoubtKilledByMerlinKnightDefenseModeSpecial);
 					break;
-				case 14:
+				case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE:
 					++(Game1.pc.numDoubtKilledByGuinevereKnightAttackMode);
 					++(Game1.currGameSetting.numDoubtKilledByGuinevereKnightAttackMode);
 					break;
-				case 15:
+				case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE_SPECIAL:
 					++(Game1.pc.numDoubtKilledByGuinevereKnightAttackModeSpecial);
 					++(Game1.currGameSetting.numDoubtKilledByGuinevereKnightAttackModeSpecial);
 					break;
-				case 16:
+				case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE:
 					++(Game1.pc.numDoubtKilledByGuinevereKnightDefenseMode);
 					++(Game1.currGameSetting.numDoubtKilledByGuinevereKnightDefenseMode);
 					break;
-				case 17:
+				case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL:
 					++(Game1.pc.numDoubtKilledByGuinevereKnightDefenseModeSpecial);
 					++(Game1.currGameSetting.numDoubtKilledByGuinevereKnightDefenseModeSpecial);
 					break;

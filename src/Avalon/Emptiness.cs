@@ -510,75 +510,75 @@ namespace Avalon
             //togive a more accurate understanding about numbers, we check by what player killed the emptiness, and in what mode.
             switch (killedByWhat)
             {
-                case 0:
+                case (int)ATTACKED_BY_TYPE.SWORD:
                     Game1.pc.numEmptinessKilledBySword++;
                     Game1.currGameSetting.numEmptinessKilledBySword++;
                     break;
-                case 1:
+                case (int)ATTACKED_BY_TYPE.SWORD_SHOT:
                     Game1.pc.numEmptinessKilledBySwordShot++;
                     Game1.currGameSetting.numEmptinessKilledBySwordShot++;
                     break;
-                case 2:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE:
                     Game1.pc.numEmptinessKilledByKayKnightAttackMode++;
                     Game1.currGameSetting.numEmptinessKilledByKayKnightAttackMode++;
                     break;
-                case 3:
+                case (int)ATTACKED_BY_TYPE.KAY_ATTACK_MODE_SPECIAL:
                     Game1.pc.numEmptinessKilledByKayKnightAttackModeSpecial++;
                     Game1.currGameSetting.numEmptinessKilledByKayKnightAttackModeSpecial++;
                     break;
-                case 4:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE:
                     Game1.pc.numEmptinessKilledByKayKnightDefenseMode++;
                     Game1.currGameSetting.numEmptinessKilledByKayKnightDefenseMode++;
                     break;
-                case 5:
+                case (int)ATTACKED_BY_TYPE.KAY_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numEmptinessKilledByKayKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numEmptinessKilledByKayKnightDefenseModeSpecial++;
                     break;
-                case 6:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE:
                     Game1.pc.numEmptinessKilledByLancelotKnightAttackMode++;
                     Game1.currGameSetting.numEmptinessKilledByLancelotKnightAttackMode++;
                     break;
-                case 7:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_ATTACK_MODE_SPECIAL:
                     Game1.pc.numEmptinessKilledByLancelotKnightAttackModeSpecial++;
                     Game1.currGameSetting.numEmptinessKilledByLancelotKnightAttackModeSpecial++;
                     break;
-                case 8:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE:
                     Game1.pc.numEmptinessKilledByLancelotKnightDefenseMode++;
                     Game1.currGameSetting.numEmptinessKilledByLancelotKnightDefenseMode++;
                     break;
-                case 9:
+                case (int)ATTACKED_BY_TYPE.LANCELOT_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numEmptinessKilledByLancelotKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numEmptinessKilledByLancelotKnightDefenseModeSpecial++;
                     break;
-                case 10:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE:
                     Game1.pc.numEmptinessKilledByMerlinKnightAttackMode++;
                     Game1.currGameSetting.numEmptinessKilledByMerlinKnightAttackMode++;
                     break;
-                case 11:
+                case (int)ATTACKED_BY_TYPE.MERLIN_ATTACK_MODE_SPECIAL:
                     Game1.pc.numEmptinessKilledByMerlinKnightAttackModeSpecial++;
                     Game1.currGameSetting.numEmptinessKilledByMerlinKnightAttackModeSpecial++;
                     break;
-                case 12:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE:
                     Game1.pc.numEmptinessKilledByMerlinKnightDefenseMode++;
                     Game1.currGameSetting.numEmptinessKilledByMerlinKnightDefenseMode++;
                     break;
-                case 13:
+                case (int)ATTACKED_BY_TYPE.MERLIN_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numEmptinessKilledByMerlinKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numEmptinessKilledByMerlinKnightDefenseModeSpecial++;
                     break;
-                case 14:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE:
                     Game1.pc.numEmptinessKilledByGuinevereKnightAttackMode++;
                     Game1.currGameSetting.numEmptinessKilledByGuinevereKnightAttackMode++;
                     break;
-                case 15:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_ATTACK_MODE_SPECIAL:
                     Game1.pc.numEmptinessKilledByGuinevereKnightAttackModeSpecial++;
                     Game1.currGameSetting.numEmptinessKilledByGuinevereKnightAttackModeSpecial++;
                     break;
-                case 16:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE:
                     Game1.pc.numEmptinessKilledByGuinevereKnightDefenseMode++;
                     Game1.currGameSetting.numEmptinessKilledByGuinevereKnightDefenseMode++;
                     break;
-                case 17:
+                case (int)ATTACKED_BY_TYPE.GUINEVERE_DEFENSE_MODE_SPECIAL:
                     Game1.pc.numEmptinessKilledByGuinevereKnightDefenseModeSpecial++;
                     Game1.currGameSetting.numEmptinessKilledByGuinevereKnightDefenseModeSpecial++;
                     break;

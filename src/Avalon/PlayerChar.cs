@@ -1396,10 +1396,10 @@ namespace Avalon {
                             float l = (en.position - position).Length();
                             if (l < 200.0f) {
                                 if (en.myGroup == ENEMY_GROUP.ANXIETY) {
-                                    en.triggerCollision(true, true, -1);
+                                    en.triggerCollision(true, true, (int)ATTACKED_BY_TYPE.COLLISION_WITH_PC);
                                 }
                                 else {
-                                    en.triggerCollision(true, false, -1);
+                                    en.triggerCollision(true, false, (int)ATTACKED_BY_TYPE.COLLISION_WITH_PC);
                                     isInvincibility = true;
                                     currentInvinceTime = 0;
                                     break;
