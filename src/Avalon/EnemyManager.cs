@@ -1764,20 +1764,20 @@ namespace Avalon
                         {
                             if(playCorner == true)
                             {
-                                switch ((int)typeCornerSpawners)
+                                switch (typeCornerSpawners)
                                 {
                                     //anger
-                                    case 6:
+                                    case (int)ENEMY_GROUP.ANGER:
                                         cue = AudioManager.GetCue("anger");
                                         cue.Play();
                                         break;
                                     //fear
-                                    case 7:
+                                    case (int)ENEMY_GROUP.FEAR:
                                         cue = AudioManager.GetCue("fear");
                                         cue.Play();
                                         break;
                                     //despair
-                                    case 8:
+                                    case (int)ENEMY_GROUP.DESPAIR:
                                         cue = AudioManager.GetCue("despair");
                                         cue.Play();
                                         break;
@@ -1785,21 +1785,21 @@ namespace Avalon
                                 playCorner = false;
                             }
 
-                            switch ((int)typeCornerSpawners)
+                            switch (typeCornerSpawners)
                             {
-                                case 6:
+                                case (int)ENEMY_GROUP.ANGER:
                                     addOneAnger(cornerStartPos[0]);
                                     addOneAnger(cornerStartPos[1]);
                                     addOneAnger(cornerStartPos[2]);
                                     addOneAnger(cornerStartPos[3]);
                                     break;
-                                case 7:
+                                case (int)ENEMY_GROUP.FEAR:
                                     addOneFear(cornerStartPos[0]);
                                     addOneFear(cornerStartPos[1]);
                                     addOneFear(cornerStartPos[2]);
                                     addOneFear(cornerStartPos[3]);
                                     break;
-                                case 8:
+                                case (int)ENEMY_GROUP.DESPAIR:
                                     if (Game1.pc.multiplier <= 25)
                                     {
                                         addOneDespair(cornerStartPos[0]);
@@ -1880,11 +1880,11 @@ namespace Avalon
                             }
                         }
                         typeCornerSpawners = (int)cornerSpawnGroup[Game1.random.Next(temp)];
-                        if (typeCornerSpawners == 7)
+                        if (typeCornerSpawners == (int)ENEMY_GROUP.FEAR)
                         {
                             tempTypeCornerSpawners = tempTypeCornerSpawners / 2;
                         }
-                        else if (typeCornerSpawners == 8)
+                        else if (typeCornerSpawners == (int)ENEMY_GROUP.DESPAIR)
                         {
                             tempTypeCornerSpawners = 1;
                             if (despairInGame > preDespairNumber)
@@ -1989,7 +1989,7 @@ namespace Avalon
                     typeCircleSpawners = (int)circleSpawnGroup[Game1.random.Next(temp)];
                     if (Game1.gametype == _GAMETYPE_.GAME_MODE_NORMAL)
                     {
-                        if (typeCircleSpawners == 6)
+                        if (typeCircleSpawners == (int)ENEMY_GROUP.ANGER)
                         {
                             if (Game1.pc.multiplier <= 8)
                             {
@@ -2000,7 +2000,7 @@ namespace Avalon
                                 tempTypeCircleSpawners = 2;
                             }
                         }
-                        else if (typeCircleSpawners == 2)
+                        else if (typeCircleSpawners == (int)ENEMY_GROUP.ANXIETY)
                         {
                             if (Game1.pc.multiplier <= 10)
                             {
@@ -2010,7 +2010,7 @@ namespace Avalon
                     }
                     else if (Game1.gametype == _GAMETYPE_.GAME_MODE_MIDDLE)
                     {
-                        if (typeCircleSpawners == 6)
+                        if (typeCircleSpawners == (int)ENEMY_GROUP.ANGER)
                         {
                             if (Game1.pc.multiplier <= 15)
                             {
@@ -2025,7 +2025,7 @@ namespace Avalon
                                 tempTypeCircleSpawners = 3;
                             }
                         }
-                        else if (typeCircleSpawners == 7)
+                        else if (typeCircleSpawners == (int)ENEMY_GROUP.FEAR)
                         {
                             if (Game1.pc.multiplier >= 11 && Game1.pc.multiplier < 20)
                             {
@@ -2040,7 +2040,7 @@ namespace Avalon
                                 tempTypeCircleSpawners = 3;
                             }
                         }
-                        else if (typeCircleSpawners == 2)
+                        else if (typeCircleSpawners == (int)ENEMY_GROUP.ANXIETY)
                         {
                             if (Game1.pc.multiplier >= 5 && Game1.pc.multiplier < 20)
                             {
@@ -2055,7 +2055,7 @@ namespace Avalon
                                 tempTypeCircleSpawners = 3;
                             }
                         }
-                        else if (typeCircleSpawners == 4)
+                        else if (typeCircleSpawners == (int)ENEMY_GROUP.DOUBT)
                         {
                             if (Game1.pc.multiplier >= 16 && Game1.pc.multiplier < 32)
                             {
@@ -2073,7 +2073,7 @@ namespace Avalon
                     }
                     else if (Game1.gametype == _GAMETYPE_.GAME_MODE_HARD)
                     {
-                        if (typeCircleSpawners == 6)
+                        if (typeCircleSpawners == (int)ENEMY_GROUP.ANGER)
                         {
                             if (Game1.pc.multiplier <= 10)
                             {
@@ -2088,7 +2088,7 @@ namespace Avalon
                                 tempTypeCircleSpawners = 3;
                             }
                         }
-                        else if (typeCircleSpawners == 7)
+                        else if (typeCircleSpawners == (int)ENEMY_GROUP.FEAR)
                         {
                             if (Game1.pc.multiplier >= 11 && Game1.pc.multiplier < 20)
                             {
@@ -2103,7 +2103,7 @@ namespace Avalon
                                 tempTypeCircleSpawners = 3;
                             }
                         }
-                        else if (typeCircleSpawners == 2)
+                        else if (typeCircleSpawners == (int)ENEMY_GROUP.ANXIETY)
                         {
                             if (Game1.pc.multiplier >= 6 && Game1.pc.multiplier < 16)
                             {
@@ -2118,7 +2118,7 @@ namespace Avalon
                                 tempTypeCircleSpawners = 3;
                             }
                         }
-                        else if (typeCircleSpawners == 4)
+                        else if (typeCircleSpawners == (int)ENEMY_GROUP.DOUBT)
                         {
                             if (Game1.pc.multiplier >= 15 && Game1.pc.multiplier < 21)
                             {
@@ -2136,7 +2136,7 @@ namespace Avalon
                     }
                     else
                     {
-                        if (typeCircleSpawners == 6)
+                        if (typeCircleSpawners == (int)ENEMY_GROUP.ANGER)
                         {
                             if (Game1.pc.multiplier <= 10)
                             {
@@ -2151,7 +2151,7 @@ namespace Avalon
                                 tempTypeCircleSpawners = 3;
                             }
                         }
-                        else if (typeCircleSpawners == 7)
+                        else if (typeCircleSpawners == (int)ENEMY_GROUP.FEAR)
                         {
                             if (Game1.pc.multiplier >= 11 && Game1.pc.multiplier < 20)
                             {
@@ -2166,7 +2166,7 @@ namespace Avalon
                                 tempTypeCircleSpawners = 3;
                             }
                         }
-                        else if (typeCircleSpawners == 2)
+                        else if (typeCircleSpawners == (int)ENEMY_GROUP.ANXIETY)
                         {
                             if (Game1.pc.multiplier >= 6 && Game1.pc.multiplier < 16)
                             {
@@ -2181,7 +2181,7 @@ namespace Avalon
                                 tempTypeCircleSpawners = 3;
                             }
                         }
-                        else if (typeCircleSpawners == 4)
+                        else if (typeCircleSpawners == (int)ENEMY_GROUP.DOUBT)
                         {
                             if (Game1.pc.multiplier >= 15 && Game1.pc.multiplier < 21)
                             {
@@ -2213,47 +2213,47 @@ namespace Avalon
                     }
                     if (inGameEnemiesCount < enemyCapNumber)
                     {
-                        switch ((int)typeCircleSpawners)
+                        switch (typeCircleSpawners)
                         {
                             //anger
-                            case 6:
+                            case (int)ENEMY_GROUP.ANGER:
                                 cue = AudioManager.GetCue("anger");
                                 cue.Play();
                                 break;
                             //fear
-                            case 7:
+                            case (int)ENEMY_GROUP.FEAR:
                                 cue = AudioManager.GetCue("fear");
                                 cue.Play();
                                 break;
                             //anxiety
-                            case 2:
+                            case (int)ENEMY_GROUP.ANXIETY:
                                 cue = AudioManager.GetCue("anxiety");
                                 cue.Play();
                                 break;
                             //doubt
-                            case 4:
+                            case (int)ENEMY_GROUP.DOUBT:
                                 cue = AudioManager.GetCue("doubt");
                                 cue.Play();
                                 break;
                         }
                         for (int i = 0; i < circleSpawnCounter; i++)
                         {
-                            switch ((int)typeCircleSpawners)
+                            switch (typeCircleSpawners)
                             {
                                 //anger
-                                case 6:
+                                case (int)ENEMY_GROUP.ANGER:
                                     addOneAnger(circleDynamicPos[i]);
                                     break;
                                 //fear
-                                case 7:
+                                case (int)ENEMY_GROUP.FEAR:
                                     addOneFear(circleDynamicPos[i]);
                                     break;
                                 //anxiety
-                                case 2:
+                                case (int)ENEMY_GROUP.ANXIETY:
                                     addOneAnxiety(circleDynamicPos[i]);
                                     break;
                                 //doubt
-                                case 4:
+                                case (int)ENEMY_GROUP.DOUBT:
                                     addOneDoubt(circleDynamicPos[i]);
                                     break;
                             }
@@ -3090,18 +3090,18 @@ namespace Avalon
             int typeEnemy = (int)groupSpawnGroup[Game1.random.Next(tempChooseTypeEnemy)];
             if (Game1.gametype == _GAMETYPE_.GAME_MODE_NORMAL)
             {
-                if (typeEnemy == 2 && tempChooseAmountEnemy >= 15)
+                if (typeEnemy == (int)ENEMY_GROUP.ANXIETY && tempChooseAmountEnemy >= 15)
                 {
                     tempChooseAmountEnemy = 15; //cap anxiety only
                 }
-                else if (typeEnemy == 6)
+                else if (typeEnemy == (int)ENEMY_GROUP.ANGER)
                 {
                     tempChooseAmountEnemy = Game1.pc.multiplier * 2; //cap anger only
                 }
             }
             else if (Game1.gametype == _GAMETYPE_.GAME_MODE_MIDDLE)
             {
-                if (typeEnemy == 2)
+                if (typeEnemy == (int)ENEMY_GROUP.ANXIETY)
                 {
                     if (tempChooseAmountEnemy >= 20)
                     {
@@ -3115,25 +3115,25 @@ namespace Avalon
                         }
                     }
                 }
-                else if (typeEnemy == 7)
+                else if (typeEnemy == (int)ENEMY_GROUP.FEAR)
                 {
                     if (fearInGame > 125)
                     {
                         tempChooseAmountEnemy = 0;
                     }
                 }
-                else if (typeEnemy == 6)
+                else if (typeEnemy == (int)ENEMY_GROUP.ANGER)
                 {
                     tempChooseAmountEnemy = Game1.pc.multiplier * 2; //cap anger only
                 }
-                else if (typeEnemy == 4)
+                else if (typeEnemy == (int)ENEMY_GROUP.DOUBT)
                 {
                     if (Game1.gametype == _GAMETYPE_.GAME_MODE_MIDDLE && Game1.pc.multiplier < 20)
                     {
                         tempChooseAmountEnemy = tempChooseAmountEnemy / 2;
                     }
                 }
-                else if (typeEnemy == 8)
+                else if (typeEnemy == (int)ENEMY_GROUP.DESPAIR)
                 {
                     tempChooseAmountEnemy = 4;
                     if (despairInGame > 8)
@@ -3149,7 +3149,7 @@ namespace Avalon
             }
             else
             {
-                if (typeEnemy == 2)
+                if (typeEnemy == (int)ENEMY_GROUP.ANXIETY)
                 {
                     if (tempChooseAmountEnemy >= 20)
                     {
@@ -3163,14 +3163,14 @@ namespace Avalon
                         }
                     }
                 }
-                else if (typeEnemy == 7)
+                else if (typeEnemy == (int)ENEMY_GROUP.FEAR)
                 {
                     if (fearInGame > 125)
                     {
                         tempChooseAmountEnemy = 0;
                     }
                 }
-                else if (typeEnemy == 6)
+                else if (typeEnemy == (int)ENEMY_GROUP.ANGER)
                 {
                     tempChooseAmountEnemy = Game1.pc.multiplier * 2; //cap anger only
                     if (tempChooseAmountEnemy >= preAnxietyNumber)
@@ -3178,14 +3178,14 @@ namespace Avalon
                         tempChooseAmountEnemy = preAnxietyNumber;
                     }
                 }
-                else if (typeEnemy == 4)
+                else if (typeEnemy == (int)ENEMY_GROUP.DOUBT)
                 {
                     if (Game1.gametype == _GAMETYPE_.GAME_MODE_MIDDLE && Game1.pc.multiplier < 20)
                     {
                         tempChooseAmountEnemy = tempChooseAmountEnemy / 2;
                     }
                 }
-                else if (typeEnemy == 8)
+                else if (typeEnemy == (int)ENEMY_GROUP.DESPAIR)
                 {
                     tempChooseAmountEnemy = tempChooseAmountEnemy / 3;
                     if (despairInGame > preDespairNumber)
