@@ -1509,7 +1509,6 @@ namespace Avalon
                     {
                         int tempChooseSide = Game1.random.Next(waveChosenSide.Length);
                         Vector2 tempChosenSide = waveChosenSide[(tempChooseSide)];
-                        Vector2 tempStartEndPoints = waveStartEndPoints[(tempChooseSide)];
                         float startPoint = 0, distanceDiff = 0;
                         int temp = Game1.pc.multiplier;
                         if (Game1.gametype == _GAMETYPE_.GAME_MODE_NORMAL)
@@ -1628,7 +1627,6 @@ namespace Avalon
                         {
                             int tempChooseSide = Game1.random.Next(waveChosenSide.Length);
                             Vector2 tempChosenSide = waveChosenSide[(tempChooseSide)];
-                            Vector2 tempStartEndPoints = waveStartEndPoints[(tempChooseSide)];
                             float startPoint = 0, distanceDiff = 0;
                             int temp = Game1.pc.multiplier;
                             if (tempChosenSide.X != 0)
@@ -2852,8 +2850,7 @@ namespace Avalon
                     break;
             }
 
-            int tempNumEnemies = numEnemies;
-            for (int enemies = 0; enemies < tempNumEnemies; enemies++)
+            for (int enemies = 0; enemies < numEnemies; enemies++)
             {
                 switch ((ENEMY_GROUP)typeEnemy)
                 {
@@ -3226,8 +3223,7 @@ namespace Avalon
                     cue.Play(); 
                     break;
             }
-            int tempNumEnemies = tempChooseAmountEnemy;
-            for (int enemies = 0; enemies < tempNumEnemies; enemies++)
+            for (int enemies = 0; enemies < tempChooseAmountEnemy; enemies++)
             {
                 if (inGameEnemiesCount >= enemyCapNumber)
                 {
@@ -3401,8 +3397,7 @@ namespace Avalon
                 cue = AudioManager.GetCue("apathy");
                 cue.Play();
 
-                int tempNumEnemies = tempChooseAmountEnemy;
-                for (int enemies = 0; enemies < tempNumEnemies; enemies++)
+                for (int enemies = 0; enemies < tempChooseAmountEnemy; enemies++)
                 {
                     addOneApathy();
                 }
