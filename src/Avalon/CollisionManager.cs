@@ -63,7 +63,7 @@ namespace Avalon
                     {
                         temp_diff = temp_diff * temp_size * 0.5f;
                         Game1.pc.position += temp_diff;
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < PlayerChar.NUM_KNIGHT; i++)
                         {
                             Game1.pc.knights[i].position -= temp_diff;
                         }
@@ -467,17 +467,17 @@ namespace Avalon
                     }
                     else
                     {
-                        bool flag = true;
+                        bool shotCanHit = true;
                         if (Game1.pc.currKnight == KNIGHT.TELEPORT && Game1.pc.usingShadowPosition && Game1.pc.inAttackMode == false && Game1.pc.usingSpecial == true)
                         {
-                            flag = false;
+                            shotCanHit = false;
                         }
                         else if (Game1.pc.currKnight == KNIGHT.TURRET && Game1.pc.usingSpecial && Game1.pc.inAttackMode)
                         {
-                            flag = false;
+                            shotCanHit = false;
                         }
 
-                        if (flag)
+                        if (shotCanHit)
                         {
                             if (400 > (sp.position - Game1.pc.position).Length() && !Game1.pc.isInvincibility)
                             {
@@ -517,7 +517,7 @@ namespace Avalon
 
                                     if (dir2.X > 0)
                                     {
-                                        sp.orientAngle = (float)(2.0f * MathHelper.Pi - sp.orientAngle);
+                                        sp.orientAngle = 2.0f * MathHelper.Pi - sp.orientAngle;
                                     }
                                 }
                                 else if (Game1.pc.currKnight == KNIGHT.KAY && !Game1.pc.inAttackMode)
@@ -563,7 +563,7 @@ namespace Avalon
 
                                     if (dir2.X > 0)
                                     {
-                                        sp.orientAngle = (float)(2.0f * MathHelper.Pi - sp.orientAngle);
+                                        sp.orientAngle = 2.0f * MathHelper.Pi - sp.orientAngle;
                                     }
                                 }
 
@@ -1079,16 +1079,16 @@ namespace Avalon
 
                         Vector3 diff = en.position - Game1.pc.knights[(int)Game1.pc.currKnight].position;
                         float cd_dist = (diff).Length();
-                        float cd_multipler = 1.0f;
+                        float cd_multiplier = 1.0f;
                         if (Game1.pc.inAttackMode)
                         {
-                            cd_multipler = 2.2f;
+                            cd_multiplier = 2.2f;
                         }
                         else if (!Game1.pc.inAttackMode)
                         {
-                            cd_multipler = 1.1f;
+                            cd_multiplier = 1.1f;
                         }
-                        if (cd_dist < 400.0f * cd_multipler)
+                        if (cd_dist < 400.0f * cd_multiplier)
                         {
                             if (en.myGroup == ENEMY_GROUP.DESPAIR && !Game1.pc.inAttackMode)
                             {

@@ -177,15 +177,15 @@ namespace Avalon
 			{
 				if (!isDead)
 				{
-					bool x2 = false;
+					bool dropHeart = false;
 					if (!playerHit)
 					{
-						x2 = Game1.pc.updateMultiplier(multiplierChainsAmt, position);
+						dropHeart = Game1.pc.updateMultiplier(multiplierChainsAmt, position);
 						Game1.pc.updateScore((scoreAmt + Game1.comboMgr.GetCurrentComboScore()), weakness);
 					}
 
 					if (!playerHit)
-						dropItem(position, x2);
+						dropItem(position, dropHeart);
 
 					isDead = true;
 

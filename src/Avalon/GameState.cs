@@ -22,7 +22,7 @@ namespace Avalon
         ENEMY_GENERAL,
         ENEMY_AMBIVALENCE,
         ENEMY_ANGER,
-        ENEMY_ANXIEY,
+        ENEMY_ANXIETY,
         ENEMY_APATHY,                 //Normal Enemy
         ENEMY_DENIAL,       //Flaming enemy
         ENEMY_DESPAIR,
