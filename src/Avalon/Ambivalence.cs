@@ -126,10 +126,10 @@ namespace Avalon
                 }
                 else
                 {
-                    bool dropAmmo = Game1.pc.updateMultiplier(multiplierChainsAmt, position);
+                    bool dropHeart = Game1.pc.updateMultiplier(multiplierChainsAmt, position);
                     Game1.pc.updateScore(scoreAmt + Game1.comboMgr.GetCurrentComboScore(), weakness);
                     Game1.comboMgr.NewEnemyKilled();
-                    dropItem(position, dropAmmo);
+                    dropItem(position, dropHeart);
                     Game1.gResourceMgr.addOneScoreKill(position, scoreAmt + Game1.comboMgr.GetCurrentComboScore(), weakness);
                 }
 

@@ -329,14 +329,14 @@ namespace Avalon
                     weakness = false;
                 }
 
-                bool dropAmmo = false;
+                bool dropHeart = false;
                 
                 // if enemy not hit player
 
                 if (playerHit == false)
                 {
                     // update things
-                    dropAmmo = Game1.pc.updateMultiplier(multiplierChainsAmtAnger, position);
+                    dropHeart = Game1.pc.updateMultiplier(multiplierChainsAmtAnger, position);
 
                     Game1.pc.updateScore(scoreAmtAnger + Game1.comboMgr.GetCurrentComboScore(), weakness);
 
@@ -362,7 +362,7 @@ namespace Avalon
                 // drop item if ammo low
                 if (playerHit == false)
                 {
-                    dropItem(this.position, dropAmmo);
+                    dropItem(this.position, dropHeart);
                 }
 
                 // create explosion of things

@@ -456,7 +456,7 @@ namespace Avalon
                         weakness = false;
                     }
 
-                    bool comboFlag = false;
+                    bool dropHeart = false;
 
                     if (playerHit)
                     {
@@ -470,9 +470,9 @@ namespace Avalon
 
                     if (!playerHit)
                     {
-                        comboFlag = Game1.pc.updateMultiplier(multiplierChainsAmtAnxiety, position);
+                        dropHeart = Game1.pc.updateMultiplier(multiplierChainsAmtAnxiety, position);
                         Game1.pc.updateScore(    this.scoreAmtAnxiety + Game1.comboMgr.GetCurrentComboScore(), weakness);
-                        dropItem(position, comboFlag);
+                        dropItem(position, dropHeart);
                         Game1.comboMgr.NewEnemyKilled();
                     }
 

@@ -571,7 +571,7 @@ namespace Avalon
                 if (Game1.gametype == _GAMETYPE_.GAME_MODE_NORMAL)
                     weakness = false;
 
-                bool derp = Game1.pc.updateMultiplier(multiplierChainsAmtDespair, position);
+                bool dropHeart = Game1.pc.updateMultiplier(multiplierChainsAmtDespair, position);
 
                 if (playerHit)
                 {
@@ -589,7 +589,7 @@ namespace Avalon
                     Game1.comboMgr.HitByEnemy();
                 }
 
-                dropItem(position, derp);
+                dropItem(position, dropHeart);
                 createExplosion(weakness);
 
                 if (!isDead)

@@ -283,10 +283,10 @@ namespace Avalon
 					// activates when knightmare mode is recognized
 					if (Game1.pc.inAttackMode) // pt 30j (equal difficulty between both like pre Game4Culture) - begin
 					{
-						bool x2 = false;
+						bool dropHeart = false;
 						if (!playerHit)
 						{
-							x2 = Game1.pc.updateMultiplier(multiplierChainsAmtDoubt, position);
+							dropHeart = Game1.pc.updateMultiplier(multiplierChainsAmtDoubt, position);
 
 							Game1.pc.updateScore((scoreAmtDoubt + Game1.comboMgr.GetCurrentComboScore()), weakness);
 							Game1.comboMgr.NewEnemyKilled();
@@ -307,7 +307,7 @@ namespace Avalon
 						}
 
 						if (!playerHit)
-							dropItem(position, x2);
+							dropItem(position, dropHeart);
 
 						createExplosion(weakness); // parameterized in enemy class
 

@@ -279,9 +279,9 @@ namespace Avalon
                 }
                 else
                 {
-                    Vector3 playerPos = Game1.pc.getPlayerPosition() - this.position;
+                    Vector3 toPlayer = Game1.pc.getPlayerPosition() - this.position;
                     Vector3 opposite = this.position - Game1.pc.getPlayerPosition();
-                    Vector2 direction = new Vector2(playerPos.X, playerPos.Z);
+                    Vector2 direction = new Vector2(toPlayer.X, toPlayer.Z);
                    
                     float orientSideAngle = 0.0f;
 
@@ -301,7 +301,7 @@ namespace Avalon
                         }
                     }
                    
-                    if (escaping && playerPos.Length() >= 1000)
+                    if (escaping && toPlayer.Length() >= 1000)
                     {
                         position += escapeDir * (transAmt * 5);
                         escapeTime -= (float)gameTime.ElapsedGameTime.TotalSeconds;
@@ -313,7 +313,7 @@ namespace Avalon
                     }
                     else
                     {
-                        if (playerPos.Length() < 1000 && (System.Math.Abs(System.Math.Abs(orientSideAngle) - System.Math.Abs(pcOrientAngle)) <= 1.3f)
+                        if (toPlayer.Length() < 1000 && (System.Math.Abs(System.Math.Abs(orientSideAngle) - System.Math.Abs(pcOrientAngle)) <= 1.3f)
                             && !(Game1.pc.usingSpecial && Game1.pc.currKnight == KNIGHT.TELEPORT))
                         {
                             orientAngle = orientSideAngle;
@@ -324,8 +324,8 @@ namespace Avalon
                         }
                         else
                         {
-                            playerPos.Normalize();
-                            position = position + playerPos * transAmt;
+                            toPlayer.Normalize();
+                            position = position + toPlayer * transAmt;
                             escaping = false;
                         }
                     }
@@ -388,13 +388,13 @@ namespace Avalon
                 if (Game1.gametype == _GAMETYPE_.GAME_MODE_NORMAL)
                     weakness = false;
 
-                bool scorePopUpShowing = false;
+                bool dropHeart = false;
 
                 if (!playerHit)
                 {
                     // for setting multiplier and setting its draw to show it
 
-                    scorePopUpShowing = Game1.pc.updateMultiplier(multiplierChainsAmtFear, position);
+                    dropHeart = Game1.pc.updateMultiplier(multiplierChainsAmtFear, position);
 
                     // updateScore will add extra multiplier within itself
                     Game1.pc.updateScore(scoreAmtFear + Game1.comboMgr.GetCurrentComboScore(), weakness);
@@ -422,7 +422,7 @@ namespace Avalon
 
                 if (!playerHit)
                 {
-                    dropItem(position, scorePopUpShowing);
+                    dropItem(position, dropHeart);
                 }
 
                 createExplosion(weakness);
@@ -452,19 +452,19 @@ namespace Avalon
         {
             if (isAnimatedMesh)
             {
-                SkinningData playerImageSkinningData = mesh.Tag as SkinningData;
-                if (playerImageSkinningData == null)
+                SkinningData skinningData = mesh.Tag as SkinningData;
+                if (skinningData == null)
                     throw new InvalidOperationException("This model does not contain a SkinningData tag.");
 
 
                 // Создайте проигрыватель анимации и начните декодирование клипа анимации.
-                animationPlayer = new AnimationPlayer(playerImageSkinningData);
+                animationPlayer = new AnimationPlayer(skinningData);
 
 
-                AnimationClip playerImageClip = playerImageSkinningData.AnimationClips["Take 001"];
+                AnimationClip clip = skinningData.AnimationClips["Take 001"];
 
 
-                animationPlayer.StartClip(playerImageClip);
+                animationPlayer.StartClip(clip);
 
                 animationPlayer.actionClips.Add(new actionClip("BindPose", 1, 200));
                 animationPlayer.actionClips.Add(new actionClip("Fly", 201, 799));

@@ -12,7 +12,7 @@ namespace Avalon
     {
 		public string meshName;
 		public string name;
-		AnimationPlayer playerImageAnimation;
+		AnimationPlayer fearAnimation;
 
         public static int numShadows = 5;
         public float collisionDmg;
@@ -109,44 +109,44 @@ namespace Avalon
         {
 
             mesh = EnemyManager.meshFear;
-            SkinningData playerImageSkinningData = mesh.Tag as SkinningData;
-            if (playerImageSkinningData == null)
+            SkinningData skinningData = mesh.Tag as SkinningData;
+            if (skinningData == null)
                 throw new InvalidOperationException("This model does not contain a SkinningData tag.");
 
-            playerImageAnimation = new AnimationPlayer(playerImageSkinningData);
+            fearAnimation = new AnimationPlayer(skinningData);
 
 
-            AnimationClip playerImageClip = playerImageSkinningData.AnimationClips["Take 001"];
+            AnimationClip clip = skinningData.AnimationClips["Take 001"];
 
 
-            playerImageAnimation.StartClip(playerImageClip);
+            fearAnimation.StartClip(clip);
 
 
-            playerImageAnimation.actionClips.Add(new actionClip("Fly", 201, 799));
+            fearAnimation.actionClips.Add(new actionClip("Fly", 201, 799));
 
-            playerImageAnimation.SetActionClip("Fly");
+            fearAnimation.SetActionClip("Fly");
 
             for (int i = 0; i < numShadows; i++)
             {
                 Model tShadow = EnemyManager.meshFear;
                 shadows.Add(tShadow);
-                SkinningData tPlayerImageSkinningData = mesh.Tag as SkinningData;
-                if (tPlayerImageSkinningData == null)
+                SkinningData tSkinningData = mesh.Tag as SkinningData;
+                if (tSkinningData == null)
                     throw new InvalidOperationException("This model does not contain a SkinningData tag.");
 
-                AnimationPlayer tPlayerImageAnimation = new AnimationPlayer(tPlayerImageSkinningData);
+                AnimationPlayer tAnimation = new AnimationPlayer(tSkinningData);
 
 
-                AnimationClip tPlayerImageClip = tPlayerImageSkinningData.AnimationClips["Take 001"];
+                AnimationClip tClip = tSkinningData.AnimationClips["Take 001"];
 
 
-                tPlayerImageAnimation.StartClip(tPlayerImageClip);
+                tAnimation.StartClip(tClip);
 
 
-                tPlayerImageAnimation.actionClips.Add(new actionClip("Fly", 201, 799));
+                tAnimation.actionClips.Add(new actionClip("Fly", 201, 799));
 
-                tPlayerImageAnimation.SetActionClip("Fly");
-                shadowsAnimation.Add(tPlayerImageAnimation); 
+                tAnimation.SetActionClip("Fly");
+                shadowsAnimation.Add(tAnimation); 
            }
         }
 
@@ -263,7 +263,7 @@ namespace Avalon
             }
 
 
-            playerImageAnimation.UpdateByKeyframe(gameTime.ElapsedGameTime, true, Matrix.Identity);
+            fearAnimation.UpdateByKeyframe(gameTime.ElapsedGameTime, true, Matrix.Identity);
             foreach (AnimationPlayer animationPlayer in shadowsAnimation)
             {
                 animationPlayer.UpdateByKeyframe(gameTime.ElapsedGameTime, true, Matrix.Identity);

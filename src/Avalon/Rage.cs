@@ -238,7 +238,7 @@ namespace Avalon
         {
             if (this.meInGame == true)
             {
-                string wat = "Searching";
+                string clipName = "Searching";
                 if (enemySpawnSquashStretchOn == true)
                 {
                     if (enemySpawnSquashStretchCurrtime <= enemySpawnSquashStretchTime)
@@ -363,7 +363,7 @@ namespace Avalon
                                 }
 
                             }
-                            wat = "Running";
+                            clipName = "Running";
                         }
                         else
                         {
@@ -409,9 +409,9 @@ namespace Avalon
 
                 if (isAnimatedMesh == true)
                 {
-                    if (animationPlayer.currentActionClip.identifier != wat)
+                    if (animationPlayer.currentActionClip.identifier != clipName)
                     {
-                        animationPlayer.SetActionClip(wat);
+                        animationPlayer.SetActionClip(clipName);
                     }
                     animationPlayer.UpdateByKeyframe(gameTime.ElapsedGameTime, true, Matrix.Identity);
                 }
