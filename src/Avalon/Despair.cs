@@ -426,20 +426,20 @@ namespace Avalon
 
                             animationPlayer.SetActionClip("Disappear");
 
-                            Vector3 posTemp = Game1.pc.getPlayerPosition() - position;
-                            posTemp.Y = 0;
-                            posTemp.Normalize();
+                            Vector3 projDir = Game1.pc.getPlayerPosition() - position;
+                            projDir.Y = 0;
+                            projDir.Normalize();
 
 
-                            float rotationAngle = (float)Math.Acos(Vector3.Dot(posTemp, (-1) * Vector3.UnitZ));
+                            float rotationAngle = (float)Math.Acos(Vector3.Dot(projDir, (-1) * Vector3.UnitZ));
 
-                            if (posTemp.X > 0)
+                            if (projDir.X > 0)
                             {
                                 rotationAngle = -1 * rotationAngle;
                             }
 
 
-                            Game1.shotProjMgr.addOneProjectile(position, posTemp, "models\\projectile\\Despair_Projectile_2", rotationAngle, false, false);
+                            Game1.shotProjMgr.addOneProjectile(position, projDir, "models\\projectile\\Despair_Projectile_2", rotationAngle, false, false);
 
                             firingElapsedTime = 0;
 
@@ -463,16 +463,16 @@ namespace Avalon
                         {
                             teleportTimeDespair -= (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-                            Vector3 posTemp = Game1.pc.getPlayerPosition() - position;
+                            Vector3 toPlayer = Game1.pc.getPlayerPosition() - position;
 
-                            Vector2 posTemp2 = new Vector2(posTemp.X, posTemp.Z);
+                            Vector2 toPlayerXZ = new Vector2(toPlayer.X, toPlayer.Z);
 
-                            posTemp2.Normalize();
+                            toPlayerXZ.Normalize();
 
-                            float cosTheta = Vector2.Dot(posTemp2, (-1) * Vector2.UnitY);
+                            float cosTheta = Vector2.Dot(toPlayerXZ, (-1) * Vector2.UnitY);
 
                             orientAngle = (float)Math.Acos((double)(cosTheta));
-                            if (posTemp2.X > 0)
+                            if (toPlayerXZ.X > 0)
                             {
                                 orientAngle = (float)((2 * Math.PI) - orientAngle);
                             }
@@ -487,19 +487,19 @@ namespace Avalon
                                 {
                                     animationPlayer.SetActionClip("Attack");
 
-                                    Vector3 posTemp2A = Game1.pc.getPlayerPosition() - position;
-                                    posTemp2A.Y = 0;
-                                    posTemp2A.Normalize();
+                                    Vector3 projDir = Game1.pc.getPlayerPosition() - position;
+                                    projDir.Y = 0;
+                                    projDir.Normalize();
 
 
-                                    float rotationAngle = (float)Math.Acos(Vector3.Dot(posTemp2A, (-1) * Vector3.UnitZ));
+                                    float rotationAngle = (float)Math.Acos(Vector3.Dot(projDir, (-1) * Vector3.UnitZ));
 
-                                    if (posTemp2A.X > 0)
+                                    if (projDir.X > 0)
                                     {
                                         rotationAngle = -1 * rotationAngle;
                                     }
 
-                                    Game1.shotProjMgr.addOneProjectile(position, posTemp2A, "models\\projectile\\Despair_Projectile_2", rotationAngle, false, false);
+                                    Game1.shotProjMgr.addOneProjectile(position, projDir, "models\\projectile\\Despair_Projectile_2", rotationAngle, false, false);
 
                                     firingElapsedTime = 0;
 

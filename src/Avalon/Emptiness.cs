@@ -385,37 +385,37 @@ namespace Avalon
                     playSuck = false;
                 }
                 //sucky suck code start
-                Vector3 newPosition = position - Game1.pc.getPlayerPosition();
+                Vector3 pullDir = position - Game1.pc.getPlayerPosition();
                 if (!Game1.pc.defShieldOn)
                 {
-                    Vector3 newPosition2 = Game1.pc.getPlayerPosition() - position;
-                    if (newPosition2.Length() < __collideDist)
+                    Vector3 toPlayer = Game1.pc.getPlayerPosition() - position;
+                    if (toPlayer.Length() < __collideDist)
                     {
-                        if (newPosition.Length() < 12.0f)
+                        if (pullDir.Length() < 12.0f)
                         {
                             Game1.pc.position = position;
                         }
                         else
                         {
-                            newPosition.Normalize();
-                            Game1.pc.position += newPosition * transAmtEmptySuck;
+                            pullDir.Normalize();
+                            Game1.pc.position += pullDir * transAmtEmptySuck;
                         }
                     }
                 }
                 if (Game1.pc.inAttackMode)
                 {
-                    Vector3 newKnightPosition = position - Game1.pc.knights[(int)Game1.pc.currKnight].position;
-                    Vector3 newKnightPosition2 = Game1.pc.knights[(int)Game1.pc.currKnight].position - position;
-                    if (newKnightPosition2.Length() < __collideDist)
+                    Vector3 knightPullDir = position - Game1.pc.knights[(int)Game1.pc.currKnight].position;
+                    Vector3 toKnight = Game1.pc.knights[(int)Game1.pc.currKnight].position - position;
+                    if (toKnight.Length() < __collideDist)
                     {
-                        if (newKnightPosition.Length() < 12.0f)
+                        if (knightPullDir.Length() < 12.0f)
                         {
                             Game1.pc.knights[(int)Game1.pc.currKnight].position = position;
                         }
                         else
                         {
-                            newKnightPosition.Normalize();
-                            Game1.pc.knights[(int)Game1.pc.currKnight].position += newKnightPosition * transAmtEmptySuck;
+                            knightPullDir.Normalize();
+                            Game1.pc.knights[(int)Game1.pc.currKnight].position += knightPullDir * transAmtEmptySuck;
                         }
                     }
                 }

@@ -254,12 +254,12 @@ namespace Avalon
                     {
                         enemySpawnInvincible = false;
 
-                        Vector3 tempV3 = Game1.pc.getPlayerPosition() - position;
-                        Vector2 tempV2 = new Vector2(tempV3.X, tempV3.Z);
-                        tempV2.Normalize();
-                        float dot = Vector2.Dot(tempV2, -1 * Vector2.UnitY);
+                        Vector3 toPlayer = Game1.pc.getPlayerPosition() - position;
+                        Vector2 toPlayerXZ = new Vector2(toPlayer.X, toPlayer.Z);
+                        toPlayerXZ.Normalize();
+                        float dot = Vector2.Dot(toPlayerXZ, -1 * Vector2.UnitY);
                         orientAngle = (float)Math.Acos(dot);
-                        if (tempV2.X > 0)
+                        if (toPlayerXZ.X > 0)
                         {
                             orientAngle = (float)(6.283185307179586 - orientAngle);
                         }
