@@ -281,7 +281,7 @@ namespace Avalon
 						weakness = false;
 
 					// activates when knightmare mode is recognized
-					if (Game1.pc.inAttackMode) // pt 30j (equal difficulty between both like pre Game4Culture) - begin
+					if (Game1.pc.inAttackMode) // equal difficulty between both like pre Game4Culture
 					{
 						bool dropHeart = false;
 						if (!playerHit)
@@ -315,7 +315,7 @@ namespace Avalon
 						{
 							Game1.pc.killCounter++;
 							Game1.enemyMgr.inGameEnemiesCount--;
-							Game1.enemyMgr.doubtInGame--; // pt 29o ++
+							Game1.enemyMgr.doubtInGame--;
 						}
 
 						isDead = true;
@@ -328,12 +328,12 @@ namespace Avalon
 
 						meInGame = false;
 						EnemyManager.enemyList.Remove(this);
-					} // pt 30j - end
+					}
 				}
 			}
 		}
 
-///////////////////////////////////////// pt 60t - animation starts /////////////////////////////////////////
+///////////////////////////////////////// animation starts /////////////////////////////////////////
 		public void animationSetup()
 		{
 			if (isAnimatedMesh)
@@ -353,7 +353,7 @@ namespace Avalon
 				animationPlayer.SetActionClip("BindPose");
 			}
 		}
-///////////////////////////////////////// pt 60t - animation ends ///////////////////////////////////////////
+///////////////////////////////////////// animation ends ///////////////////////////////////////////
 
 		private void killCounterUpdate(int killedByWhat, bool weakness)
 		{

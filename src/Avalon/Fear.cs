@@ -195,7 +195,7 @@ namespace Avalon
                 }
                 else
                 {
-                    // Анимированные модели 
+                    // Animated models 
                     float scale = 1f;
                     if (enemySpawnSquashStretchOn)
                     {
@@ -251,12 +251,12 @@ namespace Avalon
                 }
 
 
-                // Время для спавна анимации масштабирования
+                // Time for the spawn scale animation
                 if (enemySpawnSquashStretchOn)
                 {
                     if (enemySpawnSquashStretchCurrtime > enemySpawnSquashStretchTime)
                     {
-                        // Нет экспансии и сдавливания
+                        // No stretch and squash
                         enemySpawnSquashStretchOn = false;
                     }
                     else
@@ -457,7 +457,7 @@ namespace Avalon
                     throw new InvalidOperationException("This model does not contain a SkinningData tag.");
 
 
-                // Создайте проигрыватель анимации и начните декодирование клипа анимации.
+                // Create an animation player, and start decoding an animation clip.
                 animationPlayer = new AnimationPlayer(skinningData);
 
 
