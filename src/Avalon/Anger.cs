@@ -135,8 +135,8 @@ namespace Avalon
             signedNumArray[1] = 1;
             signedNum = signedNumArray[Game1.random.Next(2)];
             // index values to determine position
-            positionIndexX = (float)Level.max.X * (float)(Game1.random.NextDouble()) * signedNum;
-            positionIndexY = (float)Level.max.Y * (float)(Game1.random.NextDouble()) * signedNum;
+            positionIndexX = Level.max.X * (float)(Game1.random.NextDouble()) * signedNum;
+            positionIndexY = Level.max.Y * (float)(Game1.random.NextDouble()) * signedNum;
 
             if (signedNum >= 0)
             {
@@ -299,7 +299,7 @@ namespace Avalon
                     orient.Normalize();
                     
                     cosTheta = Vector2.Dot(orient, ( -1.0f * Vector2.UnitY));
-                    orientAngle = (float)Math.Acos((double)cosTheta);
+                    orientAngle = (float)Math.Acos(cosTheta);
                     
                     if (orient.X > 0)
                     {

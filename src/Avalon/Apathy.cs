@@ -337,7 +337,6 @@ namespace Avalon
                 Game1.stopwatch.Reset();
                 Game1.stopwatch.Start();
 
-                double elapsedTimeMs = Game1.stopwatch.Elapsed.TotalMilliseconds;
                 if (enemySpawnSquashStretchOn)
                 {
                     if (enemySpawnSquashStretchCurrtime > enemySpawnSquashStretchTime)
@@ -522,7 +521,7 @@ namespace Avalon
                                 }
                                 else if ((chooseDir == 1) && (targetDir.Z / Math.Abs(targetDir.Z) == -1))
                                 {
-                                    newAngle = (float)0;
+                                    newAngle = 0;
                                 }
                                 else if ((chooseDir == 1) && (targetDir.Z / Math.Abs(targetDir.Z) == 1))
                                 {

@@ -299,7 +299,6 @@ namespace Avalon
 
                 if (bubShow)
                 {
-                    int boneCount = bubMesh.Bones.Count;
                     bubMesh.CopyAbsoluteBoneTransformsTo(transforms);
 
                     foreach (ModelMesh modelMesh in bubMesh.Meshes)

@@ -471,7 +471,7 @@ namespace Avalon
 
                             float cosTheta = Vector2.Dot(toPlayerXZ, (-1) * Vector2.UnitY);
 
-                            orientAngle = (float)Math.Acos((double)(cosTheta));
+                            orientAngle = (float)Math.Acos(cosTheta);
                             if (toPlayerXZ.X > 0)
                             {
                                 orientAngle = (float)((2 * Math.PI) - orientAngle);

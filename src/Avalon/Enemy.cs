@@ -160,7 +160,7 @@ namespace Avalon
 				{
 					orient.Normalize();
 					float numer = Vector2.Dot(orient, -1.0f * Vector2.UnitY);
-					orientAngle = (float)Math.Acos((double)numer);
+					orientAngle = (float)Math.Acos(numer);
 					if (orient.X > 0)
 						orientAngle = (float)(Math.PI * 2.0 - orientAngle);
 				}

@@ -444,7 +444,7 @@ namespace Avalon
 
                 meInGame = false;
 
-                EnemyManager.enemyList.Remove(this as Enemy);
+                EnemyManager.enemyList.Remove(this);
             }
         }
 

@@ -87,8 +87,7 @@ namespace Avalon
 
             for (int i = 0; i < numShadows; i++)
             {
-                Vector3 pos = Vector3.Zero;
-                shadowPositions.Add(pos);
+                shadowPositions.Add(Vector3.Zero);
             }
 
             shadowAlphaReferences.Add(1.0f);
@@ -128,8 +127,7 @@ namespace Avalon
 
             for (int i = 0; i < numShadows; i++)
             {
-                Model tShadow = EnemyManager.meshFear;
-                shadows.Add(tShadow);
+                shadows.Add(EnemyManager.meshFear);
                 SkinningData tSkinningData = mesh.Tag as SkinningData;
                 if (tSkinningData == null)
                     throw new InvalidOperationException("This model does not contain a SkinningData tag.");

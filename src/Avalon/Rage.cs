@@ -261,7 +261,7 @@ namespace Avalon
                         orientAngle = (float)Math.Acos(dot);
                         if (toPlayerXZ.X > 0)
                         {
-                            orientAngle = (float)(6.283185307179586 - orientAngle);
+                            orientAngle = (float)(2 * Math.PI - orientAngle);
                         }
                     }
                     else
@@ -305,7 +305,7 @@ namespace Avalon
                         float tempAngle = (float)Math.Acos(dot);
                         if (dirV2.X > 0)
                         {
-                            tempAngle = (float)(6.283185307179586 - tempAngle);
+                            tempAngle = (float)(2 * Math.PI - tempAngle);
                         }
 
                         if (Math.Abs(tempAngle - orientAngle) <= turningAngleInc)
@@ -375,7 +375,7 @@ namespace Avalon
                                     rotAngle = rotAngle - turningAngleInc;
                                     if (rotAngle < 0)
                                     {
-                                        rotAngle = (float)(6.283185307179586 - Math.Abs(rotAngle));
+                                        rotAngle = (float)(2 * Math.PI - Math.Abs(rotAngle));
                                     }
                                 }
                                 else
@@ -388,9 +388,9 @@ namespace Avalon
                                 if (orientAngle - tempAngle >= Math.PI)
                                 {
                                     rotAngle = rotAngle + turningAngleInc;
-                                    if (rotAngle >= 6.283185307179586)
+                                    if (rotAngle >= 2 * Math.PI)
                                     {
-                                        rotAngle = (float)(rotAngle - 6.283185307179586);
+                                        rotAngle = (float)(rotAngle - 2 * Math.PI);
                                     }
                                 }
                                 else
@@ -471,7 +471,7 @@ namespace Avalon
                     Game1.comboMgr.NewEnemyKilled();
 
                     meInGame = false;
-                    EnemyManager.enemyList.Remove((Enemy)this);
+                    EnemyManager.enemyList.Remove(this);
                 }
             }
         }
