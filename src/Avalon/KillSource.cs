@@ -10,6 +10,5 @@ namespace Avalon
     };
 }
 
-// Named only in using lines (ScoreKill.cs, Anger.cs, TutorialSelectionScreen.cs).
-namespace Avalon.global { }
+// Named only in a using line (TutorialSelectionScreen.cs).
 namespace CS7438_Final_Project { }

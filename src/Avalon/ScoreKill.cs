@@ -7,7 +7,6 @@
 #endregion
 
 #region Using Statements
-using Avalon.global;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
