@@ -187,8 +187,8 @@ namespace Avalon
 
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Vector2 size = new Vector2(viewport.Width / 2, ScreenManager.GraphicsDevice.Viewport.Height / 2);
-            size = new Vector2(viewport.Width / 2, 600);
+            Vector2 entryPosition = new Vector2(viewport.Width / 2, ScreenManager.GraphicsDevice.Viewport.Height / 2);
+            entryPosition = new Vector2(viewport.Width / 2, 600);
 
             spriteBatch.Begin();
             if (BackgroundTexture != null)
@@ -225,9 +225,9 @@ namespace Avalon
 
                 bool isSelected = IsActive && (i == selectedEntry);
 
-                menuEntry.Draw(this, size, isSelected, gameTime, false);
+                menuEntry.Draw(this, entryPosition, isSelected, gameTime, false);
 
-                size.Y += menuEntry.GetHeight(this);
+                entryPosition.Y += menuEntry.GetHeight(this);
             }
 
             spriteBatch.End();
@@ -266,11 +266,11 @@ namespace Avalon
             catch
             {
                 PlayerIndex lpi = Game1.controllingPlayer;
-                string MessageBox = "Game Save Error";
-                string stateobj = "The game cannot be saved!";
-                string[] s = { "Continue", "Exit" };
+                string title = "Game Save Error";
+                string text = "The game cannot be saved!";
+                string[] buttons = { "Continue", "Exit" };
 
-                Guide.BeginShowMessageBox(lpi, MessageBox, stateobj, s, 0, MessageBoxIcon.None, MessageCallback, null);
+                Guide.BeginShowMessageBox(lpi, title, text, buttons, 0, MessageBoxIcon.None, MessageCallback, null);
             }
 
             Game1.mainGameActive = false;

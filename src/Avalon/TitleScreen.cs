@@ -22,9 +22,9 @@ namespace Avalon
         MenuEntry creditsEntry;
         MenuEntry quitGameEntry;
 
+        MenuEntry playStartEasyMenuEntry;
         MenuEntry playStartNormalMenuEntry;
         MenuEntry playStartHardMenuEntry;
-        MenuEntry playStartHardestMenuEntry;
 
         public Texture2D subMenuArrowTexture;
 
@@ -48,9 +48,9 @@ namespace Avalon
             creditsEntry = new MenuEntry();
             quitGameEntry = new MenuEntry();
 
+            playStartEasyMenuEntry = new MenuEntry();
             playStartNormalMenuEntry = new MenuEntry();
             playStartHardMenuEntry = new MenuEntry();
-            playStartHardestMenuEntry = new MenuEntry();
 
             playGameEntry.Selected += PlayGameEntrySelected;
             SelectTutorialEntry.Selected += tutorialSelectionMenuEntrySelected;
@@ -60,9 +60,9 @@ namespace Avalon
             creditsEntry.Selected += creditMenuEntrySelected;
             quitGameEntry.Selected += quitGameEntrySelected;
 
+            playStartEasyMenuEntry.Selected += PlayStartEasyMenuEntrySelected;
             playStartNormalMenuEntry.Selected += PlayStartNormalMenuEntrySelected;
             playStartHardMenuEntry.Selected += PlayStartHardMenuEntrySelected;
-            playStartHardestMenuEntry.Selected += PlayStartHardestMenuEntrySelected;
 
             MenuEntries.Add(playGameEntry);
             MenuEntries.Add(SelectTutorialEntry);
@@ -71,9 +71,9 @@ namespace Avalon
             MenuEntries.Add(gameControlEntry);
             MenuEntries.Add(creditsEntry);
             MenuEntries.Add(quitGameEntry);
+            MenuEntries.Add(playStartEasyMenuEntry);
             MenuEntries.Add(playStartNormalMenuEntry);
             MenuEntries.Add(playStartHardMenuEntry);
-            MenuEntries.Add(playStartHardestMenuEntry);
         }
 
 
@@ -84,9 +84,9 @@ namespace Avalon
         {
             BackgroundTexture = Game1.titleCM.Load<Texture2D>("Title/Avalon_final");
             playGameEntry.Texture = Game1.titleCM.Load<Texture2D>("Title/Play Game");
-            playStartNormalMenuEntry.Texture = Game1.titleCM.Load<Texture2D>("Title/Easy Mode");
-            playStartHardMenuEntry.Texture = Game1.titleCM.Load<Texture2D>("Title/Normal Mode");
-            playStartHardestMenuEntry.Texture = Game1.titleCM.Load<Texture2D>("Title/Hard Mode");
+            playStartEasyMenuEntry.Texture = Game1.titleCM.Load<Texture2D>("Title/Easy Mode");
+            playStartNormalMenuEntry.Texture = Game1.titleCM.Load<Texture2D>("Title/Normal Mode");
+            playStartHardMenuEntry.Texture = Game1.titleCM.Load<Texture2D>("Title/Hard Mode");
             SelectTutorialEntry.Texture = Game1.titleCM.Load<Texture2D>("Title/Tutorial");
             storyModeEntry.Texture = Game1.titleCM.Load<Texture2D>("Title/Story");
             galleryModeEntry.Texture = Game1.titleCM.Load<Texture2D>("Title/Gallery");
@@ -120,8 +120,8 @@ namespace Avalon
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
 
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Vector2 size = new Vector2(viewport.Width / 2, ScreenManager.GraphicsDevice.Viewport.Height / 2);
-            size = new Vector2(300, 350);
+            Vector2 position = new Vector2(viewport.Width / 2, ScreenManager.GraphicsDevice.Viewport.Height / 2);
+            position = new Vector2(300, 350);
 
             spriteBatch.Begin();
             if (BackgroundTexture != null)
@@ -130,10 +130,10 @@ namespace Avalon
             }
 
             if (subMenuArrowTexture != null && selectedEntry>=7)
-                spriteBatch.Draw(subMenuArrowTexture, new Vector2(size.X + 50, size.Y - 13), new Rectangle(0, 0, Game1.w_width, Game1.w_height), Color.White, 0f, Vector2.Zero, 0.7f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(subMenuArrowTexture, new Vector2(position.X + 50, position.Y - 13), new Rectangle(0, 0, Game1.w_width, Game1.w_height), Color.White, 0f, Vector2.Zero, 0.7f, SpriteEffects.None, 0f);
 
             // Draw each menu entry in turn; the sub menu sits to the right of the main menu.
-            Vector2 subMenuSize = new Vector2(size.X + 200, size.Y);
+            Vector2 subMenuPosition = new Vector2(position.X + 200, position.Y);
             for (int i = 0; i < MenuEntries.Count; i++)
             {
                 MenuEntry menuEntry = MenuEntries[i];
@@ -146,15 +146,15 @@ namespace Avalon
                     {
                         if (Guide.IsTrialMode)
                         {
-                            menuEntry.Draw(this, subMenuSize, isSelected, gameTime, true);
+                            menuEntry.Draw(this, subMenuPosition, isSelected, gameTime, true);
                         }
                         else
-                            menuEntry.Draw(this, subMenuSize, isSelected, gameTime, false);
+                            menuEntry.Draw(this, subMenuPosition, isSelected, gameTime, false);
                     }
                     else
-                        menuEntry.Draw(this, subMenuSize, isSelected, gameTime, false);
+                        menuEntry.Draw(this, subMenuPosition, isSelected, gameTime, false);
 
-                    subMenuSize.Y += menuEntry.GetHeight(this);
+                    subMenuPosition.Y += menuEntry.GetHeight(this);
                 }
                 else if (i < 7)
                 {
@@ -162,14 +162,14 @@ namespace Avalon
                     {
                         if (Guide.IsTrialMode)
                         {
-                            menuEntry.Draw(this, size, isSelected, gameTime, true);
+                            menuEntry.Draw(this, position, isSelected, gameTime, true);
                         }
                         else
-                            menuEntry.Draw(this, size, isSelected, gameTime, false);
+                            menuEntry.Draw(this, position, isSelected, gameTime, false);
                     }
                     else
-                        menuEntry.Draw(this, size, isSelected, gameTime, false);
-                    size.Y += menuEntry.GetHeight(this);
+                        menuEntry.Draw(this, position, isSelected, gameTime, false);
+                    position.Y += menuEntry.GetHeight(this);
 
                 }
             }
@@ -313,19 +313,19 @@ namespace Avalon
         {
         }
 
-        protected void PlayStartNormalMenuEntrySelected(object sender, EventArgs e)
+        protected void PlayStartEasyMenuEntrySelected(object sender, EventArgs e)
         {
             ScreenManager.AddScreen(new LoadingScreen("EasyMode"));
             ExitScreen();
         }
 
-        protected void PlayStartHardMenuEntrySelected(object sender, EventArgs e)
+        protected void PlayStartNormalMenuEntrySelected(object sender, EventArgs e)
         {
             ScreenManager.AddScreen(new LoadingScreen("NormalMode"));
             ExitScreen();
         }
 
-        protected void PlayStartHardestMenuEntrySelected(object sender, EventArgs e)
+        protected void PlayStartHardMenuEntrySelected(object sender, EventArgs e)
         {
             ScreenManager.AddScreen(new LoadingScreen("HardMode"));
             ExitScreen();
