@@ -43,7 +43,7 @@ namespace Avalon
                     Game1.pc.collectCrystalParticles.AddParticle(Game1.pc.RandomPointOnCircle((float)Game1.random.NextDouble() * 1500, true), Vector3.Zero);
                 }
 
-                Game1.titleMgr.collcetedCrystal();
+                Game1.titleMgr.collectedCrystal();
             }
         }
     }

@@ -9,7 +9,7 @@ namespace Avalon {
         public int maxScore;
         public int currScore;
         public int nextScore;
-        public int titleReveivedTimes;
+        public int titleReceivedTimes;
         public bool isDrawing;
         public int drawingTimer;
         public Microsoft.Xna.Framework.Vector2 positionToDraw;
@@ -31,12 +31,12 @@ namespace Avalon {
             drawingTimer = 0;
             currScore = maxScore;
             nextScore = maxScore;
-            titleReveivedTimes = 0;
+            titleReceivedTimes = 0;
             positionToDraw = Vector2.Zero;
         }
 
         public void titleAchieved() {
-            titleReveivedTimes++;
+            titleReceivedTimes++;
             int uniqueTitleNum = Game1.titleMgr.getNumUniqueTitleReceived();
             Game1.pc.currScore += (nextScore*uniqueTitleNum);
             

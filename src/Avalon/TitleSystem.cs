@@ -17,7 +17,7 @@ namespace Avalon {
 	    private const int constCombo2 = 100;
         private const int constCombo3 = 200;
         private const int constTime30Sec = 30000;
-        private const int constTime60Sec = 120000;
+        private const int constTime120Sec = 120000;
         private const int titleDisplayTime = 2000;
         private const int constResourceCollected = 500;
         private const int constSpecialCollected = 9;
@@ -27,7 +27,7 @@ namespace Avalon {
         private int timerNotHit;
         private int timerLowHP;
         
-        private Vector2 imageDimention = new Vector2(180 , 120);
+        private Vector2 imageDimension = new Vector2(180 , 120);
         List<TITLE_SYSTEM> drawingTitles = new List<TITLE_SYSTEM>();
         bool[] comboStatus = new bool[(int)COMBO_NUM.NUMCOMBONUM];
         private int titleMultiplier;
@@ -59,8 +59,7 @@ namespace Avalon {
             }
 
             for (int i = 0; i < (int)TITLE_SYSTEM.NUMTITLETYPE; i++) {
-                string p = "TitleClassImage/" + titles[i].text;
-                titles[i].titleImage = Game.Content.Load<Texture2D>(p);
+                titles[i].titleImage = Game.Content.Load<Texture2D>("TitleClassImage/" + titles[i].text);
             }
 
             base.LoadContent();
@@ -152,14 +151,14 @@ namespace Avalon {
                 crystalCollected = 0;
             }
 
-            if (titles[(int)TITLE_SYSTEM.TITLE_HANGED_MAN].titleReveivedTimes == 0) {
+            if (titles[(int)TITLE_SYSTEM.TITLE_HANGED_MAN].titleReceivedTimes == 0) {
                 if (Game1.pc.specialMoves >= constSpecialCollected) {
                     titles[(int)TITLE_SYSTEM.TITLE_HANGED_MAN].titleAchieved();
                     drawingTitles.Add(TITLE_SYSTEM.TITLE_HANGED_MAN);
                 }
             }
 
-            if (titles[(int)TITLE_SYSTEM.TITLE_TEMPERANCE].titleReveivedTimes == 0) {
+            if (titles[(int)TITLE_SYSTEM.TITLE_TEMPERANCE].titleReceivedTimes == 0) {
                 if (   Game1.pc.totalEnemyKilledByMerlinKnightDefenseModeSpecial > 0
                     && Game1.pc.totalEnemyKilledByMerlinKnightAttackModeSpecial > 0
                     && Game1.pc.totalEnemyKilledByLancelotKnightDefenseModeSpecial > 0
@@ -177,15 +176,15 @@ namespace Avalon {
             numEnemyKilled = Game1.pc.totalEnemyKilledByWeakness;
             testIfMeetRequirementEnemyKills(constEnemy2, numEnemyKilled, TITLE_SYSTEM.TITLE_DEVIL);
 
-            if (titles[(int)TITLE_SYSTEM.TITLE_FOOL].titleReveivedTimes == 0) {
+            if (titles[(int)TITLE_SYSTEM.TITLE_FOOL].titleReceivedTimes == 0) {
                 timerNotHit += gameTime.ElapsedGameTime.Milliseconds;
-                if (timerNotHit >= constTime60Sec) {
+                if (timerNotHit >= constTime120Sec) {
                     titles[(int)TITLE_SYSTEM.TITLE_FOOL].titleAchieved();
                     drawingTitles.Add(TITLE_SYSTEM.TITLE_FOOL);
                 }
             }
 
-            if (titles[(int)TITLE_SYSTEM.TITLE_WORLD].titleReveivedTimes == 0) {
+            if (titles[(int)TITLE_SYSTEM.TITLE_WORLD].titleReceivedTimes == 0) {
                 if (   (Game1.pc.totalEnemyKilledBySword + Game1.pc.totalEnemyKilledBySwordShot) > 100
                     && (Game1.pc.totalEnemyKilledByMerlinKnightDefenseMode + Game1.pc.totalEnemyKilledByMerlinKnightDefenseModeSpecial) > 100
                     && (Game1.pc.totalEnemyKilledByMerlinKnightAttackMode + Game1.pc.totalEnemyKilledByMerlinKnightAttackModeSpecial) > 100
@@ -213,7 +212,7 @@ namespace Avalon {
                 timerLowHP = 0;
             }
 
-            if (titles[(int)TITLE_SYSTEM.TITLE_TOWER].titleReveivedTimes == 0) {
+            if (titles[(int)TITLE_SYSTEM.TITLE_TOWER].titleReceivedTimes == 0) {
                 numEnemyKilled = 
                           Game1.pc.totalEnemyKilledByMerlinKnightDefenseModeSpecial 
                         + Game1.pc.totalEnemyKilledByMerlinKnightAttackModeSpecial
@@ -227,7 +226,7 @@ namespace Avalon {
                 testIfMeetRequirementEnemyKills(constEnemy3-1, numEnemyKilled, TITLE_SYSTEM.TITLE_TOWER);
             }
 
-            if (titles[(int)TITLE_SYSTEM.TITLE_JUDGEMENT].titleReveivedTimes == 0) {
+            if (titles[(int)TITLE_SYSTEM.TITLE_JUDGEMENT].titleReceivedTimes == 0) {
                 numEnemyKilled = Game1.pc.totalEnemyKilled;
                 testIfMeetRequirementEnemyKills(constEnemy4, numEnemyKilled, TITLE_SYSTEM.TITLE_JUDGEMENT);
             }
@@ -264,12 +263,12 @@ namespace Avalon {
                 int num = drawingTitles.Count;
                 if (num > 3) num = 3;
 
-                float x_upperleft = Game1.w_width - imageDimention.X * num - gap * (num - 1);
+                float x_upperleft = Game1.w_width - imageDimension.X * num - gap * (num - 1);
                 x_upperleft /= 2;
 
                 for (int i = 0; i < num; i++) {
-                    titles[(int)drawingTitles[i]].positionToDraw.X = x_upperleft + imageDimention.X * i + gap * i;
-                    titles[(int)drawingTitles[i]].positionToDraw.Y = Game1.w_height - gap - imageDimention.Y - 30;
+                    titles[(int)drawingTitles[i]].positionToDraw.X = x_upperleft + imageDimension.X * i + gap * i;
+                    titles[(int)drawingTitles[i]].positionToDraw.Y = Game1.w_height - gap - imageDimension.Y - 30;
                     spriteBatch.Draw(titles[(int)drawingTitles[i]].titleImage, new Rectangle((int)titles[(int)drawingTitles[i]].positionToDraw.X, (int)titles[(int)drawingTitles[i]].positionToDraw.Y, 180, 120), Color.White);
 
                     int multiplier = Game1.titleMgr.getNumUniqueTitleReceived();
@@ -278,7 +277,7 @@ namespace Avalon {
 
                     int widthToDisplay = scoreToDisplay.Length * pixelPerLetter;
                     Vector2 textPosition = Vector2.Zero;
-                    textPosition.X = titles[(int)drawingTitles[i]].positionToDraw.X + (imageDimention.X - widthToDisplay) / 2;
+                    textPosition.X = titles[(int)drawingTitles[i]].positionToDraw.X + (imageDimension.X - widthToDisplay) / 2;
                     textPosition.Y = titles[(int)drawingTitles[i]].positionToDraw.Y - 30;
 
 
@@ -298,10 +297,10 @@ namespace Avalon {
             }
         }
 
-        public void testIfMeetRequirementEnemyKills(int numRequiremnt, int numberEnemyKills, TITLE_SYSTEM title) {
+        public void testIfMeetRequirementEnemyKills(int numRequirement, int numberEnemyKills, TITLE_SYSTEM title) {
             if (numberEnemyKills > 0) {
-                int numTimesTitleReceived = numberEnemyKills / numRequiremnt;
-                if (numTimesTitleReceived > titles[(int)title].titleReveivedTimes) {
+                int numTimesTitleReceived = numberEnemyKills / numRequirement;
+                if (numTimesTitleReceived > titles[(int)title].titleReceivedTimes) {
                     titles[(int)title].titleAchieved();
                     drawingTitles.Add(title);
                 }
@@ -318,7 +317,7 @@ namespace Avalon {
             healthCollected += healthGain;
         }
 
-        public void collcetedCrystal() {
+        public void collectedCrystal() {
             crystalCollected++;
         }
 
@@ -329,7 +328,7 @@ namespace Avalon {
         public int getNumUniqueTitleReceived() {
             int uniqueTitleReceived = 0;
             for (int i = 0; i < (int)TITLE_SYSTEM.NUMTITLETYPE; i++) {
-                if (titles[i].titleReveivedTimes > 0) {
+                if (titles[i].titleReceivedTimes > 0) {
                     uniqueTitleReceived++;
                 }
             }
