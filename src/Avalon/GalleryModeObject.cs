@@ -366,10 +366,10 @@ namespace Avalon
                 {
                     myUnloadContent();
                     Game1.titleCM.Unload();
-                    TitleScreen temp = new TitleScreen();
-                    temp.removeGMO = true;
+                    TitleScreen titleScreen = new TitleScreen();
+                    titleScreen.removeGMO = true;
                     Game1.gametype = _GAMETYPE_.GAME_MODE_HARD;
-                    Game1.screenManager.AddScreen(temp);
+                    Game1.screenManager.AddScreen(titleScreen);
                 }
                 else//if we are in viewing mode for the images (not the thumbnails), go back to the thumbnail mode
                 {
@@ -386,8 +386,8 @@ namespace Avalon
                 }
                 else
                 {
-                   int ii = currSelectedImage + (currPage * numImagePerPage);//get the correct image
-                   if (isImageUnlocked[ii])
+                   int imageIndex = currSelectedImage + (currPage * numImagePerPage);//get the correct image
+                   if (isImageUnlocked[imageIndex])
                     inThumbNailMode = false;
                 }
                 
@@ -616,7 +616,7 @@ namespace Avalon
 
                     //draw the page number
                     Vector2 pageNumberPosition = new Vector2(594, 700);
-                    Game1.spriteBatch.DrawString(Game1.spriteFont, "Page: " + ((int)(currPage+1)) + "/" + numPages,
+                    Game1.spriteBatch.DrawString(Game1.spriteFont, "Page: " + (currPage+1) + "/" + numPages,
                                                pageNumberPosition,
                                                 Color.White, 0f, Vector2.Zero, .7f, SpriteEffects.None, 0f);
                     Game1.spriteBatch.DrawString(Game1.spriteFont, "NEXT PAGE >> [RB]",
@@ -629,10 +629,10 @@ namespace Avalon
                 }
                 else//we are looking at one single image, this is when we are in magnification mode
                 {
-                    int startImage = currSelectedImage + (currPage * numImagePerPage);
+                    int selectedImageIndex = currSelectedImage + (currPage * numImagePerPage);
                     
                     //draw the full version of the image
-                        Game1.spriteBatch.Draw(textureList[startImage], new Rectangle(0,
+                        Game1.spriteBatch.Draw(textureList[selectedImageIndex], new Rectangle(0,
                                                                                       0,
                                                                                       Game1.w_width,
                                                                                       Game1.w_height), Color.White);

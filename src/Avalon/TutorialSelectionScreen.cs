@@ -187,71 +187,71 @@ namespace Avalon
             Vector2 actualTutorialsCompleteAtb = new Vector2(85, Game1.graphics.GraphicsDevice.Viewport.Height - 88);
             Vector2 carrotPos = new Vector2(85, Game1.graphics.GraphicsDevice.Viewport.Height - 66);
 
-            float carrotFontScale = 1.0f;
+            float fontScale = 1.0f;
             switch (selectedEntry)
             {
                 case 0:
-                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn how to wield Arthur's Sword, Excalibur.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn how to wield Arthur's Sword, Excalibur.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 1:
-                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn how to use an Enchanted Sword Shot.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn how to use an Enchanted Sword Shot.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 2:
-                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn the basics of Defence Mode.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn the basics of Defence Mode.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 3:
-                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn how to Heal in Defence Mode.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn how to Heal in Defence Mode.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 4:
-                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn the wonders of Attack Mode.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn the wonders of Attack Mode.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 5:
-                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn about Crystals and Mana.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn about Crystals and Mana.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 6:
-                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn about Multipliers and Hearts", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn about Multipliers and Hearts", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 7:
-                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn how to unleash Defence Specials.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn how to unleash Defence Specials.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 8:
-                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn how to unleash Attack Specials. || Ready for Easy Mode.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Basic Tutorial: Learn how to unleash Attack Specials. || Ready for Easy Mode.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 9:
-                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn about Enemy Weaknesses.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn about Enemy Weaknesses.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 10:
-                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn how to use Lancelot Defence.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn how to use Lancelot Defence.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 11:
-                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn how to use Lancelot Attack.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn how to use Lancelot Attack.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 12:
-                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn how to use Guinevere Defence.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn how to use Guinevere Defence.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 13:
-                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn how to use Guinevere Attack.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn how to use Guinevere Attack.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 14:
-                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn how to use Merlin Defence.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn how to use Merlin Defence.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
 
                 case 15:
-                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn how to use Merlin Attack. || Time to move on to Normal.", displayInfoPosition, Color.White, 0, Vector2.Zero, carrotFontScale, SpriteEffects.None, 0);
+                    spriteBatch.DrawString(Game1.spriteFont, "Advanced Tutorial: Learn how to use Merlin Attack. || Time to move on to Normal.", displayInfoPosition, Color.White, 0, Vector2.Zero, fontScale, SpriteEffects.None, 0);
                     break;
                 default: break;
             }
