@@ -400,9 +400,9 @@ namespace Avalon
 
         public override void Update(GameTime gameTime)
         {
-            switch ((int)Game1.pc.currKnight)
+            switch (Game1.pc.currKnight)
             {
-                case (int)_PLAYERMODE_.KAY_MODE:
+                case KNIGHT.DEFENCE:
                     uiCurrKey = "A";
                     uiGreenButtonCurr = 0;
                     uiYellowButtonCurr = 1;
@@ -414,7 +414,7 @@ namespace Avalon
                     uiRedButtonCurr2 = 0;
                     uiBlueButtonCurr2 = 0;
                     break;
-                case (int)_PLAYERMODE_.LANCELOT_MODE:
+                case KNIGHT.FLAME:
                     uiCurrKey = "B";
                     uiGreenButtonCurr = 1;
                     uiYellowButtonCurr = 1;
@@ -426,7 +426,7 @@ namespace Avalon
                     uiRedButtonCurr2 = 1;
                     uiBlueButtonCurr2 = 0;
                     break;
-                case (int)_PLAYERMODE_.MERLIN_MODE:
+                case KNIGHT.TELEPORT:
                     uiCurrKey = "Y";
                     uiGreenButtonCurr = 1;
                     uiYellowButtonCurr = 0;
@@ -438,7 +438,7 @@ namespace Avalon
                     uiRedButtonCurr2 = 0;
                     uiBlueButtonCurr2 = 0;
                     break;
-                case (int)_PLAYERMODE_.GUINEVERE_MODE:
+                case KNIGHT.TURRET:
                     uiCurrKey = "X";
                     uiGreenButtonCurr = 1;
                     uiYellowButtonCurr = 1;

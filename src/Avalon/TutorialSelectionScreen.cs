@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Content;
 
 using Microsoft.Xna.Framework.GamerServices;
-using CS7438_Final_Project;
 
 namespace Avalon
 {
