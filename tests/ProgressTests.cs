@@ -38,7 +38,7 @@ namespace AvalonLegend.Tests
                     Host.TitleToEasy();
                     Game1.pc.numRageKilled = 1; // unlocks the Rage gallery image
                     Host.Frames(1);
-                    Assert.True(Game1.displayNotiMessasge && Game1.currGameSetting.isImageUnlocked[11]);
+                    Assert.True(Game1.displayNotiMessage && Game1.currGameSetting.isImageUnlocked[11]);
                     Game1.pc.currScore = 4200;
                     Game1.pc.currHealth = 0;
                     Host.Frames(80);

@@ -96,19 +96,19 @@ namespace Avalon
         {
             if (Game1.device != null && comboHitNumToDraw > 1)
             {
-                SpriteBatch tempSpriteBatch = Game1.spriteBatch;
+                SpriteBatch spriteBatch = Game1.spriteBatch;
 
                 String scoreToDraw =  comboHitNumToDraw + " combo!";
-                tempSpriteBatch.Begin();
-                tempSpriteBatch.DrawString(Game1.spriteFontImpact, scoreToDraw,
+                spriteBatch.Begin();
+                spriteBatch.DrawString(Game1.spriteFontImpact, scoreToDraw,
                     positionToDrawOnScreen, Color.Silver, 0,
                     offSetPosition - new Vector2(1,1),
                     scalingFactor, SpriteEffects.None, 0);
-                tempSpriteBatch.DrawString(Game1.spriteFontImpact, scoreToDraw,
+                spriteBatch.DrawString(Game1.spriteFontImpact, scoreToDraw,
                     positionToDrawOnScreen, Color.Gold, 0,
                     offSetPosition,
                     scalingFactor, SpriteEffects.None, 0);
-                tempSpriteBatch.End();
+                spriteBatch.End();
             }
         }
 

@@ -322,7 +322,7 @@ namespace Avalon
                 
                 //show a notification and play a sound indicating gallery image unlocked
                 Game1.imageUnlockNotificationMessage = "Reward: " + imgDescription[i] + ", unlocked!";
-                Game1.displayNotiMessasge = true;
+                Game1.displayNotiMessage = true;
 
                 cue = AudioManager.GetCue("achiUnlock");
                 cue.Play();

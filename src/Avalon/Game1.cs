@@ -95,13 +95,13 @@ namespace Avalon
         public static GalleryModeObject gmo = null;
         public static string imageUnlockNotificationMessage = "";
         public static float notiMessageDuration = 1.0f;
-        public static bool displayNotiMessasge = false;
+        public static bool displayNotiMessage = false;
 
         //StoryMode
         public static StoryModeObject smo = null;
         public static string smoImageUnlockNotificationMessage = "";
         public static float smoNotiMessageDuration = 1.0f;
-        public static bool smoDisplayNotiMessasge = false;
+        public static bool smoDisplayNotiMessage = false;
 
         //Special Attack Mode
         public static bool isSpecialActivated = false;
@@ -165,7 +165,7 @@ namespace Avalon
         //Multiplier Up and ManaUp
         public Texture2D MultiplierUp;
         public Texture2D ManaUp;
-        public static float MulitplierUpDuration = 1.0f;
+        public static float MultiplierUpDuration = 1.0f;
         public static bool displayMultiplierUp = false;
         public static float ManaUpDuration = 1.0f;
         public static bool displayManaUp = false;
@@ -194,7 +194,7 @@ namespace Avalon
 
 
         public static SaveData saveData = null;
-        public static string tempFileNameee = "dey";
+        public static string savedFileName = "dey";
         #endregion
 
         #region Game Mode
@@ -351,7 +351,7 @@ namespace Avalon
             StorageContainer container = device.OpenContainer(currGameConstantsSetting.XBoxContainerName);
             // Get the path of the save game.
             string filename = Path.Combine(container.Path, currGameConstantsSetting.SaveDataFileName);
-            tempFileNameee = filename;
+            savedFileName = filename;
             // Open the file.
             FileStream stream = File.Open(filename, FileMode.Create);
             // Convert the object to XML data and put it in the stream.
@@ -1213,13 +1213,13 @@ namespace Avalon
                     gameUI.Draw(gameTime);
 
                     //draw Unlocked Notification if not empty
-                    if (displayNotiMessasge)
+                    if (displayNotiMessage)
                     {
                         spriteBatch.Begin();
 
                         //code to insert an image
                         spriteBatch.Draw(RewardUnlocked, new Vector2(w_width / 3 , w_height - w_height / 5),
-                                            new Rectangle(0, 0, (int)RewardUnlocked.Width, (int)RewardUnlocked.Height),
+                                            new Rectangle(0, 0, RewardUnlocked.Width, RewardUnlocked.Height),
                                             Color.White);
 
 
@@ -1231,7 +1231,7 @@ namespace Avalon
                     if (notiMessageDuration < 0)
                     {
                         notiMessageDuration = 1.0f;
-                        displayNotiMessasge = false;
+                        displayNotiMessage = false;
                     }
 
                     //Multiplier up
@@ -1243,14 +1243,14 @@ namespace Avalon
                                             new Rectangle(0, 0, MultiplierUp.Width, MultiplierUp.Height),
                                             Color.White);
 
-                        MulitplierUpDuration -= gameTime.ElapsedGameTime.Milliseconds / 1000f;
+                        MultiplierUpDuration -= gameTime.ElapsedGameTime.Milliseconds / 1000f;
 
                         spriteBatch.End();
                     }
 
-                    if (MulitplierUpDuration < 0)
+                    if (MultiplierUpDuration < 0)
                     {
-                        MulitplierUpDuration = 1.0f;
+                        MultiplierUpDuration = 1.0f;
                         displayMultiplierUp = false;
                     }
 
@@ -1315,8 +1315,8 @@ namespace Avalon
                                 Vector2 textPosTutorial = new Vector2(85, graphics.GraphicsDevice.Viewport.Height - 110);
                                 DrawMessage(spriteFont, "Instructions: In <Defence Mode>, Arthur's <Health> regains gradually.", textPosTutorial, Color.White, fontSize);
                                 Vector2 textPosTutorial2 = new Vector2(85, graphics.GraphicsDevice.Viewport.Height - 81);
-                                float tempTimer = 30 - pc.currContinuousTimeInDefenceMode;
-                                DrawMessage(spriteFont, "Objective: Survive 30 Seconds in <Defence Mode>." + Convert.ToString(tempTimer) + " seconds left.", textPosTutorial2, Color.Gold, fontSize);
+                                float secondsLeft = 30 - pc.currContinuousTimeInDefenceMode;
+                                DrawMessage(spriteFont, "Objective: Survive 30 Seconds in <Defence Mode>." + Convert.ToString(secondsLeft) + " seconds left.", textPosTutorial2, Color.Gold, fontSize);
                                 break;
                             }
                             

@@ -259,7 +259,7 @@ namespace Avalon
         {           
             string score = string.Format("Score {0}", Game1.pc.currScore);
             string highScore = string.Format("High Score: {0}", Game1.pc.currHighScore);
-            string health = string.Format("{0}", Game1.pc.currMana);
+            string mana = string.Format("{0}", Game1.pc.currMana);
             string specialMoves = string.Format("{0}", Game1.pc.specialMoves);
             string multiplier = string.Format("x{0}", Game1.pc.multiplier);
 
@@ -355,7 +355,7 @@ namespace Avalon
                     }
                 }
 
-                Game1.spriteBatch.DrawString(Game1.spriteFontBauhaus93, health, new Vector2(175, 160), Color.White);
+                Game1.spriteBatch.DrawString(Game1.spriteFontBauhaus93, mana, new Vector2(175, 160), Color.White);
                 Game1.spriteBatch.DrawString(Game1.spriteFontImpact, specialMoves, new Vector2(400, 140), Color.LightSkyBlue);
 
                 if (Game1.pc.multiplier >= 10)
@@ -585,8 +585,8 @@ namespace Avalon
             {
                 uiRedCurr = 0f;
             }
-            healthBarLengthRectangle.Width = (int)(Game1.pc.currHealth / ((float)Game1.pc.maxHealth) * healthBarTexture.Width);
-            healthBarReducedLengthRectangle.Width = (int)(Game1.pc.reducedMaxHealth / ((float)Game1.pc.maxHealth) * healthBarTexture.Width);
+            healthBarLengthRectangle.Width = (int)(Game1.pc.currHealth / Game1.pc.maxHealth * healthBarTexture.Width);
+            healthBarReducedLengthRectangle.Width = (int)(Game1.pc.reducedMaxHealth / Game1.pc.maxHealth * healthBarTexture.Width);
             manaBarLengthRectangle.Width = (int)((float)Game1.pc.currMana / ((float)Game1.pc.manaForSpecialCount) * manaBarTexture.Width);
 
             uiPrevKey = uiCurrKey;

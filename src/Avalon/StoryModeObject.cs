@@ -454,7 +454,7 @@ namespace Avalon
                 isImageUnlocked[i] = true;
                 Game1.currGameSetting.storyModeImageUnlockStatus[i] = true; //for xml saving
                 Game1.imageUnlockNotificationMessage = "Reward: " + imgDescription[i] + ", unlocked!";
-                Game1.displayNotiMessasge = true;
+                Game1.displayNotiMessage = true;
                 cue = AudioManager.GetCue("achiUnlock");
                 cue.Play();
             }
