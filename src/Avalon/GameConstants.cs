@@ -1681,13 +1681,5 @@ namespace Avalon
         {
             fileName = string.Empty;
         }
-
-        public enum KNIGHTS
-        {
-            KAY,
-            LANCELOT,
-            MERLIN,
-            GUINEVERE,
-        };
     }
 }

@@ -236,11 +236,11 @@ namespace Avalon
 
             if (Game1.pc.currKnight == KNIGHT.FLAME)
             {
-                int tmp1 = Game1.currGameConstantsSetting.FlameBombTimeToExplode 
+                int bombCycleTime = Game1.currGameConstantsSetting.FlameBombTimeToExplode 
                     + Game1.currGameConstantsSetting.FlameBombTimeCharge;
-                double tmp2 = 1 -  (double)timeToExplode / tmp1;
-                int tmp3 = (int)(5.0 * tmp2);
-                this.scaleModel = 1.5f +  0.2f * tmp3;
+                double cycleElapsed = 1 -  (double)timeToExplode / bombCycleTime;
+                int growthStep = (int)(5.0 * cycleElapsed);
+                this.scaleModel = 1.5f +  0.2f * growthStep;
                 
             }
 
@@ -312,23 +312,23 @@ namespace Avalon
                     {
                         if (!Game1.pc.inAttackMode)
                         {
-                            Vector3 ttt = Vector3.Zero;
-                            ttt =  position - Game1.pc.position;
+                            Vector3 offsetFromPlayer = Vector3.Zero;
+                            offsetFromPlayer =  position - Game1.pc.position;
                             if (Game1.pc.currKnight == KNIGHT.DEFENCE)
                             {
-                                ttt.X = ttt.X * 0.5f;
-                                ttt.Z = ttt.Z * 0.5f;
+                                offsetFromPlayer.X = offsetFromPlayer.X * 0.5f;
+                                offsetFromPlayer.Z = offsetFromPlayer.Z * 0.5f;
                             }
                             else
                             {
-                                ttt.X = ttt.X * 1.0f;
-                                ttt.Z = ttt.Z * 1.0f;
+                                offsetFromPlayer.X = offsetFromPlayer.X * 1.0f;
+                                offsetFromPlayer.Z = offsetFromPlayer.Z * 1.0f;
                             }
 
                             newBones[i] = bones[i] 
                             * Matrix.CreateRotationY(orientAngle)
                                 * Matrix.CreateScale(scaleModel)
-                                * Matrix.CreateTranslation(position + ttt);
+                                * Matrix.CreateTranslation(position + offsetFromPlayer);
                         }
                         else if (Game1.pc.currKnight == KNIGHT.TELEPORT
                             && Game1.pc.inAttackMode)
@@ -698,8 +698,7 @@ namespace Avalon
             //the overheat smoke handle
             if (turretIsOverheating && Game1.pc.currKnight == KNIGHT.TURRET && Game1.pc.inAttackMode)
             {
-                int n = 1;
-                for (int i = 0; i < n; i++)
+                for (int i = 0; i < 1; i++)
                 {
                     this.turretOverheatSmokeParticles.AddParticle(position + Vector3.UnitY * 1000,
                      Vector3.UnitY * 2000);
@@ -824,11 +823,11 @@ namespace Avalon
                 AnimationClip clip = skinningData.AnimationClips["Take 001"];
                 defenceAnimationPlayer.StartClip(clip);
 
-                actionClip idleClip = new actionClip("Bind Pose", 1, 65);
-                defenceAnimationPlayer.actionClips.Add(idleClip);
+                actionClip defenceBindPoseClip = new actionClip("Bind Pose", 1, 65);
+                defenceAnimationPlayer.actionClips.Add(defenceBindPoseClip);
 
-                actionClip shootingClip = new actionClip("Idle", 66, 1442);
-                defenceAnimationPlayer.actionClips.Add(shootingClip);
+                actionClip idleClip = new actionClip("Idle", 66, 1442);
+                defenceAnimationPlayer.actionClips.Add(idleClip);
 
             
 
@@ -905,14 +904,14 @@ namespace Avalon
                 clip = skinningData.AnimationClips["Take 001"];
                 attackAnimationPlayer.StartClip(clip);
 
-                actionClip idleClip1 = new actionClip("BindPose", 1, 650); ;
-                attackAnimationPlayer.actionClips.Add(idleClip1);
+                actionClip attackBindPoseClip = new actionClip("BindPose", 1, 650); ;
+                attackAnimationPlayer.actionClips.Add(attackBindPoseClip);
 
-                actionClip attackClip1 = new actionClip("Running (Loop)", 700, 1600);
-                attackAnimationPlayer.actionClips.Add(attackClip1);
+                actionClip runningClip = new actionClip("Running (Loop)", 700, 1600);
+                attackAnimationPlayer.actionClips.Add(runningClip);
 
-                actionClip idleClip2 = new actionClip("Idle (Loop)", 1638, 3508);
-                attackAnimationPlayer.actionClips.Add(idleClip2);
+                actionClip idleClip = new actionClip("Idle (Loop)", 1638, 3508);
+                attackAnimationPlayer.actionClips.Add(idleClip);
 
 
                 attackAnimationPlayer.SetActionClip("Idle (Loop)");

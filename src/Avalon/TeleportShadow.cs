@@ -249,33 +249,33 @@ namespace Avalon {
                 currentTimerToDrawShadow += gameTime.ElapsedGameTime.Milliseconds;
 
                 for (int i = 0; i < nextShadowToDraw; i++) {
-                    Vector3 incrementDirection = Vector3.Zero;
-                    incrementDirection = shadowPositions[i] + (shadowDirection * transAmt);
-                    if (incrementDirection.X > Level.max.X) {
-                        incrementDirection.X = Level.max.X;
+                    Vector3 nextPosition = Vector3.Zero;
+                    nextPosition = shadowPositions[i] + (shadowDirection * transAmt);
+                    if (nextPosition.X > Level.max.X) {
+                        nextPosition.X = Level.max.X;
                     }
 
-                    if (incrementDirection.Z > Level.max.Y) {
-                        incrementDirection.Z = Level.max.Y;
+                    if (nextPosition.Z > Level.max.Y) {
+                        nextPosition.Z = Level.max.Y;
                     }
 
-                    if (incrementDirection.X < Level.min.X) {
-                        incrementDirection.X = Level.min.X;
+                    if (nextPosition.X < Level.min.X) {
+                        nextPosition.X = Level.min.X;
                     }
 
-                    if (incrementDirection.Z < Level.min.Y) {
-                        incrementDirection.Z = Level.min.Y;
+                    if (nextPosition.Z < Level.min.Y) {
+                        nextPosition.Z = Level.min.Y;
                     }
 
-                    shadowPositions[i] = incrementDirection;
+                    shadowPositions[i] = nextPosition;
                 
                     if ((shadowPositions[i] - startingPoint).Length() >= distance) {
                         shadowAlphas[i] = 0;
                         if (i == (numShadows - 1)) {
                             nextShadowToDraw = 0;
                             Game1.pc.usingShadowPosition = false;
-                            Game1.pc.knights[(int)GameConstants.KNIGHTS.GUINEVERE].teleportDefenceLagTimer = 0;
-                            Game1.pc.knights[(int)GameConstants.KNIGHTS.GUINEVERE].teleportDefenceAbleToDash = false;
+                            Game1.pc.knights[(int)KNIGHT.TELEPORT].teleportDefenceLagTimer = 0;
+                            Game1.pc.knights[(int)KNIGHT.TELEPORT].teleportDefenceAbleToDash = false;
                         }
                     }
                 }
