@@ -33,8 +33,8 @@ namespace Avalon
 
             chanceToDropResource = Game1.currGameConstantsSetting.ChanceToDropResource;
 
-            meshHeart = (Model)Game.Content.Load<Model>("models\\gameResource\\Heart");
-            meshCrystal = (Model)Game.Content.Load<Model>("models\\gameResource\\Crystals");
+            meshHeart = Game.Content.Load<Model>("models\\gameResource\\Heart");
+            meshCrystal = Game.Content.Load<Model>("models\\gameResource\\Crystals");
 
             // preload hearts and crystals
             preHeartsList = new GameResource[30];

@@ -143,11 +143,11 @@ namespace Avalon
 					Game1.pc.defRecoveryTime -= (float)gameTime.ElapsedGameTime.TotalSeconds;
 					if (Game1.pc.defRecoveryTime <= 0.0f)
 					{
-						Game1.pc.reducedMaxHealth += (float) Game1.pc.defRecoveryRate * 2.0f;
+						Game1.pc.reducedMaxHealth += Game1.pc.defRecoveryRate * 2.0f;
 						if (Game1.pc.reducedMaxHealth >= Game1.pc.maxHealth)
 							Game1.pc.reducedMaxHealth = Game1.pc.maxHealth;
 						
-						Game1.pc.currHealth += (float)Game1.pc.defRecoveryRate * 2.0f;
+						Game1.pc.currHealth += Game1.pc.defRecoveryRate * 2.0f;
 						if (Game1.pc.currHealth >= Game1.pc.reducedMaxHealth)
 							Game1.pc.currHealth = Game1.pc.reducedMaxHealth;
 						else // not full health; play SFX

@@ -84,7 +84,7 @@ namespace Avalon
             {
                 this.timeToActive -= (float)gameTime.ElapsedGameTime.TotalSeconds;
                 this.timeToExist -= (float)gameTime.ElapsedGameTime.TotalSeconds;
-                alphaVal = 1.0f - (float)Math.Pow(1000.0, (((float)this.timeToExistInitial - (float)this.timeToExist) / (float)this.timeToExistInitial) - 1.0f);				
+                alphaVal = 1.0f - (float)Math.Pow(1000.0, ((this.timeToExistInitial - this.timeToExist) / this.timeToExistInitial) - 1.0f);				
                 
                 base.Update(gameTime);
             }
@@ -92,7 +92,7 @@ namespace Avalon
 
         public override void triggerCollision()
         {
-            if ((float)this.timeToActive <= 0)
+            if (this.timeToActive <= 0)
             {
                 //play heart health audio
                 cue = AudioManager.GetCue("Collect");

@@ -16,7 +16,7 @@ namespace Avalon
         // one crystal is one mana point; at maxMana the mana turns into a special, as CollisionManager does for absorbed bullets
         public override void triggerCollision()
         {
-            if ((float)this.timeToActive <= 0)
+            if (this.timeToActive <= 0)
             {
                 Game1.pc.totalCrystalCollected++;
 

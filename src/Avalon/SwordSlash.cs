@@ -60,11 +60,11 @@ namespace Avalon
             this.meshName = "";
             this.name = "";
             this.scale = Matrix.CreateScale(1000.0f, 1000.0f, 1000.0f);
-            this.totalAnimationTime = (int)Game1.currGameConstantsSetting.SwordSlahsTotalAnimationTime;
+            this.totalAnimationTime = Game1.currGameConstantsSetting.SwordSlahsTotalAnimationTime;
 
-            this.drawSwordCollisionAreaForDebugging = (bool)Game1.currGameConstantsSetting.DrawSwordCollisionAreaForDebugging;
-            this.swordCollisionAreaCenterCoeffecient = (float)Game1.currGameConstantsSetting.SwordCollisionAreaCenterCoeffecient;
-            this.swordCollisionDistance = (float)Game1.currGameConstantsSetting.SwordCollisionDistance;
+            this.drawSwordCollisionAreaForDebugging = Game1.currGameConstantsSetting.DrawSwordCollisionAreaForDebugging;
+            this.swordCollisionAreaCenterCoeffecient = Game1.currGameConstantsSetting.SwordCollisionAreaCenterCoeffecient;
+            this.swordCollisionDistance = Game1.currGameConstantsSetting.SwordCollisionDistance;
 
             updateMatrix();
             base.Initialize();
