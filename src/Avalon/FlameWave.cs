@@ -133,7 +133,7 @@ namespace Avalon
 
             currFWJ = Game1.preFlamesWavesList[Game1.preFlamesWavesCounter];
             Game1.preFlamesWavesCounter++;
-            if (Game1.preFlamesWavesCounter >= 20)
+            if (Game1.preFlamesWavesCounter >= Game1.NUM_FLAMESWAVES)
                 Game1.preFlamesWavesCounter = 0;
 
             currFWJ.initialise();
@@ -150,11 +150,11 @@ namespace Avalon
 
             for (int i = 1; i <= numFlames / 2; i++)
             {
-                if (Game1.preFlamesCounter < 100)
+                if (Game1.preFlamesCounter < Game1.NUM_FLAMES)
                 {
                     currFWJ = Game1.preFlamesWavesList[Game1.preFlamesWavesCounter];
                     Game1.preFlamesWavesCounter++;
-                    if (Game1.preFlamesWavesCounter >= 20)
+                    if (Game1.preFlamesWavesCounter >= Game1.NUM_FLAMESWAVES)
                         Game1.preFlamesWavesCounter = 0;
 
                     currFWJ.initialise();
@@ -172,11 +172,11 @@ namespace Avalon
 
             for (int i = numFlames / 2 + 1; i < numFlames; i++)
             {
-                if (Game1.preFlamesWavesCounter < 20)
+                if (Game1.preFlamesWavesCounter < Game1.NUM_FLAMESWAVES)
                 {
                     currFWJ = Game1.preFlamesWavesList[Game1.preFlamesWavesCounter];
                     Game1.preFlamesWavesCounter++;
-                    if (Game1.preFlamesWavesCounter >= 20)
+                    if (Game1.preFlamesWavesCounter >= Game1.NUM_FLAMESWAVES)
                         Game1.preFlamesWavesCounter = 0;
 
                     currFWJ.initialise();

@@ -65,7 +65,7 @@ namespace Avalon
 
             currFWJ = Game1.preFlamesList[Game1.preFlamesCounter];
             Game1.preFlamesCounter++;
-            if (Game1.preFlamesCounter >= 100)
+            if (Game1.preFlamesCounter >= Game1.NUM_FLAMES)
                 Game1.preFlamesCounter = 0;
 
             currFWJ.initialise();

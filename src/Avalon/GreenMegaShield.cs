@@ -42,7 +42,7 @@ namespace Avalon
 			position = new Vector3(Game1.pc.position.X, 0.0f, Game1.pc.position.Z);
 			active = false;
 
-			// pt 93: initialising here since the original def shield class doesn't need -> less conflict, less unexpected crash
+			// initialising here since the original def shield class doesn't need -> less conflict, less unexpected crash
 			if (defenseShieldSpecialParticles == null)
 			{
 				defenseShieldSpecialParticles = new KayDefenseShieldSpecialParticles(Game, Game.Content);
@@ -72,7 +72,7 @@ namespace Avalon
 			Matrix[] transforms = new Matrix[mesh.Bones.Count];
 			mesh.CopyAbsoluteBoneTransformsTo(transforms);
 
-			// pt 110: for particle system, set the position
+			// for particle system, set the position
 			if (defenseShieldSpecialParticles != null)
 			{
 				defenseShieldSpecialParticles.SetCamera(Matrix.CreateTranslation(position) * Game1.cam.view, Game1.cam.proj);
@@ -130,7 +130,7 @@ namespace Avalon
 				{
 					existTime -= (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-					// pt 110: for particle system, adding particle theory
+					// for particle system, adding particle theory
 					if (defenseShieldSpecialParticles != null)
 					{
 						for (int i = 0; i < 1; ++i)
@@ -171,7 +171,6 @@ namespace Avalon
 						active = false;
 					}
 
-					// pt 66f
 					if (isAnimatedMesh)
 						animationPlayer.UpdateByKeyframe(gameTime.ElapsedGameTime, true, Matrix.Identity);
 				}
@@ -184,7 +183,7 @@ namespace Avalon
 			} // / if active state is true
 			else // active state is false..
 			{
-				// pause SFX; pt 80
+				// pause SFX
 				if (cue != null)
 					if (cue.IsPlaying)
 						cue.Pause();
