@@ -123,8 +123,8 @@ namespace Avalon {
         public int currentInvinceTime;
         public int maxInvinceTime;
         
-        string prevAnimaitonAction = "Idle";
-        string currAnimaitonAction = "Idle";
+        string prevAnimationAction = "Idle";
+        string currAnimationAction = "Idle";
         public SwordSlash swordSlash;
         public AvalonStrafe avalonStrafe;
         public float chargedDuration;
@@ -996,24 +996,24 @@ namespace Avalon {
                 // Draw Animated Model
                 Matrix[] toWorldTransforms = animationPlayer.GetSkinTransforms();
                 Matrix[] totalTransforms = new Matrix[toWorldTransforms.Length];
-                Vector3 extraFlash = new Vector3(0.0f, 0.0f, 0.0f);
+                Vector3 modelOffset = new Vector3(0.0f, 0.0f, 0.0f);
 
                 if (orientAngle == 0.0f)
-                    extraFlash.X = -100.0f;
+                    modelOffset.X = -100.0f;
                 else if (orientAngle > 3.0f) {
-                    extraFlash.X = 100.0f;
-                    extraFlash.Z = 100.0f;
+                    modelOffset.X = 100.0f;
+                    modelOffset.Z = 100.0f;
                 }
                 else if (orientAngle > 0.0f)
-                    extraFlash.Z = 200.0f;
+                    modelOffset.Z = 200.0f;
                 else
-                    extraFlash.Z = -100.0f;
+                    modelOffset.Z = -100.0f;
              
-                extraFlash.Y = 600.0f;
+                modelOffset.Y = 600.0f;
 
                 for (int i = 0; i < toWorldTransforms.Length; ++i) {
                     totalTransforms[i] = toWorldTransforms[i] * Matrix.CreateRotationX(arthurRotationAttInit)
-                        * Matrix.CreateRotationZ(-1.57f) * Matrix.CreateRotationY((orientAngle - 1.57f)) * Matrix.CreateScale(arthurModelScale) * Matrix.CreateTranslation(position) * Matrix.CreateTranslation(extraFlash);
+                        * Matrix.CreateRotationZ(-1.57f) * Matrix.CreateRotationY((orientAngle - 1.57f)) * Matrix.CreateScale(arthurModelScale) * Matrix.CreateTranslation(position) * Matrix.CreateTranslation(modelOffset);
                 }
 
                 foreach (ModelMesh Mesh in mesh.Meshes) {
@@ -1486,13 +1486,13 @@ namespace Avalon {
                                            true, Matrix.Identity);
 
                         if (swordSlash.isAnimationStarted) {
-                            float posMinus100 = orientAngle - 1.0f;
-                            float orientAnglePosMinus100 = 1.7f;
-                            float cumuLowerTwoParts = posMinus100 + cumuDurationOfSwordSlash / swordSlashDuration * orientAnglePosMinus100;
+                            float swingStartAngle = orientAngle - 1.0f;
+                            float swingArc = 1.7f;
+                            float swingAngle = swingStartAngle + cumuDurationOfSwordSlash / swordSlashDuration * swingArc;
                             Vector3 on2DPlaneXZ;
                             on2DPlaneXZ = Vector3.Zero;
-                            on2DPlaneXZ.X = (float)(-Math.Sin(cumuLowerTwoParts));
-                            on2DPlaneXZ.Z = (float)(-Math.Cos(cumuLowerTwoParts));
+                            on2DPlaneXZ.X = (float)(-Math.Sin(swingAngle));
+                            on2DPlaneXZ.Z = (float)(-Math.Cos(swingAngle));
                             cumuDurationOfSwordSlash += (float)gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
                             for (int i = 0; i < 1; ++i) {
                                 swordSwingTrailParticle.AddParticle(400.0f * on2DPlaneXZ + Vector3.UnitY * 500.0f, on2DPlaneXZ * 1000.0f);
@@ -1575,7 +1575,7 @@ namespace Avalon {
         private void HandleGamePadInput(GameTime gameTime) {
             prevPosition = position;
 
-            prevAnimaitonAction = currAnimaitonAction;
+            prevAnimationAction = currAnimationAction;
             
             bool gotMove = false;
             bool gotAttackPC = false;
@@ -1967,11 +1967,11 @@ namespace Avalon {
                 float rightMagnitude = right.Length();
 
                 if (leftMagnitude > analogStickTolerance) { //analog stick deviated from the center
-                    bool disableMovementInAttackModeInAttackModingPhase = true;
+                    bool arthurCanMove = true;
                     if (currKnight == KNIGHT.TELEPORT && usingShadowPosition == true && !usingSpecial) {
-                        disableMovementInAttackModeInAttackModingPhase = false;
+                        arthurCanMove = false;
                     }
-                    if (disableMovementInAttackModeInAttackModingPhase == true) {
+                    if (arthurCanMove == true) {
                         gotMovePC = true;
                         if( Math.Sign(-left.X) == 0 ) {
                             if ( 1 == Math.Sign(left.Y) ) {
@@ -2110,21 +2110,21 @@ namespace Avalon {
                     }
 
                     if (currKnight == KNIGHT.FLAME) {
-                        string tempAnimAct = "";
+                        string flameAnimAct = "";
                         if (rightMagnitude > analogStickTolerance) {
-                            tempAnimAct = "Running (Loop)";
+                            flameAnimAct = "Running (Loop)";
                         }
                         else {
-                            tempAnimAct = "Idle (Loop)";
+                            flameAnimAct = "Idle (Loop)";
                         }
                         if (usingSpecial == true) {
-                            tempAnimAct = "Idle (Loop)";
+                            flameAnimAct = "Idle (Loop)";
                             right.X = 0.0f;
                             right.Y = 0.0f;
                             knightOrientAngle = knights[(int)currKnight].orientAngle;
                         }
-                        if (tempAnimAct != knights[1].animationPlayer.currentActionClip.identifier) {
-                            knights[1].animationPlayer.SetActionClip(tempAnimAct);
+                        if (flameAnimAct != knights[1].animationPlayer.currentActionClip.identifier) {
+                            knights[1].animationPlayer.SetActionClip(flameAnimAct);
                         }
                     }
 
@@ -2182,7 +2182,7 @@ namespace Avalon {
                             turretSpecialInDefenceMode = true;
                         }
 
-                        Vector3 tempDir = Vector3.Zero;
+                        Vector3 knightDir = Vector3.Zero;
 
                         if (turretSpecialInDefenceMode) {
                             right.Normalize();           
@@ -2213,28 +2213,28 @@ namespace Avalon {
                             float perceivedAngle = Vector2.Dot(right, new Vector2(0, 1));
                             float theta = (180.0f) * (float)Math.Acos((double)perceivedAngle) / (float)Math.PI;
                             if (0.0f <= theta && theta < 45.0f) {
-                                tempDir = FRONT;
+                                knightDir = FRONT;
                                 knightOrientAngle = 0.0f;
                             }
                             else if (45.0f <= theta && theta < 135.0f) {
                                 if (0.0f < right.X) {
-                                    tempDir = RIGHT;
+                                    knightDir = RIGHT;
                                     knightOrientAngle = -(float)Math.PI / 2.0f; //-90
                                 } else {
-                                    tempDir = LEFT;
+                                    knightDir = LEFT;
                                     knightOrientAngle = (float)Math.PI / 2.0f; //90
                                 }
                             }
                             else if (135.0f <= theta && theta <= 180.0f) {
-                                tempDir = BACK;
+                                knightDir = BACK;
                                 knightOrientAngle = (float)Math.PI; //180
                             }         
                          
                             for (int i = 0; i < 4; ++i) {
-                                knights[i].position = position + tempDir;
+                                knights[i].position = position + knightDir;
                                 knights[i].orientAngle = knightOrientAngle;
                                 knights[i].prevDir = knights[i].dir;
-                                knights[i].dir = tempDir;
+                                knights[i].dir = knightDir;
                             }
                         }
 
@@ -2245,10 +2245,10 @@ namespace Avalon {
                                 cue = AudioManager.GetCue("Bullet");
                                 cue.Play();
                                 knights[2].turretReadyToShoot = false;
-                                Vector3 newBulletDir = tempDir;
+                                Vector3 newBulletDir = knightDir;
                                 newBulletDir.Normalize();
                                 Vector3 bulletSpawnPos = knights[(int)currKnight].position + (knights[(int)currKnight].position - position) * knights[(int)currKnight].turretBulletPositionFactor;
-                                Game1.shotProjMgr.addOneProjectileWithSpeedAndObject(bulletSpawnPos + tempDir, newBulletDir, "models\\projectile\\Lancelot_Projectile_2", knightOrientAngle, true, Game1.currGameConstantsSetting.TurretProjectileSpeed, GAME_OBJECT.TURRET_PROJECTILE, true);
+                                Game1.shotProjMgr.addOneProjectileWithSpeedAndObject(bulletSpawnPos + knightDir, newBulletDir, "models\\projectile\\Lancelot_Projectile_2", knightOrientAngle, true, Game1.currGameConstantsSetting.TurretProjectileSpeed, GAME_OBJECT.TURRET_PROJECTILE, true);
                             } 
                         }
                         else if (currKnight == KNIGHT.TELEPORT && knights[3].teleportDefenceAbleToDash == true && !usingShadowPosition) {
@@ -2332,36 +2332,36 @@ namespace Avalon {
             }
 
             if (gotAttackPC || avalonStrafe.isAnimationStarted) {
-                currAnimaitonAction = "ChargeRelease";
+                currAnimationAction = "ChargeRelease";
             } else if (gotOffensePos || swordSlash.isAnimationStarted) {
-                currAnimaitonAction = "Attack";
+                currAnimationAction = "Attack";
             } else if (gotMove) {
                 if (gotCharge)
-                    currAnimaitonAction = "ChargeRunning";
+                    currAnimationAction = "ChargeRunning";
                 else
-                    currAnimaitonAction = "Running";
+                    currAnimationAction = "Running";
             } else {
                 if (gotCharge)
-                    currAnimaitonAction = "ChargeIdle";
+                    currAnimationAction = "ChargeIdle";
                 else
-                    currAnimaitonAction = "Idle";
+                    currAnimationAction = "Idle";
             }
 
             if (currKnight == KNIGHT.TURRET && usingSpecial && inAttackMode && !turretSpecialPlayerReadyToShoot) {
-                currAnimaitonAction = "Attack";
+                currAnimationAction = "Attack";
             }
 
             if (currKnight == KNIGHT.DEFENCE && !inAttackMode && usingSpecial) {
-                currAnimaitonAction = "Idle";
+                currAnimationAction = "Idle";
             }
 
-            if (currAnimaitonAction != prevAnimaitonAction) {
-                animationPlayer.SetActionClip(currAnimaitonAction);
+            if (currAnimationAction != prevAnimationAction) {
+                animationPlayer.SetActionClip(currAnimationAction);
             }
         }
 
         private void HandleKeyBoard(GameTime gameTime) {
-            prevAnimaitonAction = currAnimaitonAction;
+            prevAnimationAction = currAnimationAction;
 
             prevPosition = position;
             
