@@ -134,9 +134,9 @@ namespace Avalon {
         public int arthurPrevFrame;
 
         /* Knight Stuff */
-        public string[] knightMeshNameDefense = new string[4];
-        public string[] knightMeshNameAttack = new string[4];
-        public Knight[] knights = new Knight[4];
+        public string[] knightMeshNameDefense = new string[NUM_KNIGHT];
+        public string[] knightMeshNameAttack = new string[NUM_KNIGHT];
+        public Knight[] knights = new Knight[NUM_KNIGHT];
         public FlameSword fSword;
         public TeleportShadow teleportShadow;
         public static FlameWhip fWhip;
@@ -865,8 +865,7 @@ namespace Avalon {
             swordSlash.LoadContent();
             avalonStrafe = new AvalonStrafe(Game, "models\\enemy\\whiteSphere", "Strafe");
             avalonStrafe.LoadContent();
-            Vector2 forward = new Vector2(1, 0);
-            float perceivedAngle = Vector2.Dot(forward, -1f * Vector2.UnitY);
+            float perceivedAngle = Vector2.Dot(new Vector2(1, 0), -1f * Vector2.UnitY);
             avalonStrafe.orientAngle = (float)Math.Acos(perceivedAngle);
         }
 
@@ -962,10 +961,10 @@ namespace Avalon {
                     playLife = false;
                 }
                 
-                float frequency = 2.0f * (float)Math.PI * (float)(gameTime.TotalGameTime.Milliseconds / 1000.0f);
+                float frequency = 2.0f * (float)Math.PI * (gameTime.TotalGameTime.Milliseconds / 1000.0f);
                 float f = Math.Abs((float)Math.Sin(frequency));
 
-                flashAlpha = 0.4f + ((1.0f - (float)currHealth / (float)lowHealthWarningLevel)) * 0.5f;
+                flashAlpha = 0.4f + ((1.0f - currHealth / lowHealthWarningLevel)) * 0.5f;
                 flashAlpha *= f;
             } else { 
                 if (playLife == false && lifeCue != null && !lifeCue.IsStopped)
@@ -1648,7 +1647,7 @@ namespace Avalon {
                         angle = 0.0f; //0
                     }
                     knightPos = dir;
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position = position + knightPos;
                         knights[i].orientAngle = angle;
                         knights[i].prevDir = knightPos;
@@ -2146,7 +2145,7 @@ namespace Avalon {
                         knightPosTemp.Z = Level.min.Y;
                     }
 
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position.X = knightPosTemp.X;
                         knights[i].position.Z = knightPosTemp.Z;
                         if(i != 2)
@@ -2186,7 +2185,7 @@ namespace Avalon {
 
                         if (turretSpecialInDefenceMode) {
                             right.Normalize();           
-                            for (int i = 0; i < 4; ++i) {
+                            for (int i = 0; i < NUM_KNIGHT; ++i) {
                                 knights[i].position.X = position.X + right.X * __OFF;
                                 knights[i].position.Z = position.Z - right.Y * __OFF;
                                 knights[i].orientAngle = knightOrientAngle;
@@ -2230,7 +2229,7 @@ namespace Avalon {
                                 knightOrientAngle = (float)Math.PI; //180
                             }         
                          
-                            for (int i = 0; i < 4; ++i) {
+                            for (int i = 0; i < NUM_KNIGHT; ++i) {
                                 knights[i].position = position + knightDir;
                                 knights[i].orientAngle = knightOrientAngle;
                                 knights[i].prevDir = knights[i].dir;
@@ -2287,14 +2286,14 @@ namespace Avalon {
                             }
                         }
 
-                        for (int i = 0; i < 4 ; ++i) {
+                        for (int i = 0; i < NUM_KNIGHT ; ++i) {
                             knights[i].position.X = position.X + knightPos.X;
                             knights[i].position.Z = position.Z + knightPos.Z;
                         }
                         #endregion
                     }
                     else { // if knights not moving because there is no input => knight position needs to be updated to arthur's position
-                        for (int i = 0; i < 4; ++i) {
+                        for (int i = 0; i < NUM_KNIGHT; ++i) {
                             if (currKnight == KNIGHT.TELEPORT && i == 3 && inAttackMode == false && !inAttackMode) { //Can still update position
                                 float dist = (knights[0].position - position).Length();
                                 knights[(int)currKnight].orientAngle += Game1.currGameConstantsSetting.TeleportDefenceModeKnightRotatingRate;
@@ -2410,7 +2409,7 @@ namespace Avalon {
                     }
 
                     knightPos = dir;
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position = position + knightPos;
                         knights[i].orientAngle = angle;
                     }
@@ -2520,7 +2519,7 @@ namespace Avalon {
             if (currKBS.IsKeyDown(Keys.W)) {
                 position.Z -= transAmt;
                 if (!inAttackMode) {
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position.Z -= transAmt;
                     }
                 }
@@ -2529,7 +2528,7 @@ namespace Avalon {
             if (currKBS.IsKeyDown(Keys.S)) {
                 position.Z += transAmt;
                 if (!inAttackMode) {
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position.Z += transAmt;
                     }
                 }
@@ -2538,7 +2537,7 @@ namespace Avalon {
             if (currKBS.IsKeyDown(Keys.A)) {
                 position.X -= transAmt;
                 if (!inAttackMode) {
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position.X -= transAmt;
                     }
                 }
@@ -2547,7 +2546,7 @@ namespace Avalon {
             if (currKBS.IsKeyDown(Keys.D)) {
                 position.X += transAmt;
                 if (!inAttackMode) {
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position.X += transAmt;
                     }
                 }
@@ -2594,11 +2593,11 @@ namespace Avalon {
             // 2. START : Move Knights without Arthur.
             if (currKBS.IsKeyDown(Keys.I)) {
                 if (inAttackMode) {
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position.Z -= transAmt;
                     }
                 } else {
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position = position + FRONT;
                         knights[i].prevDir = knights[i].dir;
                         knights[i].dir = FRONT;
@@ -2607,11 +2606,11 @@ namespace Avalon {
             }
             if (currKBS.IsKeyDown(Keys.K)) {
                 if (inAttackMode) {
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position.Z += transAmt;
                     }
                 } else {
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position = position + BACK;
                         knights[i].prevDir = knights[i].dir;
                         knights[i].dir = BACK;
@@ -2620,11 +2619,11 @@ namespace Avalon {
             }
             if (currKBS.IsKeyDown(Keys.J)) {
                 if (inAttackMode) {
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position.X -= transAmt;
                     }
                 } else {
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position = position + LEFT;
                         knights[i].prevDir = knights[i].dir;
                         knights[i].dir = LEFT;
@@ -2633,11 +2632,11 @@ namespace Avalon {
             }
             if (currKBS.IsKeyDown(Keys.L)) {
                 if (inAttackMode) {
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position.X += transAmt;
                     }
                 } else {
-                    for (int i = 0; i < 4; ++i) {
+                    for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position = position + RIGHT;
                         knights[i].prevDir = knights[i].dir;
                         knights[i].dir = RIGHT;
@@ -2854,8 +2853,8 @@ namespace Avalon {
                     GC.Collect();		//collect garbages
                 }
                 else {
-                    Game1.pc.currHealth = 100.0f;
-                    Game1.pc.reducedMaxHealth = 100.0f;
+                    Game1.pc.currHealth = Game1.pc.maxHealth;
+                    Game1.pc.reducedMaxHealth = Game1.pc.maxHealth;
                 }
             } 
         }
@@ -3187,7 +3186,7 @@ namespace Avalon {
                     angle = 0.0f; //0
                 }
                 knightPos = dir;
-                for (int i = 0; i < 4; ++i) {
+                for (int i = 0; i < NUM_KNIGHT; ++i) {
                     knights[i].position = position + knightPos;
                     knights[i].orientAngle = angle;
                 }
