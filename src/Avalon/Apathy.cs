@@ -370,7 +370,7 @@ namespace Avalon
                     if (Game1.pc.currKnight == KNIGHT.TELEPORT && Game1.pc.inAttackMode)
                     {
                         float distFromTele = (Game1.pc.knights[(int)Game1.pc.currKnight].position - position).Length();
-                        if (distFromTele < Game1.pc.knights[3].teleportSpeedCuttingAuraCurrent)
+                        if (distFromTele < Game1.pc.knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent)
                         {
                             stopped = true;
                             vulnerable = true;

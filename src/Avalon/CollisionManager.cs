@@ -1445,7 +1445,7 @@ namespace Avalon
                         Vector3 diff = en.position - Game1.pc.knights[(int)Game1.pc.currKnight].position;
                         float cd_dist = (diff).Length();
 
-                        if (cd_dist <= Game1.pc.knights[3].teleportSpeedCuttingAuraCurrent)
+                        if (cd_dist <= Game1.pc.knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent)
                         {
                             en.transAmt = en.transAmtHalf;
                         }
@@ -1461,7 +1461,7 @@ namespace Avalon
                         Vector3 diff = sp.position - Game1.pc.knights[(int)Game1.pc.currKnight].position;
                         float cd_dist = (diff).Length();
 
-                        if (cd_dist <= Game1.pc.knights[3].teleportSpeedCuttingAuraCurrent)
+                        if (cd_dist <= Game1.pc.knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent)
                         {
                             sp.transAmtShot = sp.transAmtShotHalf;
                         }

@@ -379,7 +379,7 @@ namespace Avalon
 
                             float dist = distVec.Length();
 
-                            if (dist < Game1.pc.knights[3].teleportSpeedCuttingAuraCurrent) // Temp
+                            if (dist < Game1.pc.knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent) // Temp
                             {
                                 transAmt = transAmtHalf;
 
@@ -412,7 +412,7 @@ namespace Avalon
 
                             float dist = distVec.Length();
 
-                            if (dist > Game1.pc.knights[3].teleportSpeedCuttingAuraCurrent) // Temp
+                            if (dist > Game1.pc.knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent) // Temp
                             {
                                 animationPlayer.SetActionClip("Idle");
                             }

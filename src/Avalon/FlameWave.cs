@@ -120,7 +120,7 @@ namespace Avalon
         {
             currFWJ = null;
 
-            Vector3 dirw = Game1.pc.knights[1].position - Game1.pc.position;
+            Vector3 dirw = Game1.pc.knights[(int)KNIGHT.FLAME].position - Game1.pc.position;
             dirw *= 3.3f;
             displacement = dirw.Length();
             dirw.Y = 0;
@@ -128,7 +128,7 @@ namespace Avalon
             position = Game1.pc.position + dirw * displacement;
 
             float angle = (float)Math.Acos(Vector3.Dot(dirw, -Vector3.UnitZ));
-            if (Game1.pc.position.X < Game1.pc.knights[1].position.X)
+            if (Game1.pc.position.X < Game1.pc.knights[(int)KNIGHT.FLAME].position.X)
                 angle = 2 * (float)Math.PI - angle;
 
             currFWJ = Game1.preFlamesWavesList[Game1.preFlamesWavesCounter];
@@ -253,7 +253,7 @@ namespace Avalon
         {
             timeToFade = Game1.currGameConstantsSetting.FlameSwordTime;
             alpha = 1.0f;
-            Vector3 dirw = Game1.pc.knights[1].position - Game1.pc.position;
+            Vector3 dirw = Game1.pc.knights[(int)KNIGHT.FLAME].position - Game1.pc.position;
             dirw.Y = 0;
             dirw.Normalize();
             position = Game1.pc.position + dirw * displacement;
@@ -261,7 +261,7 @@ namespace Avalon
 
         public override void Update(GameTime gameTime)
         {
-            Vector3 dirw = Game1.pc.knights[1].position - Game1.pc.position;
+            Vector3 dirw = Game1.pc.knights[(int)KNIGHT.FLAME].position - Game1.pc.position;
             dirw.Y = 0;
             dirw.Normalize();
             if (Game1.pc.currKnight == KNIGHT.FLAME)

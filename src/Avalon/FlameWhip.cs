@@ -58,7 +58,7 @@ namespace Avalon
 
         public void lengthen()
         {
-            Vector3 dir = Game1.pc.knights[1].position - Game1.pc.position;
+            Vector3 dir = Game1.pc.knights[(int)KNIGHT.FLAME].position - Game1.pc.position;
             displacement = 1400.0f;
             dir.Y = 0;
             dir.Normalize();
@@ -70,7 +70,7 @@ namespace Avalon
 
             currFWJ.initialise();
             currFWJ.scale = Matrix.CreateScale(partScale);
-            currFWJ.position = Game1.pc.knights[1].position + dir * displacement;
+            currFWJ.position = Game1.pc.knights[(int)KNIGHT.FLAME].position + dir * displacement;
             currFWJ.updateMatrix();
 
             Console.WriteLine("Game1.preFlamesCounter3:" + Game1.preFlamesCounter);

@@ -1064,9 +1064,9 @@ namespace Avalon
                 if (50 <= pc.totalEnemyKilledByMerlinKnightAttackMode + pc.totalEnemyKilledByMerlinKnightAttackModeSpecial || 0 >= pc.currHealth)
                 {
                     conditionMetReset();
-                    if ((pc.knights[3].timeCue != null) && (pc.knights[3].timeCue.IsPlaying))
+                    if ((pc.knights[(int)KNIGHT.TELEPORT].timeCue != null) && (pc.knights[(int)KNIGHT.TELEPORT].timeCue.IsPlaying))
                     {
-                        pc.knights[3].timeCue.Stop(AudioStopOptions.Immediate);
+                        pc.knights[(int)KNIGHT.TELEPORT].timeCue.Stop(AudioStopOptions.Immediate);
                     }
                 }
                 else

@@ -96,7 +96,7 @@ namespace Avalon
 
                 for (int i = 0; i < bones.Length; i++)
                 {
-                    myBones[i] =  bones[i] * Matrix.CreateScale(attShieldScale) *  Matrix.CreateRotationX(Game1.pc.knights[0].kayRotationAttInit) * Matrix.CreateRotationY(orientAngle) * Matrix.CreateTranslation(position) * Matrix.CreateTranslation(new Vector3(0, 500, 0));
+                    myBones[i] =  bones[i] * Matrix.CreateScale(attShieldScale) *  Matrix.CreateRotationX(Game1.pc.knights[(int)KNIGHT.DEFENCE].kayRotationAttInit) * Matrix.CreateRotationY(orientAngle) * Matrix.CreateTranslation(position) * Matrix.CreateTranslation(new Vector3(0, 500, 0));
                 }
 
                 foreach (ModelMesh mesh in mesh.Meshes)

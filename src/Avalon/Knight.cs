@@ -470,16 +470,16 @@ namespace Avalon
                     {
                         if (Game1.pc.inAttackMode)
                         {
-                            Game1.pc.knights[2].turretShootingFrequency = this.turretNormalShootingFrequencyAttackMode;
+                            Game1.pc.knights[(int)KNIGHT.TURRET].turretShootingFrequency = this.turretNormalShootingFrequencyAttackMode;
                         }
                         else
                         {
-                            Game1.pc.knights[2].turretShootingFrequency = this.turretNormalShootingFrequencyDefenceMode;
+                            Game1.pc.knights[(int)KNIGHT.TURRET].turretShootingFrequency = this.turretNormalShootingFrequencyDefenceMode;
                         }
                     }
                     else if (Game1.pc.currKnight == KNIGHT.TELEPORT)
                     {
-                        Game1.pc.knights[3].teleportSpeedCuttingAuraCurrent = this.teleportSpeedCuttingAuraNornmal;
+                        Game1.pc.knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent = this.teleportSpeedCuttingAuraNornmal;
                         foreach (Enemy enemy in EnemyManager.enemyList)
                         {
                             enemy.transAmt = enemy.transAmtFull;
@@ -565,26 +565,26 @@ namespace Avalon
             else
             {
                 //decay the overheat rate
-                Game1.pc.knights[2].turretTotalContinousBulletTime -= (int)(gameTime.ElapsedGameTime.Milliseconds * Game1.currGameConstantsSetting.TurretOverheatDroppingRate);
-                if (Game1.pc.knights[2].turretTotalContinousBulletTime < 0)
+                Game1.pc.knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime -= (int)(gameTime.ElapsedGameTime.Milliseconds * Game1.currGameConstantsSetting.TurretOverheatDroppingRate);
+                if (Game1.pc.knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime < 0)
                 {
-                    Game1.pc.knights[2].turretTotalContinousBulletTime = 0;
+                    Game1.pc.knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime = 0;
                 }
             }
 
             //overheat hadding handle
-            if (Game1.pc.knights[2].turretIsOverheating)
+            if (Game1.pc.knights[(int)KNIGHT.TURRET].turretIsOverheating)
             {
-                Game1.pc.knights[2].turretOverheatTimer += gameTime.ElapsedGameTime.Milliseconds;
+                Game1.pc.knights[(int)KNIGHT.TURRET].turretOverheatTimer += gameTime.ElapsedGameTime.Milliseconds;
             }
 
-            if (Game1.pc.knights[2].turretOverheatTimer >= Game1.currGameConstantsSetting.TurretOverheatLastingTimeInmsecond
+            if (Game1.pc.knights[(int)KNIGHT.TURRET].turretOverheatTimer >= Game1.currGameConstantsSetting.TurretOverheatLastingTimeInmsecond
                 || Game1.pc.usingSpecial)
             {
-                Game1.pc.knights[2].turretOverheatTimer = 0;
-                Game1.pc.knights[2].turretIsOverheating = false;
-                Game1.pc.knights[2].turretPreviousBulletTime = 0;
-                Game1.pc.knights[2].turretTotalContinousBulletTime = 0;
+                Game1.pc.knights[(int)KNIGHT.TURRET].turretOverheatTimer = 0;
+                Game1.pc.knights[(int)KNIGHT.TURRET].turretIsOverheating = false;
+                Game1.pc.knights[(int)KNIGHT.TURRET].turretPreviousBulletTime = 0;
+                Game1.pc.knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime = 0;
             }
             #endregion
 
@@ -1005,8 +1005,8 @@ namespace Avalon
                     if (Game1.pc.usingSpecial)
                     {
                         Game1.pc.usingShadowPosition = false;
-                        Game1.pc.knights[3].teleportDefenceLagTimer = 0;
-                        Game1.pc.knights[3].teleportDefenceAbleToDash = false;
+                        Game1.pc.knights[(int)KNIGHT.TELEPORT].teleportDefenceLagTimer = 0;
+                        Game1.pc.knights[(int)KNIGHT.TELEPORT].teleportDefenceAbleToDash = false;
                     }
                     if (timeCue != null && timeCue.IsPlaying)
                     {
@@ -1038,11 +1038,11 @@ namespace Avalon
                 {
                     if (Game1.pc.inAttackMode)
                     {
-                        Game1.pc.knights[2].turretShootingFrequency = Game1.pc.knights[3].turretNormalShootingFrequencyAttackMode;
+                        Game1.pc.knights[(int)KNIGHT.TURRET].turretShootingFrequency = Game1.pc.knights[(int)KNIGHT.TELEPORT].turretNormalShootingFrequencyAttackMode;
                     }
                     else
                     {
-                        Game1.pc.knights[2].turretShootingFrequency = Game1.pc.knights[3].turretNormalShootingFrequencyDefenceMode;
+                        Game1.pc.knights[(int)KNIGHT.TURRET].turretShootingFrequency = Game1.pc.knights[(int)KNIGHT.TELEPORT].turretNormalShootingFrequencyDefenceMode;
                     }
 
                 }

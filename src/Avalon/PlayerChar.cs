@@ -715,8 +715,8 @@ namespace Avalon {
                 }
             }
 
-            if (knights[0] != null)
-                knights[0].active = true;
+            if (knights[(int)KNIGHT.DEFENCE] != null)
+                knights[(int)KNIGHT.DEFENCE].active = true;
 
             playGameOverAnimation = false;
             gameOverAnimationTimer = 100;
@@ -780,18 +780,18 @@ namespace Avalon {
                 this.Game.Components.Add(knights[i]);
             }
 
-            knights[0].active = true;
-            knights[0].isAnimatedMesh = true;
-            knights[0].animationSetupKay();
+            knights[(int)KNIGHT.DEFENCE].active = true;
+            knights[(int)KNIGHT.DEFENCE].isAnimatedMesh = true;
+            knights[(int)KNIGHT.DEFENCE].animationSetupKay();
 
-            knights[2].isAnimatedMesh = true;
-            knights[2].animationSetupTurret();
+            knights[(int)KNIGHT.TURRET].isAnimatedMesh = true;
+            knights[(int)KNIGHT.TURRET].animationSetupTurret();
 
-            knights[3].isAnimatedMesh = true;
-            knights[3].animationSetupTime();
+            knights[(int)KNIGHT.TELEPORT].isAnimatedMesh = true;
+            knights[(int)KNIGHT.TELEPORT].animationSetupTime();
 
-            knights[1].isAnimatedMesh = true;
-            knights[1].animationSetupFire();
+            knights[(int)KNIGHT.FLAME].isAnimatedMesh = true;
+            knights[(int)KNIGHT.FLAME].animationSetupFire();
 
 
             fWhip = new FlameWhip(Game, "models\\knights\\flamewhip\\whipJoint2");
@@ -1032,20 +1032,20 @@ namespace Avalon {
 
             switch (currKnight) {
                 case KNIGHT.DEFENCE:
-                    knights[0].Draw(gameTime, camWorld);
+                    knights[(int)KNIGHT.DEFENCE].Draw(gameTime, camWorld);
                     if (usingSpecial && inAttackMode)
                         attShield.Draw(gameTime, camWorld);
                     else if (usingSpecial && !inAttackMode)
                         defShield.Draw(gameTime, camWorld);
                     break;
                 case KNIGHT.FLAME:
-                    knights[1].Draw(gameTime, camWorld);   
+                    knights[(int)KNIGHT.FLAME].Draw(gameTime, camWorld);   
                     break;
                 case KNIGHT.TURRET:
-                    knights[2].Draw(gameTime, camWorld);
+                    knights[(int)KNIGHT.TURRET].Draw(gameTime, camWorld);
                     break;
                 case KNIGHT.TELEPORT:
-                    knights[3].Draw(gameTime, camWorld);
+                    knights[(int)KNIGHT.TELEPORT].Draw(gameTime, camWorld);
                     break;
             }
 
@@ -1660,11 +1660,11 @@ namespace Avalon {
                     currContinuousTimeInAttackMode = 0.0f;
 
                     if (currKnight == KNIGHT.TURRET) {
-                        knights[2].turretShootingFrequency = knights[2].turretNormalShootingFrequencyDefenceMode;
+                        knights[(int)KNIGHT.TURRET].turretShootingFrequency = knights[(int)KNIGHT.TURRET].turretNormalShootingFrequencyDefenceMode;
                     }
                     else if (currKnight == KNIGHT.TELEPORT) {
-                        knights[3].timeCue.Stop(AudioStopOptions.Immediate);
-                        knights[3].teleportSpeedCuttingAuraCurrent = knights[3].teleportSpeedCuttingAuraNornmal;
+                        knights[(int)KNIGHT.TELEPORT].timeCue.Stop(AudioStopOptions.Immediate);
+                        knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent = knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraNornmal;
                     }
                 } else {
                     cue = AudioManager.GetCue("EventDown");
@@ -1725,12 +1725,12 @@ namespace Avalon {
                     currContinuousTimeInDefenceMode = 0.0f;
 
                     if (currKnight == KNIGHT.TURRET) {
-                        knights[2].turretShootingFrequency = knights[2].turretNormalShootingFrequencyAttackMode;
+                        knights[(int)KNIGHT.TURRET].turretShootingFrequency = knights[(int)KNIGHT.TURRET].turretNormalShootingFrequencyAttackMode;
                     }
 
                     if (currKnight == KNIGHT.TELEPORT) {
-                        knights[3].timeCue = AudioManager.GetCue("TimeField");
-                        knights[3].timeCue.Play();
+                        knights[(int)KNIGHT.TELEPORT].timeCue = AudioManager.GetCue("TimeField");
+                        knights[(int)KNIGHT.TELEPORT].timeCue.Play();
                     }
                 }
 
@@ -1744,15 +1744,15 @@ namespace Avalon {
 
                 if (usingShadowPosition && currKnight == KNIGHT.TELEPORT) {
                     usingShadowPosition = false;
-                    knights[3].teleportSpeedCuttingAuraCurrent = knights[3].teleportSpeedCuttingAuraNornmal;
+                    knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent = knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraNornmal;
                 }
                 else if (currKnight == KNIGHT.FLAME) {
-                    if (knights[1].tickCue != null && knights[1].tickCue.IsPlaying) 
-                        knights[1].tickCue.Pause();
-                    if (knights[1].flameCue != null && knights[1].flameCue.IsPlaying) 
-                        knights[1].flameCue.Stop(AudioStopOptions.Immediate);
+                    if (knights[(int)KNIGHT.FLAME].tickCue != null && knights[(int)KNIGHT.FLAME].tickCue.IsPlaying) 
+                        knights[(int)KNIGHT.FLAME].tickCue.Pause();
+                    if (knights[(int)KNIGHT.FLAME].flameCue != null && knights[(int)KNIGHT.FLAME].flameCue.IsPlaying) 
+                        knights[(int)KNIGHT.FLAME].flameCue.Stop(AudioStopOptions.Immediate);
 
-                    knights[1].timeToExplode = 0; 
+                    knights[(int)KNIGHT.FLAME].timeToExplode = 0; 
                 }
 
                 knights[(int)currKnight].existTime = knights[(int)currKnight].updateCurrentSpecialLastingTime();
@@ -1780,16 +1780,16 @@ namespace Avalon {
                     else if (currKnight == KNIGHT.FLAME) {
                         cue = AudioManager.GetCue("boom");
                         cue.Play();
-                        knights[1].existTime = knights[1].updateCurrentSpecialLastingTime();   
+                        knights[(int)KNIGHT.FLAME].existTime = knights[(int)KNIGHT.FLAME].updateCurrentSpecialLastingTime();   
                         for (int i = 0; i < 100; ++i) {
                             this.guinevereAttackModeSpecialParticle.AddParticle(Vector3.UnitY * 3100 + RandomPointOnCircle(1000, true), Vector3.UnitY * 3000.0f);
                         }
                     }
                     else if (currKnight == KNIGHT.TELEPORT) {    
-                        knights[3].teleportSpeedCuttingAuraCurrent = knights[3].teleportSpeedCuttingAuraSpecial;
+                        knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent = knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraSpecial;
                     }
                     else { //TURRET
-                        knights[2].turretShootingFrequency = knights[2].turretSpecialShootingFrequencyAttackMode;
+                        knights[(int)KNIGHT.TURRET].turretShootingFrequency = knights[(int)KNIGHT.TURRET].turretSpecialShootingFrequencyAttackMode;
                         for (int i = 0; i < 1; ++i) {
                             lancelotAttackSpecActivateParticle.AddParticle(RandomPointOnCircleAroundKnight(0.0f, 3000.0f),
                                 Vector3.Zero);
@@ -1813,7 +1813,7 @@ namespace Avalon {
                         usingShadowPosition = true;
                     }
                     else { //TURRET
-                        knights[2].turretShootingFrequency = knights[2].turretSpecialShootingFrequencyDefenceMode;
+                        knights[(int)KNIGHT.TURRET].turretShootingFrequency = knights[(int)KNIGHT.TURRET].turretSpecialShootingFrequencyDefenceMode;
                     }
                 }
 
@@ -2055,10 +2055,10 @@ namespace Avalon {
                 if (inAttackMode) {
                     Vector3 knightPosTemp = knights[(int)currKnight].position;
                     if (currKnight == KNIGHT.TURRET && rightMagnitude > analogStickTolerance) {
-                        if (knights[2].turretReadyToShoot && !knights[2].turretIsOverheating) {
+                        if (knights[(int)KNIGHT.TURRET].turretReadyToShoot && !knights[(int)KNIGHT.TURRET].turretIsOverheating) {
                             cue = AudioManager.GetCue("Bullet");
                             cue.Play();
-                            knights[2].turretReadyToShoot = false;
+                            knights[(int)KNIGHT.TURRET].turretReadyToShoot = false;
                             Vector3 newBulletDir = new Vector3(right.X, 0.0f, -right.Y);
                             newBulletDir.Normalize();
 
@@ -2091,14 +2091,14 @@ namespace Avalon {
                             Vector3 bulletPosition = knights[(int)currKnight].position + newBulletDir * 150.0f * knights[(int)currKnight].turretBulletPositionFactor;
                             Game1.shotProjMgr.addOneProjectileWithSpeedAndObject(bulletPosition, newBulletDir, "models\\projectile\\Lancelot_Projectile_2", knightOrientAngle, true, Game1.currGameConstantsSetting.TurretProjectileSpeed, GAME_OBJECT.TURRET_PROJECTILE, true);
                             if (!usingSpecial) {
-                                if (knights[2].turretPreviousBulletTime <= knights[2].turretShootingFrequency + 50) {
-                                    knights[2].turretTotalContinousBulletTime += knights[2].turretPreviousBulletTime;
+                                if (knights[(int)KNIGHT.TURRET].turretPreviousBulletTime <= knights[(int)KNIGHT.TURRET].turretShootingFrequency + 50) {
+                                    knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime += knights[(int)KNIGHT.TURRET].turretPreviousBulletTime;
                                 }
-                                knights[2].turretPreviousBulletTime = 0;
+                                knights[(int)KNIGHT.TURRET].turretPreviousBulletTime = 0;
 
-                                if (knights[2].turretTotalContinousBulletTime >= Game1.currGameConstantsSetting.TurretTriggerOverheatTimeInmsecond) {
-                                    knights[2].turretIsOverheating = true;
-                                    knights[2].turretTotalContinousBulletTime = 0;
+                                if (knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime >= Game1.currGameConstantsSetting.TurretTriggerOverheatTimeInmsecond) {
+                                    knights[(int)KNIGHT.TURRET].turretIsOverheating = true;
+                                    knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime = 0;
                                     cue = AudioManager.GetCue("overheat");
                                     cue.Play();
                                 }
@@ -2122,8 +2122,8 @@ namespace Avalon {
                             right.Y = 0.0f;
                             knightOrientAngle = knights[(int)currKnight].orientAngle;
                         }
-                        if (flameAnimAct != knights[1].animationPlayer.currentActionClip.identifier) {
-                            knights[1].animationPlayer.SetActionClip(flameAnimAct);
+                        if (flameAnimAct != knights[(int)KNIGHT.FLAME].animationPlayer.currentActionClip.identifier) {
+                            knights[(int)KNIGHT.FLAME].animationPlayer.SetActionClip(flameAnimAct);
                         }
                     }
 
@@ -2148,7 +2148,7 @@ namespace Avalon {
                     for (int i = 0; i < NUM_KNIGHT; ++i) {
                         knights[i].position.X = knightPosTemp.X;
                         knights[i].position.Z = knightPosTemp.Z;
-                        if(i != 2)
+                        if(i != (int)KNIGHT.TURRET)
                             knights[i].orientAngle = knightOrientAngle;
                         if (right.X > 0.0f && Math.Abs(right.Y) < right.X) { //RIGHT
                             knights[i].prevDir = knights[i].dir;
@@ -2240,17 +2240,17 @@ namespace Avalon {
                         knightPos = knights[(int)currKnight].position - position;
 
                         if (currKnight == KNIGHT.TURRET) {
-                            if (knights[2].turretReadyToShoot) {
+                            if (knights[(int)KNIGHT.TURRET].turretReadyToShoot) {
                                 cue = AudioManager.GetCue("Bullet");
                                 cue.Play();
-                                knights[2].turretReadyToShoot = false;
+                                knights[(int)KNIGHT.TURRET].turretReadyToShoot = false;
                                 Vector3 newBulletDir = knightDir;
                                 newBulletDir.Normalize();
                                 Vector3 bulletSpawnPos = knights[(int)currKnight].position + (knights[(int)currKnight].position - position) * knights[(int)currKnight].turretBulletPositionFactor;
                                 Game1.shotProjMgr.addOneProjectileWithSpeedAndObject(bulletSpawnPos + knightDir, newBulletDir, "models\\projectile\\Lancelot_Projectile_2", knightOrientAngle, true, Game1.currGameConstantsSetting.TurretProjectileSpeed, GAME_OBJECT.TURRET_PROJECTILE, true);
                             } 
                         }
-                        else if (currKnight == KNIGHT.TELEPORT && knights[3].teleportDefenceAbleToDash == true && !usingShadowPosition) {
+                        else if (currKnight == KNIGHT.TELEPORT && knights[(int)KNIGHT.TELEPORT].teleportDefenceAbleToDash == true && !usingShadowPosition) {
                             cue = AudioManager.GetCue("shadowDash");
                             cue.Play();
                             if (Math.Sign(-right.X) == 0) {
@@ -2294,7 +2294,7 @@ namespace Avalon {
                     }
                     else { // if knights not moving because there is no input => knight position needs to be updated to arthur's position
                         for (int i = 0; i < NUM_KNIGHT; ++i) {
-                            if (currKnight == KNIGHT.TELEPORT && i == 3 && inAttackMode == false && !inAttackMode) { //Can still update position
+                            if (currKnight == KNIGHT.TELEPORT && i == (int)KNIGHT.TELEPORT && inAttackMode == false && !inAttackMode) { //Can still update position
                                 float dist = (knights[0].position - position).Length();
                                 knights[(int)currKnight].orientAngle += Game1.currGameConstantsSetting.TeleportDefenceModeKnightRotatingRate;
                                 if (knights[(int)currKnight].orientAngle > MathHelper.Pi) {
@@ -2314,13 +2314,13 @@ namespace Avalon {
                     }
                 }
 
-                knights[2].turretPreviousBulletTime += gameTime.ElapsedGameTime.Milliseconds;
-                if (knights[2].turretPreviousBulletTime > knights[2].turretShootingFrequency + 100) { 
-                    knights[2].turretPreviousBulletTime = knights[2].turretShootingFrequency + 100;
+                knights[(int)KNIGHT.TURRET].turretPreviousBulletTime += gameTime.ElapsedGameTime.Milliseconds;
+                if (knights[(int)KNIGHT.TURRET].turretPreviousBulletTime > knights[(int)KNIGHT.TURRET].turretShootingFrequency + 100) { 
+                    knights[(int)KNIGHT.TURRET].turretPreviousBulletTime = knights[(int)KNIGHT.TURRET].turretShootingFrequency + 100;
                 }
-                knights[2].turretOverheatLayer.alphaValue = (float)knights[2].turretTotalContinousBulletTime / (float)Game1.currGameConstantsSetting.TurretTriggerOverheatTimeInmsecond;
-                double normalizedValue = ((double)knights[2].turretTotalContinousBulletTime / (double)Game1.currGameConstantsSetting.TurretTriggerOverheatTimeInmsecond) - 1.0;
-                knights[2].turretOverheatLayer.alphaValue = (float)(Math.Pow(1000, normalizedValue));
+                knights[(int)KNIGHT.TURRET].turretOverheatLayer.alphaValue = (float)knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime / (float)Game1.currGameConstantsSetting.TurretTriggerOverheatTimeInmsecond;
+                double normalizedValue = ((double)knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime / (double)Game1.currGameConstantsSetting.TurretTriggerOverheatTimeInmsecond) - 1.0;
+                knights[(int)KNIGHT.TURRET].turretOverheatLayer.alphaValue = (float)(Math.Pow(1000, normalizedValue));
 
                 if (position != prevPosition) {
                     facingDirectionVector3 = position - prevPosition;
@@ -2424,8 +2424,8 @@ namespace Avalon {
                     cue.Play();
 
                     if (currKnight == KNIGHT.TELEPORT) {
-                        knights[3].timeCue = AudioManager.GetCue("TimeField");
-                        knights[3].timeCue.Play();
+                        knights[(int)KNIGHT.TELEPORT].timeCue = AudioManager.GetCue("TimeField");
+                        knights[(int)KNIGHT.TELEPORT].timeCue.Play();
                     }
 
                     if (usingSpecial) {
@@ -2571,7 +2571,7 @@ namespace Avalon {
                         cue.Play();
                     } else if (currKnight == KNIGHT.TELEPORT) {
                     } else { //TURRET
-                        knights[2].turretShootingFrequency = knights[2].turretSpecialShootingFrequencyAttackMode;
+                        knights[(int)KNIGHT.TURRET].turretShootingFrequency = knights[(int)KNIGHT.TURRET].turretSpecialShootingFrequencyAttackMode;
                     }
                 } else {
                     if (currKnight == KNIGHT.DEFENCE) {
@@ -2583,7 +2583,7 @@ namespace Avalon {
                         fWhip.initTrail(knightPos);
                     } else if (currKnight == KNIGHT.TELEPORT) {
                     } else { //TURRET
-                        knights[2].turretShootingFrequency = knights[2].turretSpecialShootingFrequencyDefenceMode;
+                        knights[(int)KNIGHT.TURRET].turretShootingFrequency = knights[(int)KNIGHT.TURRET].turretSpecialShootingFrequencyDefenceMode;
                     }
                 }
                 usingSpecial = true;
@@ -2647,10 +2647,10 @@ namespace Avalon {
 
             // 3. START : Change Knights (Attack Mode)
             if (currKBS.IsKeyUp(Keys.R) && prevKBS.IsKeyDown(Keys.R)) { //DEFENCE
-                if( knights[1].tickCue != null ) {
-                    knights[1].tickCue.Pause();
-                    knights[1].timeToExplode = 0; //reset timer if change knight when the bomb still in the air
-                    knights[1].playBoom = true;
+                if( knights[(int)KNIGHT.FLAME].tickCue != null ) {
+                    knights[(int)KNIGHT.FLAME].tickCue.Pause();
+                    knights[(int)KNIGHT.FLAME].timeToExplode = 0; //reset timer if change knight when the bomb still in the air
+                    knights[(int)KNIGHT.FLAME].playBoom = true;
                 }
                 knights[(int)currKnight].active = false;
                 currKnight = KNIGHT.DEFENCE;
@@ -2795,8 +2795,8 @@ namespace Avalon {
                     if (Game1.gameMusicLoop2 != null && Game1.gameMusicLoop2.IsPlaying) {
                         Game1.gameMusicLoop2.Stop(AudioStopOptions.Immediate);
                     }
-                    if (Game1.pc.knights[1].tickCue != null && Game1.pc.knights[1].tickCue.IsPlaying) {
-                        Game1.pc.knights[1].tickCue.Stop(AudioStopOptions.Immediate);
+                    if (Game1.pc.knights[(int)KNIGHT.FLAME].tickCue != null && Game1.pc.knights[(int)KNIGHT.FLAME].tickCue.IsPlaying) {
+                        Game1.pc.knights[(int)KNIGHT.FLAME].tickCue.Stop(AudioStopOptions.Immediate);
                     }
                     if (defShield.cue != null && defShield.cue.IsPlaying) {
                         defShield.cue.Stop(AudioStopOptions.Immediate);
@@ -2810,8 +2810,8 @@ namespace Avalon {
                     if (Game1.pc.lifeCue != null && Game1.pc.lifeCue.IsPlaying) {
                         Game1.pc.lifeCue.Stop(AudioStopOptions.Immediate);
                     }
-                    if (Game1.pc.knights[3].timeCue != null && Game1.pc.knights[3].timeCue.IsPlaying) {
-                        Game1.pc.knights[3].timeCue.Stop(AudioStopOptions.Immediate);
+                    if (Game1.pc.knights[(int)KNIGHT.TELEPORT].timeCue != null && Game1.pc.knights[(int)KNIGHT.TELEPORT].timeCue.IsPlaying) {
+                        Game1.pc.knights[(int)KNIGHT.TELEPORT].timeCue.Stop(AudioStopOptions.Immediate);
                     }
                     if ( Game1.gameUI.lowCue != null && Game1.gameUI.lowCue.IsPlaying ) {
                       Game1.gameUI.lowCue.Stop(AudioStopOptions.Immediate);
