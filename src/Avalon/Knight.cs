@@ -38,7 +38,7 @@ namespace Avalon
 
         //data for turret
         public bool turretReadyToShoot;
-        public int turrectCurrentShootingTimer;
+        public int turretCurrentShootingTimer;
         public int turretShootingFrequency;
 
         public int turretNormalShootingFrequencyAttackMode;
@@ -51,19 +51,19 @@ namespace Avalon
 
         public bool turretIsOverheating;
         public int turretPreviousBulletTime;
-        public int turretTotalContinousBulletTime;
+        public int turretTotalContinuousBulletTime;
 
         public int turretOverheatTimer;
         public float turretBulletPositionFactor = 1.3f;
 
         public TurretOverheatLayer turretOverheatLayer;
-        public Model turrectAttackBottom;
+        public Model turretAttackBottom;
 
         public Vector3 turretPrevShootDir;
 
         //data for Telport
         public int teleportSpeedCuttingAuraCurrent;
-        public int teleportSpeedCuttingAuraNornmal;
+        public int teleportSpeedCuttingAuraNormal;
         public int teleportSpeedCuttingAuraSpecial;
 
         public bool teleportDefenceAbleToDash;
@@ -141,7 +141,7 @@ namespace Avalon
             }
 
             //for Sir Lancelot
-            turrectCurrentShootingTimer = 0;
+            turretCurrentShootingTimer = 0;
             turretNormalShootingFrequencyAttackMode = Game1.currGameConstantsSetting.TurretShootingRateNormalInmsecondInAttackMode;
             turretSpecialShootingFrequencyAttackMode = Game1.currGameConstantsSetting.TurretShootingRateSpecialInmsecondInAttackMode;
             turretNormalShootingFrequencyDefenceMode = Game1.currGameConstantsSetting.TurretShootingRateNormalInmsecondInDefenceMode;
@@ -152,17 +152,17 @@ namespace Avalon
             turretOverheatTimer = 0;
             turretReadyToShoot = true;
             turretPreviousBulletTime = 0;
-            turretTotalContinousBulletTime = 0;
+            turretTotalContinuousBulletTime = 0;
             turretShootingFrequency = turretNormalShootingFrequencyDefenceMode;
             turretOverheatLayer = new TurretOverheatLayer(this.Game, "models\\knights\\TurretAttack\\Lancelot_Attack_Top_01_overheat", "TurretOverheatLayer");
             turretOverheatLayer.LoadContent();
-            turrectAttackBottom = this.Game.Content.Load<Model>("models\\knights\\TurretAttack\\Lancelot_Attack_Bottom_01");
+            turretAttackBottom = this.Game.Content.Load<Model>("models\\knights\\TurretAttack\\Lancelot_Attack_Bottom_01");
             turretPrevShootDir = Vector3.Zero;
 
             //for merlin
-            teleportSpeedCuttingAuraNornmal = Game1.currGameConstantsSetting.TeleportAttackSpeedCutAuraNormal;
+            teleportSpeedCuttingAuraNormal = Game1.currGameConstantsSetting.TeleportAttackSpeedCutAuraNormal;
             teleportSpeedCuttingAuraSpecial = Game1.currGameConstantsSetting.TeleportAttackSpeedCutAuraSpecial;
-            teleportSpeedCuttingAuraCurrent = teleportSpeedCuttingAuraNornmal;
+            teleportSpeedCuttingAuraCurrent = teleportSpeedCuttingAuraNormal;
             teleportDefenceAbleToDash = true;
             teleportDefenceLagTimer = 0.0f;
             teleportDefenceLagTimeBeforeNextDash = Game1.currGameConstantsSetting.TeleportDefenceLagTimeBeforeNextDash;
@@ -364,9 +364,9 @@ namespace Avalon
                     //draw the new skin for sir Lancelot
                     if (Game1.pc.inAttackMode && Game1.pc.currKnight == KNIGHT.TURRET)
                     {
-                        xforms = new Matrix[turrectAttackBottom.Bones.Count];
-                        turrectAttackBottom.CopyAbsoluteBoneTransformsTo(xforms);
-                        foreach (ModelMesh mesh in turrectAttackBottom.Meshes)
+                        xforms = new Matrix[turretAttackBottom.Bones.Count];
+                        turretAttackBottom.CopyAbsoluteBoneTransformsTo(xforms);
+                        foreach (ModelMesh mesh in turretAttackBottom.Meshes)
                         {
                             foreach (Effect effect in mesh.Effects)
                             {
@@ -479,7 +479,7 @@ namespace Avalon
                     }
                     else if (Game1.pc.currKnight == KNIGHT.TELEPORT)
                     {
-                        Game1.pc.knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent = this.teleportSpeedCuttingAuraNornmal;
+                        Game1.pc.knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent = this.teleportSpeedCuttingAuraNormal;
                         foreach (Enemy enemy in EnemyManager.enemyList)
                         {
                             enemy.transAmt = enemy.transAmtFull;
@@ -515,21 +515,21 @@ namespace Avalon
             {
                 if (!turretReadyToShoot)
                 {
-                    turrectCurrentShootingTimer += gameTime.ElapsedGameTime.Milliseconds;
+                    turretCurrentShootingTimer += gameTime.ElapsedGameTime.Milliseconds;
                 }
                 else
                 {
                     //decay the overheat rate
-                    turretTotalContinousBulletTime -= (int)(gameTime.ElapsedGameTime.Milliseconds * Game1.currGameConstantsSetting.TurretOverheatDroppingRate);
-                    if (turretTotalContinousBulletTime < 0)
+                    turretTotalContinuousBulletTime -= (int)(gameTime.ElapsedGameTime.Milliseconds * Game1.currGameConstantsSetting.TurretOverheatDroppingRate);
+                    if (turretTotalContinuousBulletTime < 0)
                     {
-                        turretTotalContinousBulletTime = 0;
+                        turretTotalContinuousBulletTime = 0;
                     }
                 }
 
-                if (turrectCurrentShootingTimer >= turretShootingFrequency)
+                if (turretCurrentShootingTimer >= turretShootingFrequency)
                 {
-                    turrectCurrentShootingTimer = 0;
+                    turretCurrentShootingTimer = 0;
                     turretReadyToShoot = true;
                 }
 
@@ -565,10 +565,10 @@ namespace Avalon
             else
             {
                 //decay the overheat rate
-                Game1.pc.knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime -= (int)(gameTime.ElapsedGameTime.Milliseconds * Game1.currGameConstantsSetting.TurretOverheatDroppingRate);
-                if (Game1.pc.knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime < 0)
+                Game1.pc.knights[(int)KNIGHT.TURRET].turretTotalContinuousBulletTime -= (int)(gameTime.ElapsedGameTime.Milliseconds * Game1.currGameConstantsSetting.TurretOverheatDroppingRate);
+                if (Game1.pc.knights[(int)KNIGHT.TURRET].turretTotalContinuousBulletTime < 0)
                 {
-                    Game1.pc.knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime = 0;
+                    Game1.pc.knights[(int)KNIGHT.TURRET].turretTotalContinuousBulletTime = 0;
                 }
             }
 
@@ -584,7 +584,7 @@ namespace Avalon
                 Game1.pc.knights[(int)KNIGHT.TURRET].turretOverheatTimer = 0;
                 Game1.pc.knights[(int)KNIGHT.TURRET].turretIsOverheating = false;
                 Game1.pc.knights[(int)KNIGHT.TURRET].turretPreviousBulletTime = 0;
-                Game1.pc.knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime = 0;
+                Game1.pc.knights[(int)KNIGHT.TURRET].turretTotalContinuousBulletTime = 0;
             }
             #endregion
 

@@ -1664,7 +1664,7 @@ namespace Avalon {
                     }
                     else if (currKnight == KNIGHT.TELEPORT) {
                         knights[(int)KNIGHT.TELEPORT].timeCue.Stop(AudioStopOptions.Immediate);
-                        knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent = knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraNornmal;
+                        knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent = knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraNormal;
                     }
                 } else {
                     cue = AudioManager.GetCue("EventDown");
@@ -1744,7 +1744,7 @@ namespace Avalon {
 
                 if (usingShadowPosition && currKnight == KNIGHT.TELEPORT) {
                     usingShadowPosition = false;
-                    knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent = knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraNornmal;
+                    knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraCurrent = knights[(int)KNIGHT.TELEPORT].teleportSpeedCuttingAuraNormal;
                 }
                 else if (currKnight == KNIGHT.FLAME) {
                     if (knights[(int)KNIGHT.FLAME].tickCue != null && knights[(int)KNIGHT.FLAME].tickCue.IsPlaying) 
@@ -2092,13 +2092,13 @@ namespace Avalon {
                             Game1.shotProjMgr.addOneProjectileWithSpeedAndObject(bulletPosition, newBulletDir, "models\\projectile\\Lancelot_Projectile_2", knightOrientAngle, true, Game1.currGameConstantsSetting.TurretProjectileSpeed, GAME_OBJECT.TURRET_PROJECTILE, true);
                             if (!usingSpecial) {
                                 if (knights[(int)KNIGHT.TURRET].turretPreviousBulletTime <= knights[(int)KNIGHT.TURRET].turretShootingFrequency + 50) {
-                                    knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime += knights[(int)KNIGHT.TURRET].turretPreviousBulletTime;
+                                    knights[(int)KNIGHT.TURRET].turretTotalContinuousBulletTime += knights[(int)KNIGHT.TURRET].turretPreviousBulletTime;
                                 }
                                 knights[(int)KNIGHT.TURRET].turretPreviousBulletTime = 0;
 
-                                if (knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime >= Game1.currGameConstantsSetting.TurretTriggerOverheatTimeInmsecond) {
+                                if (knights[(int)KNIGHT.TURRET].turretTotalContinuousBulletTime >= Game1.currGameConstantsSetting.TurretTriggerOverheatTimeInmsecond) {
                                     knights[(int)KNIGHT.TURRET].turretIsOverheating = true;
-                                    knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime = 0;
+                                    knights[(int)KNIGHT.TURRET].turretTotalContinuousBulletTime = 0;
                                     cue = AudioManager.GetCue("overheat");
                                     cue.Play();
                                 }
@@ -2318,8 +2318,8 @@ namespace Avalon {
                 if (knights[(int)KNIGHT.TURRET].turretPreviousBulletTime > knights[(int)KNIGHT.TURRET].turretShootingFrequency + 100) { 
                     knights[(int)KNIGHT.TURRET].turretPreviousBulletTime = knights[(int)KNIGHT.TURRET].turretShootingFrequency + 100;
                 }
-                knights[(int)KNIGHT.TURRET].turretOverheatLayer.alphaValue = (float)knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime / (float)Game1.currGameConstantsSetting.TurretTriggerOverheatTimeInmsecond;
-                double normalizedValue = ((double)knights[(int)KNIGHT.TURRET].turretTotalContinousBulletTime / (double)Game1.currGameConstantsSetting.TurretTriggerOverheatTimeInmsecond) - 1.0;
+                knights[(int)KNIGHT.TURRET].turretOverheatLayer.alphaValue = (float)knights[(int)KNIGHT.TURRET].turretTotalContinuousBulletTime / (float)Game1.currGameConstantsSetting.TurretTriggerOverheatTimeInmsecond;
+                double normalizedValue = ((double)knights[(int)KNIGHT.TURRET].turretTotalContinuousBulletTime / (double)Game1.currGameConstantsSetting.TurretTriggerOverheatTimeInmsecond) - 1.0;
                 knights[(int)KNIGHT.TURRET].turretOverheatLayer.alphaValue = (float)(Math.Pow(1000, normalizedValue));
 
                 if (position != prevPosition) {
