@@ -42,7 +42,7 @@ namespace Avalon
             settings.MinVerticalVelocity = 10;
             settings.MaxVerticalVelocity = 20;
 
-            // Set gravity upside down, so the flames will 'fall' upward.
+            // Set gravity upside down, so the particles will 'fall' upward.
             settings.Gravity = new Vector3(0, 40, 0);
 
             settings.EndVelocity = 0.75f;

@@ -12,8 +12,6 @@ using Microsoft.Xna.Framework.Media;
 
 namespace Avalon
 {
-    #region Flame Particles
-
     public class KayDefenseModeRingParticles : ParticleSystem
     {
         public static Texture2D pTexture;
@@ -55,6 +53,4 @@ namespace Avalon
             settings.MaxEndSize = 1700;
         }
     }
-
-    #endregion
 }

@@ -40,7 +40,7 @@ namespace Avalon
             settings.MinVerticalVelocity = 50;
             settings.MaxVerticalVelocity = 100;
 
-            // Set gravity upside down, so the flames will 'fall' upward.
+            // Set gravity upside down, so the particles will 'fall' upward.
             settings.Gravity = new Vector3(0, 100, 0);
 
             settings.EndVelocity = 1;
